@@ -1,0 +1,61 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.Serialization;
+using Common.Utils;
+using ZintNet;
+
+namespace Common.Labels.BarcodeLabels
+{
+    /// <summary>
+    /// FIM element with no settings of its own beyond the base label.
+    /// </summary>
+    [Serializable]
+    public class FIMBarcodeLabel : BarcodeLabel
+    {
+        #region сериализация
+
+        public FIMBarcodeLabel(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            if (info == null)
+                throw new ArgumentNullException("info");
+        }
+
+        #endregion
+        public FIMBarcodeLabel() : base() { }
+
+        public override Symbology Symbology
+        {
+            get { return Symbology.FIM; }
+        }
+
+        /// <summary>
+        /// Unlike the other elements, the raw formula text is encoded as is, without evaluation or
+        /// storing a default.
+        /// </summary>
+        public override void Draw(int? dpi)
+        {
+            ZintNet.ZintNetLib bc = new ZintNet.ZintNetLib();
+            bc.ElementXDimension = Utils.GetContraDelta().Width;
+            bc.Multiplier = Multiplier;
+            bc.TextVisible = ShowText;
+            bc.Font = TextFont;
+            bc.BarcodeHeight = BarcodeHeight;
+            bc.EncodingMode = ZintNet.EncodingMode.Standard;
+            // The fallback applies only to null; an empty or whitespace formula is passed through
+            // unchanged.
+            string resultData = Formula ?? "1234567890123";
+            bc.CreateBarcode(Symbology, resultData);
+
+            Size barcodeSize = Utils.GetSize(bc, dpi);
+            Bitmap bitmap = new Bitmap(barcodeSize.Width, barcodeSize.Height);
+            if (dpi != null) bitmap.SetResolution(dpi.Value, dpi.Value);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                bc.DrawBarcode(g, new PointF(0, 0));
+            }
+            Image = bitmap.ImageToByteArray(ImageFormat.Bmp);
+        }
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Runtime.Serialization;
+using System.Drawing.Imaging;
+
+using ZintNet;
+
+namespace Common.Labels.BarcodeLabels
+{
+	/// <summary>
+	/// Label element for PharmaZentralNummer; only base data is serialized, since it has no extra
+	/// settings.
+	/// </summary>
+	[Serializable]
+	public class PharmaZentralNummerBarcodeLabel : BarcodeLabel	{
+		public PharmaZentralNummerBarcodeLabel(SerializationInfo info, StreamingContext context) : base(info, context)	{
+			if (info == null)		{
+				throw new ArgumentNullException("info");
+			}
+		}
+
+		public PharmaZentralNummerBarcodeLabel()		{
+		}
+
+		#region BarcodeLabel
+
+		public override Symbology Symbology => Symbology.PharmaZentralNummer;
+
+		/// <summary>
+		/// The quotes belong to the formula, and Value is computed from this text.
+		/// </summary>
+		public override string DefaultValue => "'123456'"; 
+
+		#endregion
+		/// <summary>
+		/// Отрисовка. Установка изображения штрихкода
+		/// </summary>
+		/// <param name="dpi">Разрешение изображения.</param>
+		public override void Draw(int? dpi)	{
+			// http://zint.org.uk/Manual/chapter/5_Setting_bar_heights.html
+			// http://zint.org.uk/Manual/chapter/3_Linear_Symbol_Options.html
+			// http://bwipp.googlecode.com/svn/trunk/tools/t_bwipp.html
+			// http://bwipp.googlecode.com/svn/trunk/tools/t_zint.html
+			// http://www.barcode-reader.appspot.com/
+			ZintNetLib zl = new ZintNetLib();
+			//automatic width of the elements in the zl pixels (contraDelta - это из Matrix в пикселя)
+			zl.ElementXDimension = Utils.GetContraDelta().Width;
+			zl.Multiplier = Multiplier;
+			zl.TextVisible = ShowText;
+			zl.Font = TextFont;
+			zl.BarcodeHeight = BarcodeHeight;
+
+			// Encoding is fixed to Standard; the user cannot change it.
+			zl.EncodingMode = EncodingMode.Standard;
+			// Blank formulas are replaced by the default and that default is stored on the
+			// element.
+			if (String.IsNullOrWhiteSpace(Formula)) Formula = DefaultValue;
+			string s = Value;
+			// Must precede GetSize, which sizes the bitmap from the created symbol.
+			zl.CreateBarcode(Symbology, s);
+			Size size = Utils.GetSize(zl, dpi);
+			Bitmap bmp = new Bitmap(size.Width, size.Height);
+
+			if (dpi != null) bmp.SetResolution(dpi.Value, dpi.Value);
+			using (Graphics gr = Graphics.FromImage(bmp))
+			{
+				// Paints a white background over the transparent new bitmap.
+				gr.Clear(Color.White);
+
+				PointF P = new PointF(0, 0);
+				zl.DrawBarcode(gr, P);
+			}
+			Image = bmp.ImageToByteArray(ImageFormat.Bmp);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace HonestSign.Models
+{
+    /// <summary>
+    /// Equality is by reference, because Equals is not overridden.
+    /// </summary>
+    [Serializable]
+    public class ReportStatus
+    {
+        public string ApiName { get; private set; }
+        public string FrendlyName { get; private set; }
+
+        public ReportStatus(string apiName, string frendlyName)
+        {
+            ApiName = apiName;
+            FrendlyName = frendlyName;
+        }
+
+        public override string ToString()
+        {
+            return FrendlyName;
+        }
+    }
+}

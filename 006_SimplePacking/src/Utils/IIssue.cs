@@ -1,0 +1,31 @@
+using System.ComponentModel;
+
+namespace SimplePacking.Utils
+{
+    /// <summary>
+    /// A required field left empty; the DisplayName values become the column captions.
+    /// </summary>
+    public class MissedFieldValueIssue : IIssue
+    {
+        [DisplayName("Таблица")]
+        public string Table { get; set; }
+
+        [DisplayName("Строка")]
+        public string Row { get; set; }
+
+        [DisplayName("Поле")] 
+        public string MissedField { get; set; }
+    }
+
+    /// <summary>
+    /// Several rows that share one identifier, with the rows given as a single string.
+    /// </summary>
+    public class DuplicatedIdentifiersIssue : IIssue
+    {
+        [DisplayName("Строки")]
+        public string Rows { get; set; }
+
+        [DisplayName("Идентификатор")]
+        public string Identifier { get; set; }
+    }
+}
