@@ -1,0 +1,12 @@
+namespace Melvania.ScaleLib.Scale
+{
+    /// <summary>
+    /// Стабильность показаний весов
+    /// </summary>
+    public enum StableState
+    {
+        Unknown,
+        Stable,
+        Unstable,
+    }
+}
