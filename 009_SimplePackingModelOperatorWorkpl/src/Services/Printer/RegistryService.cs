@@ -1,0 +1,6 @@
+namespace SimplePacking.Model.OperatorWorkplace.Services.Printer
+{
+    class RegistryService : IRegistryService
+    {
+    }
+}
