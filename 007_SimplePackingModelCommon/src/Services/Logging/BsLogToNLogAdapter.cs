@@ -23,10 +23,10 @@ internal class BsLogToNLogAdapter : Melvania.Logs.ILogger
             case Melvania.Logs.Logger.MessageType.Info:
                 _nlog.Info(message);
                 break;
-            case Melvania.Logs.Logger.MessageType.War:
+            case Melvania.Logs.Logger.MessageType.Warning:
                 _nlog.Warn(message);
                 break;
-            case Melvania.Logs.Logger.MessageType.Additional:
+            case Melvania.Logs.Logger.MessageType.Trace:
                 _nlog.Trace(message);
                 break;
             default:

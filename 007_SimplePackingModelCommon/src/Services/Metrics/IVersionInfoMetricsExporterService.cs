@@ -1,0 +1,6 @@
+namespace SimplePacking.Model.Common.Services.Metrics;
+
+public interface IVersionInfoMetricsExporterService
+{
+    void Initalize();
+}
