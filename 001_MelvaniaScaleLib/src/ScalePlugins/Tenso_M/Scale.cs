@@ -117,10 +117,11 @@ namespace Melvania.ScaleLib.ScalePlugins.Tenso_M
                                             received.Add((byte)read);
                                         }
                                     }
-                                    catch (TimeoutException)
+                                    catch (Exception ex) when (ex is TimeoutException || ex is System.IO.IOException)
                                     {
-                                        // The frame counts as complete only when a read times out,
-                                        // so each cycle takes at least 200 ms.
+                                        // The frame counts as complete only when a read times out
+                                        // (over TCP the timeout comes as IOException), so each
+                                        // cycle takes at least 200 ms.
                                         completed = true;
                                     }
                                 }
