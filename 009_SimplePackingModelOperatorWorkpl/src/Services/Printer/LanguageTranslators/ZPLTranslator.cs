@@ -23,10 +23,7 @@ namespace SimplePacking.Model.OperatorWorkplace.Services.Printer.LanguageTransla
             zpl.Append($"^LL{label.Height}\n");
             zpl.Append($"^FO0,0^GFA,{totalBytes},{totalBytes},{bytesPerRow},");
             foreach (var row in rows)
-            {
                 zpl.Append(string.Concat(row.Select(b => b.ToString("X2"))));
-                zpl.Append('\n');
-            }
             zpl.Append("^FS\n");
             zpl.Append($"^PQ{copies}\n");
             zpl.Append("^XZ\n");
