@@ -158,6 +158,7 @@ namespace ZintNet
                 m_text = contents.Replace('[', '(').Replace(']', ')');
                 contents = Gs1ElementString(contents, format == BarcodeFormat.CODE_128 ? '\u00f1' : '\u001d');
                 hints[EncodeHintType.GS1_FORMAT] = true;
+                hints[EncodeHintType.DATA_MATRIX_COMPACT] = true; // the Data Matrix writer honours GS1 in its compact encoder only
             }
             else if (EncodingMode == EncodingMode.HIBC)
             {
