@@ -8,7 +8,7 @@ namespace SimplePacking.Model.Common.Services.Encryption
 {
     internal class EncryptionService : IEncryptionService
     {
-        private const string PrivateKey = "<AES_KEY_BASE64_PLACEHOLDER>";
+        private const string PrivateKey = "fkUUsHhEnzvVs3AM8p6VcEPtgbqbBswQFQc7KcoHI18=";
         private const string IV = "3qL0gds1CKA52WzfHth/0w==";
 
         public string Encrypt(string data)

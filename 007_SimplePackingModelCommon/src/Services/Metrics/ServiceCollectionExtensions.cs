@@ -1,4 +1,6 @@
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using OpenTelemetry.Exporter;
 using OpenTelemetry.Logs;
 using OpenTelemetry.Metrics;
 using OpenTelemetry.Resources;
@@ -14,6 +16,9 @@ namespace SimplePacking.Model.Common.Services.Metrics;
 /// </summary>
 public static class ServiceCollectionExtensions
 {
+    private const string MetricsExporterName = "SpMetrics";
+    private const string DefaultMetricsServer = "https://metrics.example:9090";
+
     public static IServiceCollection AddSpMetrics(this IServiceCollection services)
     {
         // A single client is built here and shared by every exporter that uses this factory.
@@ -25,12 +30,16 @@ public static class ServiceCollectionExtensions
         services.AddOpenTelemetry()
             .WithMetrics(metrics => metrics
                 .AddMeter("*")
-                .AddOtlpExporter(otlpExporter =>
+                .AddOtlpExporter(MetricsExporterName, configure: null));
+        // Named exporter options, so that the server can be set in the program's configuration
+        // (Servers:Metrics).
+        services.AddOptions<OtlpExporterOptions>(MetricsExporterName)
+            .Configure<IConfiguration>((otlpExporter, configuration) =>
                 {
-                    otlpExporter.Endpoint = new Uri("https://metrics.example:9090/api/v1/otlp/v1/metrics");
+                    otlpExporter.Endpoint = new Uri($"{configuration["Servers:Metrics"] ?? DefaultMetricsServer}/api/v1/otlp/v1/metrics");
                     otlpExporter.Protocol = OpenTelemetry.Exporter.OtlpExportProtocol.HttpProtobuf;
                     otlpExporter.HttpClientFactory = () => metricsHttpClient;
-                }));
+                });
         services.AddSingleton<Editor.Services.Metrics.ISpMetricsService, SpMetricsService>();
         return services;
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using FluentResults;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using SimplePacking.Model.Common.Services.Credentials;
@@ -18,17 +19,24 @@ namespace SimplePacking.Model.Services.License
     /// </summary>
     internal class LicenseService : ILicenseService
     {
-        private static readonly string LicenseApiBaseUrl = "https://licensing.example/api/license";
+        private const string DefaultLicensingServer = "https://licensing.example";
 
-        private static readonly string TokenApiBaseUrl = "https://licensing.example/api/token";
+        private readonly string LicenseApiBaseUrl;
+
+        private readonly string TokenApiBaseUrl;
 
         private readonly ICredentialsService _credentialsService;
         private readonly ILogger _logger;
 
-        public LicenseService(ICredentialsService credentialsService, ILogger<LicenseService> logger)
+        public LicenseService(ICredentialsService credentialsService, ILogger<LicenseService> logger, IConfiguration configuration)
         {
             _credentialsService = credentialsService;
             _logger = logger;
+
+            // The server can be set in the program's configuration (Servers:Licensing).
+            var licensingServer = configuration["Servers:Licensing"] ?? DefaultLicensingServer;
+            LicenseApiBaseUrl = $"{licensingServer}/api/license";
+            TokenApiBaseUrl = $"{licensingServer}/api/token";
         }
 
         public async Task<Result<LicenseInfo>> GetLicenseInfoAsync(CancellationToken ct)
