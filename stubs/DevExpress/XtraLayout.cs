@@ -1,0 +1,350 @@
+// Stand-in for DevExpress over Windows Forms: DevExpress.XtraLayout (a panel that keeps the designer's layout, stretches it with the panel, and draws item captions and group frames).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+
+namespace DevExpress.XtraLayout
+{
+    public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
+
+    /// <summary>An element of a layout: an item holding a control, an empty space or a group.</summary>
+    public abstract partial class BaseLayoutItem : Component, ISupportInitialize
+    {
+        private bool m_enabled = true;
+
+        public string Name { get; set; }
+
+        public string Text { get; set; } = string.Empty;
+
+        public string CustomizationFormText { get; set; }
+
+        public bool TextVisible { get; set; } = true;
+
+        public Size TextSize { get; set; }
+
+        public Point Location { get; set; }
+
+        public Size Size { get; set; }
+
+        public Size MinSize { get; set; }
+
+        public Size MaxSize { get; set; }
+
+        public SizeConstraintsType SizeConstraintsType { get; set; }
+
+        public int BestFitWeight { get; set; } = 100;
+
+        public bool AllowHotTrack { get; set; }
+
+        public bool ShowInCustomizationForm { get; set; } = true;
+
+        internal LayoutControlGroup Parent { get; set; }
+
+        /// <summary>Disabling an item disables its control (a group: the controls of all its items).</summary>
+        public bool Enabled
+        {
+            get { return m_enabled; }
+            set { m_enabled = value; ApplyEnabled(m_enabled && (Parent == null || Parent.EnabledInTree)); }
+        }
+
+        internal bool EnabledInTree
+        {
+            get { return m_enabled && (Parent == null || Parent.EnabledInTree); }
+        }
+
+        internal abstract void ApplyEnabled(bool enabled);
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+
+    /// <summary>An item that places one control, with its caption (Text) drawn on the left.</summary>
+    public partial class LayoutControlItem : BaseLayoutItem
+    {
+        private Control m_control;
+
+        public Control Control
+        {
+            get { return m_control; }
+            set { m_control = value; ApplyEnabled(EnabledInTree); }
+        }
+
+        public VertAlignment ContentVertAlignment { get; set; }
+
+        internal override void ApplyEnabled(bool enabled)
+        {
+            if (m_control != null)
+                m_control.Enabled = enabled;
+        }
+    }
+
+    /// <summary>Free space in a layout.</summary>
+    public partial class EmptySpaceItem : BaseLayoutItem
+    {
+        internal override void ApplyEnabled(bool enabled)
+        {
+        }
+    }
+
+    public partial class LayoutGroupItemCollection : Collection<BaseLayoutItem>
+    {
+        private readonly LayoutControlGroup m_owner;
+
+        internal LayoutGroupItemCollection(LayoutControlGroup owner)
+        {
+            m_owner = owner;
+        }
+
+        public void AddRange(BaseLayoutItem[] items)
+        {
+            foreach (BaseLayoutItem item in items)
+                Add(item);
+        }
+
+        protected override void InsertItem(int index, BaseLayoutItem item)
+        {
+            base.InsertItem(index, item);
+            item.Parent = m_owner;
+            item.ApplyEnabled(item.EnabledInTree);
+        }
+    }
+
+    /// <summary>A group of items; with GroupBordersVisible it gets a frame with its Text as caption.</summary>
+    public partial class LayoutControlGroup : BaseLayoutItem
+    {
+        public LayoutControlGroup()
+        {
+            Items = new LayoutGroupItemCollection(this);
+            CaptionImageOptions = new ImageOptions();
+        }
+
+        public LayoutGroupItemCollection Items { get; }
+
+        public bool GroupBordersVisible { get; set; } = true;
+
+        public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
+
+        public ImageOptions CaptionImageOptions { get; }
+
+        public DevExpress.XtraLayout.Utils.Padding Padding { get; set; }
+
+        internal override void ApplyEnabled(bool enabled)
+        {
+            foreach (BaseLayoutItem item in Items)
+                item.ApplyEnabled(enabled && item.Enabled);
+        }
+
+        internal IEnumerable<BaseLayoutItem> AllItems()
+        {
+            foreach (BaseLayoutItem item in Items)
+            {
+                yield return item;
+                if (item is LayoutControlGroup group)
+                    foreach (BaseLayoutItem child in group.AllItems())
+                        yield return child;
+            }
+        }
+    }
+
+    public partial class OptionsCustomizationForm
+    {
+        public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; }
+    }
+
+    /// <summary>
+    /// Hosts the controls of its items where the designer put them. When it is resized, it stretches them across and
+    /// gives the extra height to the tallest control that can grow (grids, lists, memos, panels); controls below it
+    /// move down. It draws each item's caption left of its control and a frame for each bordered group.
+    /// </summary>
+    public partial class LayoutControl : Panel, ISupportInitialize, IStyleController
+    {
+        private const int CaptionSpacing = 5;
+        private readonly Dictionary<Control, Rectangle> m_designBounds = new Dictionary<Control, Rectangle>();
+        private Size m_designSize;
+        private int m_initLevel;
+
+        public LayoutControl()
+        {
+            Root = new LayoutControlGroup { GroupBordersVisible = false, TextVisible = false };
+            OptionsCustomizationForm = new OptionsCustomizationForm();
+            DoubleBuffered = true;
+        }
+
+        public LayoutControlGroup Root { get; set; }
+
+        public bool AllowCustomization { get; set; }
+
+        public OptionsCustomizationForm OptionsCustomizationForm { get; }
+
+        public void BeginInit()
+        {
+            m_initLevel++;
+        }
+
+        public void EndInit()
+        {
+            if (--m_initLevel == 0)
+                TakeDesign();
+        }
+
+        /// <summary>Remembers the designer's bounds of the controls and the size they were laid out for.</summary>
+        private void TakeDesign()
+        {
+            m_designBounds.Clear();
+            foreach (Control c in Controls)
+                m_designBounds[c] = c.Bounds;
+            m_designSize = Root != null && !Root.Size.IsEmpty ? Root.Size : Size;
+            ArrangeControls();
+            Invalidate();
+        }
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (m_initLevel == 0 && !m_designSize.IsEmpty && !m_designBounds.ContainsKey(e.Control))
+                m_designBounds[e.Control] = e.Control.Bounds;
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            if (m_initLevel == 0)
+                ArrangeControls();
+            Invalidate();
+        }
+
+        private static bool CanGrowVertically(Control c)
+        {
+            if (c is TextBoxBase tb)
+                return tb.Multiline;
+            return !(c is ComboBox || c is UpDownBase || c is ButtonBase || c is Label || c is ProgressBar || c is DateTimePicker);
+        }
+
+        private void ArrangeControls()
+        {
+            if (m_designSize.Width <= 0 || m_designSize.Height <= 0 || m_designBounds.Count == 0)
+                return;
+            double sx = (double)Width / m_designSize.Width;
+            int dy = Height - m_designSize.Height;
+
+            // The horizontal line through the middle of the tallest control that can grow: what is below it moves
+            // down, growable controls across it take the extra height.
+            int line = int.MaxValue;
+            int tallest = 0;
+            foreach (KeyValuePair<Control, Rectangle> kv in m_designBounds)
+            {
+                if (CanGrowVertically(kv.Key) && kv.Value.Height > tallest)
+                {
+                    tallest = kv.Value.Height;
+                    line = kv.Value.Top + kv.Value.Height / 2;
+                }
+            }
+
+            SuspendLayout();
+            foreach (KeyValuePair<Control, Rectangle> kv in m_designBounds)
+            {
+                Control c = kv.Key;
+                if (c.Parent != this || c.Dock != DockStyle.None)
+                    continue;
+                Rectangle r = kv.Value;
+                int left = (int)Math.Round(r.Left * sx);
+                int right = (int)Math.Round(r.Right * sx);
+                int top = r.Top;
+                int height = r.Height;
+                if (line != int.MaxValue)
+                {
+                    if (r.Top >= line)
+                        top += dy;
+                    else if (r.Bottom > line && CanGrowVertically(c))
+                        height = Math.Max(20, height + dy);
+                }
+                c.SetBounds(left, top, Math.Max(0, right - left), height);
+            }
+            ResumeLayout(false);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Root == null)
+                return;
+            using (var pen = new Pen(SystemColors.ControlDark))
+            using (var brush = new SolidBrush(ForeColor))
+            {
+                foreach (BaseLayoutItem item in Root.AllItems())
+                {
+                    if (item is LayoutControlGroup group && group.GroupBordersVisible)
+                        DrawGroup(e.Graphics, group, pen);
+                    else if (item is LayoutControlItem ci)
+                        DrawCaption(e.Graphics, ci);
+                }
+            }
+        }
+
+        private void DrawCaption(Graphics g, LayoutControlItem item)
+        {
+            Control c = item.Control;
+            if (c == null || c.Parent != this || !c.Visible || !item.TextVisible || string.IsNullOrEmpty(item.Text))
+                return;
+            int width = item.TextSize.Width > 0 ? item.TextSize.Width : TextRenderer.MeasureText(item.Text, Font).Width;
+            var rect = new Rectangle(c.Left - width - CaptionSpacing, c.Top, width, Math.Min(c.Height, Font.Height + 8));
+            TextRenderer.DrawText(g, item.Text, Font, rect, c.Enabled ? ForeColor : SystemColors.GrayText,
+                TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+        }
+
+        private void DrawGroup(Graphics g, LayoutControlGroup group, Pen pen)
+        {
+            Rectangle bounds = Rectangle.Empty;
+            foreach (BaseLayoutItem item in group.AllItems())
+            {
+                if (item is LayoutControlItem ci && ci.Control != null && ci.Control.Parent == this && ci.Control.Visible)
+                {
+                    Rectangle r = ci.Control.Bounds;
+                    if (ci.TextVisible && !string.IsNullOrEmpty(ci.Text))
+                        r = Rectangle.FromLTRB(r.Left - (ci.TextSize.Width > 0 ? ci.TextSize.Width : 0) - CaptionSpacing, r.Top, r.Right, r.Bottom);
+                    bounds = bounds.IsEmpty ? r : Rectangle.Union(bounds, r);
+                }
+            }
+            if (bounds.IsEmpty)
+                return;
+            int captionHeight = Font.Height + 8;
+            var frame = Rectangle.FromLTRB(bounds.Left - 8, bounds.Top - captionHeight - 4, bounds.Right + 8, bounds.Bottom + 8);
+            g.DrawRectangle(pen, frame);
+            var caption = new Rectangle(frame.Left + 1, frame.Top + 1, frame.Width - 2, captionHeight);
+            using (var back = new SolidBrush(SystemColors.ControlLight))
+                g.FillRectangle(back, caption);
+            TextRenderer.DrawText(g, group.Text, new Font(Font, FontStyle.Bold), new Rectangle(caption.Left + 6, caption.Top, caption.Width - 6, caption.Height),
+                ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+        }
+    }
+}
+
+namespace DevExpress.XtraLayout.Utils
+{
+    /// <summary>Padding of a layout group.</summary>
+    public partial struct Padding
+    {
+        public Padding(int left, int right, int top, int bottom)
+        {
+            Left = left;
+            Right = right;
+            Top = top;
+            Bottom = bottom;
+        }
+
+        public int Left { get; set; }
+        public int Right { get; set; }
+        public int Top { get; set; }
+        public int Bottom { get; set; }
+    }
+}
