@@ -67,7 +67,7 @@ namespace SimplePacking.View.OperatorWorkplace.Impl
                 case ErrorSeverity.Warning:
                     icon = MessageBoxIcon.Warning;
                     break;
-                case ErrorSeverity.Information:
+                case ErrorSeverity.Critical:
                     icon = MessageBoxIcon.Error;
                     break;
                 case ErrorSeverity.Error:
@@ -92,13 +92,13 @@ namespace SimplePacking.View.OperatorWorkplace.Impl
             var icon = MessageBoxIcon.Warning;
             switch (messageInfo.MessageType)
             {
-                case MessageType.Warning:
-                    icon = MessageBoxIcon.Warning;
-                    break;
-                case MessageType.Information:
+                case MessageType.Success:
                     icon = MessageBoxIcon.Information;
                     break;
-                case MessageType.Error:
+                case MessageType.Info:
+                    icon = MessageBoxIcon.Information;
+                    break;
+                case MessageType.Failure:
                     icon = MessageBoxIcon.Information; // На ошибку в сообщении другой значок: он раздражает
                     break;
                 default:
