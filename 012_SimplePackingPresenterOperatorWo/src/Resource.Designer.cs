@@ -11,6 +11,10 @@ namespace SimplePacking.Presenter.OperatorWorkplace {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     internal class Resource {
         
+        /// <summary>
+        /// Created on first access to ResourceManager and then reused; a race between threads may
+        /// build two managers, which only costs an extra lookup.
+        /// </summary>
         private static global::System.Resources.ResourceManager resourceMan;
         
         private static global::System.Globalization.CultureInfo resourceCulture;
@@ -40,9 +44,12 @@ namespace SimplePacking.Presenter.OperatorWorkplace {
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         internal static global::System.Globalization.CultureInfo Culture {
             get {
+                // Null means lookups use the current thread's CurrentUICulture.
                 return resourceCulture;
             }
             set {
+                // Setting this affects every lookup through this class, on all threads, because
+                // the field is static.
                 resourceCulture = value;
             }
         }

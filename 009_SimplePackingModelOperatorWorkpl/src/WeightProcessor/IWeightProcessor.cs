@@ -15,5 +15,7 @@ namespace SimplePacking.Model.OperatorWorkplace.Services.WeightProcessor
         /// Latest reading accepted, null when none.
         /// </summary>
         WeightInfo? Weight { get; }
+
+        void AddWeigth(WeightInfo? weightInfo);
     }
 }

@@ -24,29 +24,29 @@ namespace SimplePacking.Presenter.OperatorWorkplace.ErrorHandling
             // matters only if one type derives from another.
             if (err is RequiredFileMissedError || err is LegacyProjectLoadingError)
             {
-                return new ErrorInfo(Resource.Error_ProjectLoadingError, Resource.Error_ErrorSeverityError);
+                return new ErrorInfo(Resource.Error_ProjectLoadingError, Resource.Error_ErrorSeverityError, ErrorSeverity.Error);
             }
             else if (err is SubscriptionExpiredError)
             {
-                return new ErrorInfo(Resource.Error_SubscriptionExpiredError, Resource.Error_ErrorSeverityError);
+                return new ErrorInfo(Resource.Error_SubscriptionExpiredError, Resource.Error_ErrorSeverityError, ErrorSeverity.Error);
             }
             else if (err is SpbFileProjectNotFoundError)
             {
-                return new ErrorInfo(Resource.Error_SpbProjectFileNotFound, Resource.Error_ErrorSeverityError);
+                return new ErrorInfo(Resource.Error_SpbProjectFileNotFound, Resource.Error_ErrorSeverityError, ErrorSeverity.Error);
             }
             else if (err is RefreshingDeviceListError)
             {
-                return new ErrorInfo(Resource.Error_FailedToUpdateDevices, Resource.Error_ErrorSeverityError);
+                return new ErrorInfo(Resource.Error_FailedToUpdateDevices, Resource.Error_ErrorSeverityError, ErrorSeverity.Error);
             }
             else if (err is NoDevicesAreRegisteredError)
             {
-                return new ErrorInfo(Resource.Error_DeviceIsNotAllowed, Resource.Error_ErrorSeverityError);
+                return new ErrorInfo(Resource.Error_DeviceIsNotAllowed, Resource.Error_ErrorSeverityError, ErrorSeverity.Error);
             }
             else
             {
                 // Any error type not listed above, including null, gets the generic
                 // unexpected-error message.
-                return new ErrorInfo(Resource.Error_UnexpectedError, Resource.Error_ErrorSeverityError);
+                return new ErrorInfo(Resource.Error_UnexpectedError, Resource.Error_ErrorSeverityError, ErrorSeverity.Error);
             }
         }
 

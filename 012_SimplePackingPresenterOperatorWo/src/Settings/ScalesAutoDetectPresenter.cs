@@ -61,7 +61,8 @@ namespace SimplePacking.Presenter.OperatorWorkplace.Settings
                     _logger.LogError(t.Exception, "Scales detection failed");
                     _view.ShowError(new ErrorInfo(
                         Resource.ScalesDetectionFailure,
-                        Resource.ScalesDetectionTitle));
+                        Resource.ScalesDetectionTitle,
+                        ErrorSeverity.Error));
                 }
                 else if (!t.IsCanceled)
                 {
@@ -72,14 +73,14 @@ namespace SimplePacking.Presenter.OperatorWorkplace.Settings
                         _view.ShowMessage(new MessageInfo(
                             BuildSuccessfulyDetectionResultMessage(t.Result),
                             Resource.ScalesDetectionTitle,
-                            MessageType.Information));
+                            MessageType.Info));
                     }
                     else
                     {
                         _view.ShowMessage(new MessageInfo(
                             Resource.ScalesDetectionFailure,
                             Resource.ScalesDetectionTitle,
-                            MessageType.Error));
+                            MessageType.Failure));
                     }
                 }
                 // Close runs for every outcome, including cancellation, so the dialog never stays
