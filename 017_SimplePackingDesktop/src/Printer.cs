@@ -64,6 +64,33 @@ namespace SimplePackingDesktop
             _cachedControls[labelTemplate] = CreateDiagramControl(labelTemplate);
         }
 
+        /// <summary>
+        /// Renders the template at the DPI of the printer it is for (pallet, box or else portion)
+        /// to a new image file, prints that image and returns its path. RepeatLast prints the same
+        /// file again. With no printer chosen for the template, throws PrintException.
+        /// </summary>
+        public async Task<string> PrintAsync(LabelTemplate2024 labelTemplate, int copies)
+        {
+            m_currentPrinter = labelTemplate.Name.EndsWith("_container") ? m_palletPrinter
+                : labelTemplate.Name.EndsWith("_box") ? m_boxPrinter
+                : m_portionPrinter;
+            if (m_currentPrinter == null)
+                throw new PrintException(State.NoPrinter, $"Не выбран принтер для этикетки {labelTemplate.Name}");
+
+            if (!_cachedControls.ContainsKey(labelTemplate))
+                CacheLabelTemplate(labelTemplate);
+
+            imgFilePath = Path.Combine(Path.GetTempPath(), $"{Guid.NewGuid()}.png");
+            _cachedControls[labelTemplate].ExportDiagram(imgFilePath);
+
+            using var scope = ServiceLocator.ServiceProvider.CreateScope();
+            var serviceManager = scope.ServiceProvider.GetRequiredService<IPrinterServiceManager>();
+            using var cts = new CancellationTokenSource();
+            using var bitmap = new Bitmap(imgFilePath);
+            await serviceManager.PrintAsync(m_currentPrinter, bitmap, copies, cts.Token);
+            return imgFilePath;
+        }
+
 
         /// <summary>
         /// Paints the page white before items are drawn, so the rendered label has a white

@@ -2,7 +2,6 @@ using System.Net;
 
 using Common;
 using Common.Fonts;
-using Common.Printer.Printing;
 using Common.Utils;
 
 using HonestSign;

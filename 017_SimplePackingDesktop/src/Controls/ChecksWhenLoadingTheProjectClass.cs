@@ -1,4 +1,5 @@
 using System.IO;
+using Common.Utils;
 using System.Windows.Forms;
 using Microsoft.Extensions.Logging;
 
@@ -13,7 +14,7 @@ namespace SimplePackingDesktop.Controls
         public static bool Check(ILoggerFactory loggerFactory)
         {
             // When counters are saved, XtraStateEditForm is shown modally before any file check.
-            if (Settings.Instance.IsSingleModeSaveCounters || Settings.Instance.IsGroupModeSaveCounters || Settings.Instance.IsGroupModeSaveCounters)
+            if (Settings.Instance.IsSingleModeSaveCounters || Settings.Instance.IsGroupModeSaveCounters || Settings.Instance.IsProductModeSaveCounters)
             {
                 using (var frm = new XtraStateEditForm(loggerFactory.CreateLogger<XtraStateEditForm>()))
                 {
