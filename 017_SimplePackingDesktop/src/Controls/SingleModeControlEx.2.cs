@@ -2,7 +2,6 @@ using DevExpress.XtraEditors;
 using HonestSign;
 using HonestSign.Controls;
 using Microsoft.Extensions.Logging;
-using SimplePacking.Common.Label.Printing;
 using SimplePacking.Model.OperatorWorkplace;
 using SimplePacking.Model.OperatorWorkplace.Services.WeightProcessor;
 using System;
@@ -159,7 +158,7 @@ namespace SimplePackingDesktop.Controls
                 {
                     // Printing on scan uses the current scale reading, or 0 when there is none,
                     // and still passes the range check.
-                    RegisterPortionCommand(_weightProcessor.Weight?.Weight ?? 0.0m);
+                    RegisterPortionCommand(_weightProcessor?.Weight?.Weight ?? 0.0m);
                 }
                 return;
             }

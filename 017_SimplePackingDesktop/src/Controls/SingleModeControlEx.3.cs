@@ -564,7 +564,7 @@ namespace SimplePackingDesktop.Controls
             {
                 // With print-on-scan enabled, the portion is registered at once, using 0 when
                 // there is no weight reading.
-                RegisterPortionCommand(_weightProcessor.Weight?.Weight ?? 0.0M);
+                RegisterPortionCommand(_weightProcessor?.Weight?.Weight ?? 0.0M);
             }
         }
 
@@ -677,7 +677,7 @@ namespace SimplePackingDesktop.Controls
         private void sbttnPrint_Click(object sender, EventArgs e)
         {
             // With no weight reading, 0 is registered.
-            RegisterPortionCommand(_weightProcessor.Weight?.Weight ?? 0.0M);
+            RegisterPortionCommand(_weightProcessor?.Weight?.Weight ?? 0.0M);
         }
 
         private void sbttnCancel_Click(object sender, EventArgs e)
