@@ -6,7 +6,7 @@ namespace SimplePackingDesktop
     public enum State
     {
         Ok = 0,
-        PrinterNotSelected = 1,
+        NoPrinter = 1,
         PrinterNotFound = 2,
         RenderError = 3,
         PrintError = 4
