@@ -20,6 +20,8 @@ namespace DevExpress.Utils
 
     public enum FormatType { None, Numeric, DateTime, Custom }
 
+    public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
+
     /// <summary>Which appearance values are in force.</summary>
     public partial class AppearanceOptions
     {
@@ -187,9 +189,14 @@ namespace DevExpress.Utils
         public float X { get; set; }
         public float Y { get; set; }
 
-        public PointF ToPointF()
+        public static implicit operator PointF(PointFloat point)
         {
-            return new PointF(X, Y);
+            return new PointF(point.X, point.Y);
+        }
+
+        public static implicit operator PointFloat(PointF point)
+        {
+            return new PointFloat(point.X, point.Y);
         }
 
         public override string ToString()

@@ -90,6 +90,13 @@ namespace DevExpress.XtraEditors
 
     public partial class FormIconOptions : ImageOptions
     {
+        private Icon m_icon;
+
+        public Icon Icon
+        {
+            get { return m_icon; }
+            set { m_icon = value; OnChanged(); }
+        }
     }
 
     /// <summary>A form (System.Windows.Forms.Form) with the DevExpress icon options.</summary>
@@ -100,17 +107,30 @@ namespace DevExpress.XtraEditors
             IconOptions = new FormIconOptions();
             IconOptions.Changed += (s, e) =>
             {
-                if (IconOptions.GetImage() is Bitmap bmp)
+                if (IconOptions.Icon != null)
+                    Icon = IconOptions.Icon;
+                else if (IconOptions.GetImage() is Bitmap bmp)
                     Icon = Icon.FromHandle(bmp.GetHicon());
             };
+            Appearance = new AppearanceObject();
+            Appearance.Attach(this);
         }
 
         public FormIconOptions IconOptions { get; }
+
+        public AppearanceObject Appearance { get; }
     }
 
     /// <summary>A user control (System.Windows.Forms.UserControl).</summary>
     public partial class XtraUserControl : UserControl
     {
+        public XtraUserControl()
+        {
+            Appearance = new AppearanceObject();
+            Appearance.Attach(this);
+        }
+
+        public AppearanceObject Appearance { get; }
     }
 
     /// <summary>A button (System.Windows.Forms.Button) with appearance and image options.</summary>
@@ -178,6 +198,8 @@ namespace DevExpress.XtraEditors
     /// <summary>A label (System.Windows.Forms.Label) with appearance.</summary>
     public partial class LabelControl : Label
     {
+        private ImageAlignToText m_imageAlignToText;
+
         public LabelControl()
         {
             AutoSize = true;
@@ -187,10 +209,28 @@ namespace DevExpress.XtraEditors
                 Appearance.ApplyTo(this);
                 if (Appearance.Options.UseTextOptions)
                     TextAlign = Appearance.TextOptions.ToContentAlignment();
+                ApplyImage();
             };
         }
 
         public new AppearanceObject Appearance { get; }
+
+        /// <summary>Where Appearance.Image stands beside the text (left or right of it).</summary>
+        public ImageAlignToText ImageAlignToText
+        {
+            get { return m_imageAlignToText; }
+            set { m_imageAlignToText = value; ApplyImage(); }
+        }
+
+        private void ApplyImage()
+        {
+            Image = Appearance.Image;
+            if (Image == null)
+                return;
+            bool right = m_imageAlignToText >= ImageAlignToText.RightTop && m_imageAlignToText <= ImageAlignToText.RightBottom;
+            ImageAlign = right ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft;
+            Padding = right ? new Padding(0, 0, Image.Width + 4, 0) : new Padding(Image.Width + 4, 0, 0, 0);
+        }
 
         public IStyleController StyleController { get; set; }
     }
@@ -512,6 +552,11 @@ namespace DevExpress.XtraEditors
     public partial class ListBoxControl : ListBox
     {
         public IStyleController StyleController { get; set; }
+
+        public int ItemCount
+        {
+            get { return Items.Count; }
+        }
     }
 
     /// <summary>A captioned group (System.Windows.Forms.GroupBox).</summary>
@@ -552,14 +597,32 @@ namespace DevExpress.XtraEditors
     /// <summary>One side of a SplitContainerControl (a Panel).</summary>
     public partial class SplitGroupPanel : Panel, ISupportInitialize
     {
-        public SplitGroupPanel()
+        private readonly SplitContainer m_split;
+        private readonly bool m_first;
+
+        internal SplitGroupPanel(SplitContainer split, bool first)
         {
+            m_split = split;
+            m_first = first;
             Dock = DockStyle.Fill;
             Appearance = new AppearanceObject();
             Appearance.Attach(this);
         }
 
         public AppearanceObject Appearance { get; }
+
+        /// <summary>The smallest size of this side (the SplitContainer's Panel1MinSize or Panel2MinSize).</summary>
+        public int MinSize
+        {
+            get { return m_first ? m_split.Panel1MinSize : m_split.Panel2MinSize; }
+            set
+            {
+                if (m_first)
+                    m_split.Panel1MinSize = value;
+                else
+                    m_split.Panel2MinSize = value;
+            }
+        }
 
         public void BeginInit()
         {
@@ -578,8 +641,8 @@ namespace DevExpress.XtraEditors
 
         public SplitContainerControl()
         {
-            Panel1 = new SplitGroupPanel();
-            Panel2 = new SplitGroupPanel();
+            Panel1 = new SplitGroupPanel(m_split, true);
+            Panel2 = new SplitGroupPanel(m_split, false);
             m_split.Panel1.Controls.Add(Panel1);
             m_split.Panel2.Controls.Add(Panel2);
             Controls.Add(m_split);
@@ -772,7 +835,7 @@ namespace DevExpress.XtraEditors
         }
 
         public string SelectedPath { get; set; } = string.Empty;
-        public string Description { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
 
         public DialogResult ShowDialog()
         {
@@ -781,7 +844,7 @@ namespace DevExpress.XtraEditors
 
         public DialogResult ShowDialog(IWin32Window owner)
         {
-            using (var dlg = new FolderBrowserDialog { SelectedPath = SelectedPath, Description = Description })
+            using (var dlg = new FolderBrowserDialog { SelectedPath = SelectedPath, Description = Title })
             {
                 DialogResult result = dlg.ShowDialog(owner);
                 SelectedPath = dlg.SelectedPath;

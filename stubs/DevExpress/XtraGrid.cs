@@ -255,24 +255,6 @@ namespace DevExpress.XtraGrid.Views.Base
         }
     }
 
-    public partial class CustomRowCellEditEventArgs : EventArgs
-    {
-        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem)
-        {
-            RowHandle = rowHandle;
-            Column = column;
-            RepositoryItem = repositoryItem;
-        }
-
-        public int RowHandle { get; }
-        public GridColumn Column { get; }
-        public RepositoryItem RepositoryItem { get; set; }
-    }
-
-    public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
-
-    public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
-
     public partial class ColumnViewOptionsBehavior
     {
         public bool Editable { get; set; } = true;
@@ -295,6 +277,22 @@ namespace DevExpress.XtraGrid.Views.Base
 namespace DevExpress.XtraGrid.Views.Grid
 {
     public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+
+    public partial class CustomRowCellEditEventArgs : EventArgs
+    {
+        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem)
+        {
+            RowHandle = rowHandle;
+            Column = column;
+            RepositoryItem = repositoryItem;
+        }
+
+        public int RowHandle { get; }
+        public GridColumn Column { get; }
+        public RepositoryItem RepositoryItem { get; set; }
+    }
+
+    public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
 
     public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
 
