@@ -171,6 +171,7 @@ namespace DevExpress.XtraLayout
         private const int CaptionSpacing = 5;
         private readonly Dictionary<Control, Rectangle> m_designBounds = new Dictionary<Control, Rectangle>();
         private Size m_designSize;
+        private Size m_arrangedFor;
         private int m_initLevel;
 
         public LayoutControl()
@@ -204,8 +205,8 @@ namespace DevExpress.XtraLayout
             foreach (Control c in Controls)
                 m_designBounds[c] = c.Bounds;
             m_designSize = Root != null && !Root.Size.IsEmpty ? Root.Size : Size;
-            ArrangeControls();
-            Invalidate();
+            m_arrangedFor = Size.Empty;
+            PerformLayout();
         }
 
         protected override void OnControlAdded(ControlEventArgs e)
@@ -215,12 +216,28 @@ namespace DevExpress.XtraLayout
                 m_designBounds[e.Control] = e.Control.Bounds;
         }
 
-        protected override void OnSizeChanged(EventArgs e)
+        /// <summary>Form auto-scaling scales the controls; the remembered layout scales with them.</summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
         {
-            base.OnSizeChanged(e);
-            if (m_initLevel == 0)
+            base.ScaleControl(factor, specified);
+            foreach (Control c in new List<Control>(m_designBounds.Keys))
+            {
+                Rectangle r = m_designBounds[c];
+                m_designBounds[c] = Rectangle.Round(new RectangleF(r.X * factor.Width, r.Y * factor.Height, r.Width * factor.Width, r.Height * factor.Height));
+            }
+            m_designSize = Size.Round(new SizeF(m_designSize.Width * factor.Width, m_designSize.Height * factor.Height));
+            m_arrangedFor = Size.Empty;
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            if (m_initLevel == 0 && Size != m_arrangedFor)
+            {
+                m_arrangedFor = Size;
                 ArrangeControls();
-            Invalidate();
+                Invalidate();
+            }
         }
 
         private static bool CanGrowVertically(Control c)
