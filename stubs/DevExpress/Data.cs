@@ -26,7 +26,7 @@ namespace DevExpress.Data
 namespace DevExpress.Data.Filtering
 {
     // Imported by the parts; no type of it is used.
-    internal static class NamespaceMarker
+    internal static partial class NamespaceMarker
     {
     }
 }
@@ -34,7 +34,7 @@ namespace DevExpress.Data.Filtering
 namespace DevExpress.DataProcessing.InMemoryDataProcessor
 {
     // Imported by the parts; no type of it is used.
-    internal static class NamespaceMarker
+    internal static partial class NamespaceMarker
     {
     }
 }

@@ -346,7 +346,7 @@ namespace DevExpress.Utils.Svg
     }
 
     /// <summary>Makes an SvgImage from resource text or bytes.</summary>
-    public class SvgImageConverter : TypeConverter
+    public partial class SvgImageConverter : TypeConverter
     {
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {

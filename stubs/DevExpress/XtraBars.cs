@@ -350,7 +350,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>The drop-down list of a look-up bar editor: the rows of DataSource shown by DisplayMember.</summary>
-    internal class BarLookUpBox : ComboBox
+    internal partial class BarLookUpBox : ComboBox
     {
         private readonly RepositoryItemLookUpEditBase m_properties;
 
@@ -728,7 +728,7 @@ namespace DevExpress.XtraBars
 namespace DevExpress.XtraBars.Tabbed
 {
     // Imported by the parts; no type of it is used.
-    internal static class NamespaceMarker
+    internal static partial class NamespaceMarker
     {
     }
 }
@@ -736,7 +736,7 @@ namespace DevExpress.XtraBars.Tabbed
 namespace DevExpress.XtraBars.Helpers
 {
     // Imported by the parts; no type of it is used.
-    internal static class NamespaceMarker
+    internal static partial class NamespaceMarker
     {
     }
 }

@@ -22,7 +22,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>An editor whose value is read and set as EditValue (used by XtraInputBox).</summary>
-    internal interface IEditValueHolder
+    internal partial interface IEditValueHolder
     {
         object EditValue { get; set; }
     }
