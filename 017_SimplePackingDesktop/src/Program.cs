@@ -51,9 +51,12 @@ namespace SimplePackingDesktop
             Application.SetCompatibleTextRenderingDefault(false);
 
             using Mutex mutex = new Mutex(true, SpdMutexId);
+            // Under Mono a named mutex is local to its process, so a locked file in SPDDir marks
+            // the running instance there as well.
+            using FileStream instanceLock = LockInstance();
             // If another process already holds the named mutex, the zero wait fails, so a second
             // launch shows the message and exits.
-            if (!mutex.WaitOne(TimeSpan.Zero, true))
+            if (!mutex.WaitOne(TimeSpan.Zero, true) || instanceLock == null)
             {
                 DevExpress.XtraEditors.XtraMessageBox.Show(
                     "Уже запущен другой экземпляр SimplePacking Desktop", "Ошибка",
@@ -120,6 +123,25 @@ namespace SimplePackingDesktop
             Application.Run(new FluentMainForm(services));
 
             host.StopAsync();
+        }
+
+        /// <summary>
+        /// Null when another running instance holds the lock.
+        /// </summary>
+        private static FileStream LockInstance()
+        {
+            Directory.CreateDirectory(Utils.SPDDir);
+            var stream = new FileStream(Path.Combine(Utils.SPDDir, SpdMutexId + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try
+            {
+                stream.Lock(0, 1);
+                return stream;
+            }
+            catch (IOException)
+            {
+                stream.Dispose();
+                return null;
+            }
         }
     }
 }
