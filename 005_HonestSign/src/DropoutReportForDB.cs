@@ -1,3 +1,4 @@
+using HonestSign.Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

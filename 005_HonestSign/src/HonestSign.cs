@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -22,6 +23,16 @@ namespace HonestSign
         private const string m_serverSandbox = "https://markirovka.sandbox.crptech.ru"; //SANDBOX
         private const string m_serverProductSuz = "https://suzgrid.crpt.ru"; //SUZ PROD
         private const string m_serverSandboxSuz = "https://suz.sandbox.crptech.ru"; //TEST
+
+        /// <summary>
+        /// Адреса сервиса. По умолчанию константы выше; заменяются ключами appSettings
+        /// HonestSign.ServerProduct, HonestSign.ServerSandbox, HonestSign.ServerProductSuz и
+        /// HonestSign.ServerSandboxSuz или присвоением (например, стенд на этой машине).
+        /// </summary>
+        public static string ServerProduct { get; set; } = ConfigurationManager.AppSettings["HonestSign.ServerProduct"] ?? m_serverProduct;
+        public static string ServerSandbox { get; set; } = ConfigurationManager.AppSettings["HonestSign.ServerSandbox"] ?? m_serverSandbox;
+        public static string ServerProductSuz { get; set; } = ConfigurationManager.AppSettings["HonestSign.ServerProductSuz"] ?? m_serverProductSuz;
+        public static string ServerSandboxSuz { get; set; } = ConfigurationManager.AppSettings["HonestSign.ServerSandboxSuz"] ?? m_serverSandboxSuz;
 
         public Settings Settings { get; private set; }
         public UtilisationReportForDBCollection UtilisationReportForDBCollection { get; set; }
@@ -89,13 +100,13 @@ namespace HonestSign
         {
             if (Settings.IsSandbox)
             {
-                m_server = m_serverSandbox;
-                m_serverSuz = m_serverSandboxSuz;
+                m_server = ServerSandbox;
+                m_serverSuz = ServerSandboxSuz;
             }
             else
             {
-                m_server = m_serverProduct;
-                m_serverSuz = m_serverProductSuz;
+                m_server = ServerProduct;
+                m_serverSuz = ServerProductSuz;
             }
         }
 

@@ -1,4 +1,3 @@
-using HonestSign.GIS;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

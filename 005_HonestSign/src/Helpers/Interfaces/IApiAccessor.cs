@@ -5,31 +5,6 @@ using System.Threading.Tasks;
 
 namespace HonestSign.Helpers.Interfaces
 {
-    public enum ApiRequestMethod
-    {
-        GET, POST, PUT, DELETE
-    }
-    public interface IApiRequest
-    {
-        IDictionary<string,string> Headers { get; }
-        IDictionary<string, string> QueryParameters { get; }
-        string Path { get; }
-        ApiRequestMethod Method { get; }
-        /// <summary>
-        /// Content is typed as object, so any value can be set as the body.
-        /// </summary>
-        Object Content { get; }
-
-        /// <summary>
-        /// Each setter returns an IApiRequest, so calls can be chained after MakeRequest.
-        /// </summary>
-        IApiRequest SetMethod(ApiRequestMethod method);
-        IApiRequest SetParameter(string key, string value);
-        IApiRequest SetHeader(string key, string value);
-        IApiRequest SetPath(string path);
-        IApiRequest SetContent(Object content);
-    }
-
     public interface IApiResponse
     {
         JToken ResponceObject { get; }
