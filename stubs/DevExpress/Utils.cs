@@ -54,7 +54,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>The Windows Forms alignment that matches HAlignment/VAlignment.</summary>
-        public ContentAlignment ToContentAlignment()
+        internal ContentAlignment ToContentAlignment()
         {
             int col = m_hAlignment == HorzAlignment.Center ? 1 : m_hAlignment == HorzAlignment.Far ? 2 : 0;
             int row = m_vAlignment == VertAlignment.Center ? 1 : m_vAlignment == VertAlignment.Bottom ? 2 : 0;
@@ -125,7 +125,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>The font to draw with: the set font with FontStyleDelta added, or null when none is set.</summary>
-        public Font GetFont()
+        internal Font GetFont()
         {
             if (m_font == null && m_fontStyleDelta == FontStyle.Regular)
                 return null;
@@ -134,7 +134,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>Applies the used values to a Windows Forms control.</summary>
-        public void ApplyTo(Control control)
+        internal void ApplyTo(Control control)
         {
             Font f = GetFont();
             if (f != null && Options.UseFont)
@@ -146,7 +146,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>Keeps the control in step with this appearance from now on.</summary>
-        public void Attach(Control control)
+        internal void Attach(Control control)
         {
             Changed += (s, e) => ApplyTo(control);
         }
@@ -324,15 +324,10 @@ namespace DevExpress.Utils.Svg
 
         public string SvgText { get; }
 
-        public static SvgImage FromStream(Stream stream)
+        internal static SvgImage FromStream(Stream stream)
         {
             using (var reader = new StreamReader(stream, Encoding.UTF8))
                 return new SvgImage(reader.ReadToEnd());
-        }
-
-        public static SvgImage FromFile(string path)
-        {
-            return new SvgImage(File.ReadAllText(path));
         }
 
         /// <summary>Draws the image at the given size (the document's own size when empty).</summary>

@@ -69,7 +69,6 @@ namespace DevExpress.XtraBars.Navigation
     {
         private string m_text = string.Empty;
         private bool m_expanded;
-        private bool m_visible = true;
 
         public AccordionControlElement()
         {
@@ -93,8 +92,6 @@ namespace DevExpress.XtraBars.Navigation
 
         public ElementStyle Style { get; set; }
 
-        public object Tag { get; set; }
-
         public string Text
         {
             get { return m_text; }
@@ -105,12 +102,6 @@ namespace DevExpress.XtraBars.Navigation
         {
             get { return m_expanded; }
             set { m_expanded = value; OnChanged(); }
-        }
-
-        public bool Visible
-        {
-            get { return m_visible; }
-            set { m_visible = value; OnChanged(); }
         }
 
         internal void OnClick()
@@ -193,23 +184,10 @@ namespace DevExpress.XtraBars.Navigation
 
         public AccordionControlViewType ViewType { get; set; }
 
-        public AccordionControlElement SelectedElement
-        {
-            get { return m_selected; }
-            set { m_selected = value; RequestRebuild(); }
-        }
-
         public void CollapseAll()
         {
             foreach (AccordionControlElement element in AllElements(Elements))
                 element.Expanded = false;
-            RequestRebuild();
-        }
-
-        public void ExpandAll()
-        {
-            foreach (AccordionControlElement element in AllElements(Elements))
-                element.Expanded = true;
             RequestRebuild();
         }
 
@@ -302,8 +280,6 @@ namespace DevExpress.XtraBars.Navigation
             bool minimized = OptionsMinimizing.State == AccordionControlState.Minimized;
             foreach (AccordionControlElement element in elements)
             {
-                if (!element.Visible)
-                    continue;
                 var button = MakeButton(minimized ? string.Empty : element.Text, element, level);
                 AccordionControlElement el = element;
                 button.Click += (s, e) => ElementClicked(el);
@@ -399,8 +375,6 @@ namespace DevExpress.XtraBars.Navigation
             Pages = new NavigationPageCollection();
         }
 
-        public event EventHandler SelectedPageChanged;
-
         public NavigationPageCollection Pages { get; }
 
         public DefaultBoolean AllowTransitionAnimation { get; set; }
@@ -426,14 +400,7 @@ namespace DevExpress.XtraBars.Navigation
                 m_selectedPage = value;
                 foreach (INavigationPage page in Pages)
                     ((Control)page).Visible = page == value;
-                SelectedPageChanged?.Invoke(this, EventArgs.Empty);
             }
-        }
-
-        public int SelectedPageIndex
-        {
-            get { return m_selectedPage == null ? -1 : Pages.IndexOf(m_selectedPage); }
-            set { SelectedPage = Pages[value]; }
         }
 
         public void BeginInit()

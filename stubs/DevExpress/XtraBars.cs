@@ -77,8 +77,6 @@ namespace DevExpress.XtraBars
 
         public BorderStyles Border { get; set; }
 
-        public object Tag { get; set; }
-
         public string Caption
         {
             get { return m_caption; }
@@ -95,11 +93,6 @@ namespace DevExpress.XtraBars
         {
             get { return m_visibility; }
             set { m_visibility = value; Update(); }
-        }
-
-        public void PerformClick()
-        {
-            OnClick(null);
         }
 
         /// <summary>Shows the item again in every place (after its data changed).</summary>
@@ -406,7 +399,7 @@ namespace DevExpress.XtraBars
 
         public BarItem Item { get; }
 
-        public bool BeginGroup { get; set; }
+        internal bool BeginGroup { get; }
 
         internal int Width { get; }
 
@@ -703,7 +696,7 @@ namespace DevExpress.XtraBars
             return items.ToArray();
         }
 
-        public void ShowPopup(Point screenPoint)
+        internal void ShowPopup(Point screenPoint)
         {
             var args = new CancelEventArgs();
             BeforePopup?.Invoke(this, args);

@@ -55,7 +55,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>The image to show: Image, else the SVG image drawn at SvgImageSize.</summary>
-        public Image GetImage()
+        internal Image GetImage()
         {
             if (m_image != null)
                 return m_image;
@@ -652,12 +652,6 @@ namespace DevExpress.XtraEditors
 
         public SplitGroupPanel Panel2 { get; }
 
-        public bool Horizontal
-        {
-            get { return m_split.Orientation == Orientation.Vertical; }
-            set { m_split.Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
-        }
-
         public int SplitterPosition
         {
             get { return m_split.SplitterDistance; }
@@ -672,7 +666,7 @@ namespace DevExpress.XtraEditors
 
         private void ApplySplitterPosition()
         {
-            int size = Horizontal ? m_split.Width : m_split.Height;
+            int size = m_split.Orientation == Orientation.Vertical ? m_split.Width : m_split.Height;
             if (m_splitterPosition > 0 && m_splitterPosition < size - m_split.SplitterWidth)
                 m_split.SplitterDistance = m_splitterPosition;
         }
@@ -744,7 +738,6 @@ namespace DevExpress.XtraEditors
     public partial class XtraInputBoxArgs
     {
         public string Prompt { get; set; }
-        public string Caption { get; set; }
         public object DefaultResponse { get; set; }
 
         /// <summary>The editor shown in the box (one of the XtraEditors editors); a TextEdit when none is set.</summary>
@@ -763,7 +756,6 @@ namespace DevExpress.XtraEditors
 
             using (var form = new XtraForm())
             {
-                form.Text = args.Caption ?? string.Empty;
                 form.FormBorderStyle = FormBorderStyle.FixedDialog;
                 form.StartPosition = FormStartPosition.CenterParent;
                 form.MinimizeBox = false;
@@ -800,23 +792,13 @@ namespace DevExpress.XtraEditors
 
         public string Filter { get; set; } = string.Empty;
         public string FileName { get; set; } = string.Empty;
-        public string[] FileNames { get; private set; } = new string[0];
-        public string Title { get; set; } = string.Empty;
-        public string InitialDirectory { get; set; } = string.Empty;
-        public bool Multiselect { get; set; }
 
         public DialogResult ShowDialog()
         {
-            return ShowDialog(null);
-        }
-
-        public DialogResult ShowDialog(IWin32Window owner)
-        {
-            using (var dlg = new OpenFileDialog { Filter = Filter, FileName = FileName, Title = Title, InitialDirectory = InitialDirectory, Multiselect = Multiselect })
+            using (var dlg = new OpenFileDialog { Filter = Filter, FileName = FileName })
             {
-                DialogResult result = dlg.ShowDialog(owner);
+                DialogResult result = dlg.ShowDialog();
                 FileName = dlg.FileName;
-                FileNames = dlg.FileNames;
                 return result;
             }
         }
@@ -839,14 +821,9 @@ namespace DevExpress.XtraEditors
 
         public DialogResult ShowDialog()
         {
-            return ShowDialog(null);
-        }
-
-        public DialogResult ShowDialog(IWin32Window owner)
-        {
             using (var dlg = new FolderBrowserDialog { SelectedPath = SelectedPath, Description = Title })
             {
-                DialogResult result = dlg.ShowDialog(owner);
+                DialogResult result = dlg.ShowDialog();
                 SelectedPath = dlg.SelectedPath;
                 return result;
             }
@@ -906,7 +883,7 @@ namespace DevExpress.XtraEditors.Controls
 
         public event EventHandler Click;
 
-        public void PerformClick()
+        internal void PerformClick()
         {
             Click?.Invoke(this, EventArgs.Empty);
         }

@@ -144,12 +144,9 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public enum FixedStyle { None, Left, Right }
-
     public partial class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
-        public bool ReadOnly { get; set; }
     }
 
     public partial class FormatInfo
@@ -171,8 +168,6 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-        public RepositoryItem ColumnEdit { get; set; }
 
         internal DataGridViewColumn CreateDataGridViewColumn()
         {
@@ -183,7 +178,7 @@ namespace DevExpress.XtraGrid.Columns
                 HeaderText = Caption ?? FieldName,
                 MinimumWidth = Math.Max(2, MinWidth),
                 FillWeight = Math.Max(1, Width),
-                ReadOnly = !OptionsColumn.AllowEdit || OptionsColumn.ReadOnly,
+                ReadOnly = !OptionsColumn.AllowEdit,
                 Tag = this,
             };
             if (!string.IsNullOrEmpty(DisplayFormat.FormatString))
@@ -342,10 +337,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public int RowHandle { get; internal set; } = -1;
         public GridColumn Column { get; internal set; }
-        public bool InRow
-        {
-            get { return RowHandle >= 0; }
-        }
     }
 }
 
@@ -638,7 +629,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!IsMain || CustomRowCellEdit == null || e.RowIndex < 0 || e.ColumnIndex < 0)
                 return;
             var column = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
-            var args = new CustomRowCellEditEventArgs(e.RowIndex, column, column?.ColumnEdit);
+            var args = new CustomRowCellEditEventArgs(e.RowIndex, column, null);
             CustomRowCellEdit(this, args);
             Image image = (args.RepositoryItem as RepositoryItemTextEdit)?.ContextImageOptions.GetImage();
             if (image == null)

@@ -17,7 +17,7 @@ namespace DevExpress.XtraReports.UI
     /// </summary>
     public partial class XtraReport : Component
     {
-        public string Name { get; set; }
+        internal string Name { get; set; }
 
         public object DataSource { get; set; }
 

@@ -25,7 +25,7 @@ namespace DevExpress.Spreadsheet
 
         internal object Value { get; }
 
-        public bool IsEmpty
+        internal bool IsEmpty
         {
             get { return Value == null || Value is DBNull || (Value is string s && s.Length == 0); }
         }

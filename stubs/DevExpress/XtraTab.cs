@@ -69,17 +69,6 @@ namespace DevExpress.XtraTab
             m_owner.PageAdded();
         }
 
-        public void AddRange(XtraTabPage[] pages)
-        {
-            foreach (XtraTabPage page in pages)
-                Add(page);
-        }
-
-        public void Remove(XtraTabPage page)
-        {
-            m_owner.BaseTabPages.Remove(page);
-        }
-
         public IEnumerator<XtraTabPage> GetEnumerator()
         {
             foreach (TabPage page in m_owner.BaseTabPages)
@@ -114,12 +103,9 @@ namespace DevExpress.XtraTab
                 if (!args.Cancel)
                     m_announced = page;
             };
-            SelectedIndexChanged += (s, e) => SelectedPageChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public event TabPageChangingEventHandler SelectedPageChanging;
-
-        public event EventHandler SelectedPageChanged;
 
         public new XtraTabPageCollection TabPages { get; }
 
@@ -132,12 +118,6 @@ namespace DevExpress.XtraTab
         {
             get { return SelectedTab as XtraTabPage; }
             set { SelectedTab = value; }
-        }
-
-        public int SelectedTabPageIndex
-        {
-            get { return SelectedIndex; }
-            set { SelectedIndex = value; }
         }
 
         internal void PageAdded()
