@@ -1,4 +1,4 @@
-using Common.Labels.Utils;
+using static Common.Labels.Utils;
 using System;
 using System.Drawing;
 using System.IO;

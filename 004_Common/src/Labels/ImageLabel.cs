@@ -83,7 +83,7 @@ namespace Common.Labels
         {
             get
             {
-                return Utils.Utils.ImageFromByteArray(this.Image);
+                return Utils.ImageFromByteArray(this.Image);
             }
             set
             {
@@ -91,9 +91,9 @@ namespace Common.Labels
                 // image, and the using blocks dispose both copies.
                 using (var bmp = new Bitmap(value))
                 {
-                    using (var rBmp = Utils.Utils.ConvertImageToBitPerPixelFormat(bmp))
+                    using (var rBmp = Utils.ConvertImageToBitPerPixelFormat(bmp))
                     {
-                        var imgBytes = Utils.Utils.ImageToByteArray(rBmp, ImageFormat.Bmp);
+                        var imgBytes = Utils.ImageToByteArray(rBmp, ImageFormat.Bmp);
 
                         // This compares array references, not contents. Freshly built bytes are a
                         // new array, so this check does not stop identical pictures from raising
@@ -104,11 +104,11 @@ namespace Common.Labels
 
                         // The old image is decoded before Image is overwritten, so the change
                         // event can carry both the old and the new picture.
-                        var oldImage = Utils.Utils.ImageFromByteArray(this.Image);
+                        var oldImage = Utils.ImageFromByteArray(this.Image);
                         this.Image = imgBytes;
 
                         OnPropertyChanged("ImageImageLabel");
-                        OnPropertyChangedEx("ImageImageLabel", oldImage, Utils.Utils.ImageFromByteArray(this.Image));
+                        OnPropertyChangedEx("ImageImageLabel", oldImage, Utils.ImageFromByteArray(this.Image));
                     }
                 }
             }
@@ -134,7 +134,7 @@ namespace Common.Labels
                     using (var gr = Graphics.FromImage(rBmp))
                     {
                         gr.Clear(Color.White);
-                        this.Image = Utils.Utils.ImageToByteArray(rBmp, ImageFormat.Bmp);
+                        this.Image = Utils.ImageToByteArray(rBmp, ImageFormat.Bmp);
                     }
 
 
@@ -145,13 +145,13 @@ namespace Common.Labels
             // With no dpi, the bytes are left at whatever resolution they came in.
             if (this.Image != null && this.Image.Length > 0 && dpi != null)
             {
-                using (var bitmap = Utils.Utils.ImageFromByteArray(this.Image))
+                using (var bitmap = Utils.ImageFromByteArray(this.Image))
                 using (var rBmp = new Bitmap(bitmap))
                 {
                     // Only the resolution metadata is changed; the pixel size stays the same. The
                     // bitmap is re-encoded as BMP so the new dpi is stored in the bytes.
                     rBmp.SetResolution(dpi.Value, dpi.Value);
-                    this.Image = Utils.Utils.ImageToByteArray(rBmp, ImageFormat.Bmp);
+                    this.Image = Utils.ImageToByteArray(rBmp, ImageFormat.Bmp);
                 }
             }
         }

@@ -40,7 +40,7 @@ info.AddValue("BorderWidth", BorderWidth);
 string shapeId = (string)info.GetString("Id");
 // An Id that is no longer among the known descriptions comes back as null, so the shape is not
 // set.
-ShapeShapeLabel = Utils.Utils.ShapeDescriptions().FirstOrDefault(x => x.Id == shapeId);
+ShapeShapeLabel = Utils.ShapeDescriptions().FirstOrDefault(x => x.Id == shapeId);
                 // Border colour is not saved; it is always black after a restore. BorderWidth is
                 // saved, but it is not read back here.
                 this.Appearance.BorderColor = System.Drawing.Color.Black;

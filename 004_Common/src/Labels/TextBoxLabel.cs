@@ -66,7 +66,7 @@ info.AddValue("Font", this.Font);
                 Alignment = (DevExpress.XtraPrinting.TextAlignment)info.GetValue("Alignment", Alignment.GetType());
 string shapeId = (string)info.GetString("Id");
 // An Id missing from the known shape descriptions restores as a null shape.
-ShapeTextBoxLabel = Utils.Utils.ShapeDescriptions().FirstOrDefault(x => x.Id == shapeId);
+ShapeTextBoxLabel = Utils.ShapeDescriptions().FirstOrDefault(x => x.Id == shapeId);
                 this.Appearance.BorderColor = System.Drawing.Color.Black;
 
                 // This must come after the shape is set, and it overrides any border size set

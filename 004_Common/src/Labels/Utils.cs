@@ -12,7 +12,7 @@ using ZintNet;
 
 namespace Common.Labels
 {
-    public class Utils
+    public static class Utils
     {
         /// <summary>
         /// Layout matches a 40-byte BITMAPINFOHEADER followed by a 256-entry colour table. Pack = 1
@@ -76,62 +76,24 @@ namespace Common.Labels
         {
             int width = sourceBitmap.Width;
             int height = sourceBitmap.Height;
-            Bitmap destinationBitmap;
-
-            // GetHbitmap creates a new GDI bitmap that must be deleted by the caller, which
-            // happens further below. It is selected into the source DC.
-            IntPtr hdc = sourceBitmap.GetHbitmap();
-            Bitmapinfo bmi = new Bitmapinfo
+            // Each pixel takes the nearer of the two palette colours, black (0) or white (1), as the
+            // copy into a 1-bit bitmap does; this is done with managed code, since GDI calls are not
+            // available everywhere.
+            Bitmap destinationBitmap = new Bitmap(width, height, PixelFormat.Format1bppIndexed);
+            BitmapData data = destinationBitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format1bppIndexed);
+            byte[] row = new byte[data.Stride];
+            for (int y = 0; y < height; y++)
             {
-                biSize = 40,
-                biWidth = width,
-                biHeight = height,
-                biPlanes = 1,
-                biBitCount = 1,
-                biCompression = BiRgb,
-                biSizeImage = (uint)(((width + 7) & 0xFFFFFFF8) * height / 8),
-                biXPelsPerMeter = 1000000,
-                biYPelsPerMeter = 1000000
-            };
-
-            // Two palette entries: index 0 is black and index 1 is white, so each bit selects one
-            // of them.
-            bmi.biClrUsed = 2;
-            bmi.biClrImportant = 2;
-            bmi.cols = new uint[256];
-
-            bmi.cols[0] = Makergb(0, 0, 0);
-            bmi.cols[1] = Makergb(255, 255, 255);
-
-            IntPtr bits0;
-            // Null hdc is allowed because DIB_RGB_COLORS takes colours from bmi rather than from a
-            // device palette. bits0 points at pixel memory owned by hbm and is not used
-            // afterwards.
-            IntPtr hbm = CreateDIBSection(IntPtr.Zero, ref bmi, DibRgbColors, out bits0, IntPtr.Zero, 0);
-
-            // The screen DC only serves as a template for the two memory DCs and is released after
-            // the copy.
-            IntPtr sdc = GetDC(IntPtr.Zero);           
-
-            IntPtr hSrcdc = CreateCompatibleDC(sdc);
-            SelectObject(hSrcdc, hdc);
-
-            IntPtr hDestdc = CreateCompatibleDC(sdc);
-            SelectObject(hDestdc, hbm);
-
-            // Copying into the 1-bit DIB makes GDI map each source pixel to one of the two palette
-            // colours.
-            BitBlt(hDestdc, 0, 0, width, height, hSrcdc, 0, 0, Srccopy);
-
-            // The returned Bitmap is a GDI+ copy, so hbm can be deleted right after.
-            destinationBitmap = Bitmap.FromHbitmap(hbm);
-
-            // Memory DCs are deleted before the bitmaps that were selected into them are deleted.
-            DeleteDC(hSrcdc);
-            DeleteDC(hDestdc);
-            ReleaseDC(IntPtr.Zero, sdc);
-            DeleteObject(hdc);
-            DeleteObject(hbm);
+                Array.Clear(row, 0, row.Length);
+                for (int x = 0; x < width; x++)
+                {
+                    Color c = sourceBitmap.GetPixel(x, y);
+                    if (c.R + c.G + c.B > 382)
+                        row[x >> 3] |= (byte)(0x80 >> (x & 7));
+                }
+                Marshal.Copy(row, 0, data.Scan0 + y * data.Stride, row.Length);
+            }
+            destinationBitmap.UnlockBits(data);
 
             return destinationBitmap;
         }
@@ -180,7 +142,7 @@ namespace Common.Labels
                 return Image.FromStream(ms);
         }
 
-        public static byte[] ImageToByteArray(Image image, System.Drawing.Imaging.ImageFormat imageFormat)
+        public static byte[] ImageToByteArray(this Image image, System.Drawing.Imaging.ImageFormat imageFormat)
         {
             using (var ms = new MemoryStream())
             {

@@ -94,7 +94,7 @@ namespace Common.Labels.BarcodeLabels
 		[Browsable(true)]
 		[DisplayName("Композитная часть")]
 		[Description("Композитная часть")]
-		[Editor(typeof(FormulaEditor.FormulaUIEditor), typeof(UITypeEditorFormula))]
+		[Editor(typeof(Common.Formula.FormulaEditor.FormulaUIEditor), typeof(UITypeEditorFormula))]
 		public String CompositeMessageFormula
 		{
 			get { return m_compositeMessageFormula; }

@@ -169,7 +169,7 @@ namespace Common.Labels.BarcodeLabels
         [Browsable(true)]
         [DisplayName(@"Число сегментов")]
         [Description("Число сегментов")]
-        [TypeConverter(typeof(Utils.Label2024EnumConverter))]
+        [TypeConverter(typeof(Common.Utils.Label2024EnumConverter))]
         public ExpandedStackedSegements ExpandedStackedSegements
         {
             get { return m_expandedStackedSegements; }
@@ -197,7 +197,7 @@ namespace Common.Labels.BarcodeLabels
         public override void Draw(int? dpi)
         {
             var zintLib = new ZintNetLib();
-            zintLib.ElementXDimension = Utils.Utils.GetContraDelta().Width;
+            zintLib.ElementXDimension = Utils.GetContraDelta().Width;
             zintLib.Multiplier = Multiplier;
             zintLib.TextVisible = ShowText;
             zintLib.Font = TextFont;
@@ -222,11 +222,11 @@ namespace Common.Labels.BarcodeLabels
             if (!string.IsNullOrWhiteSpace(CompositeMessage))
             {
                 zintLib.CompositeMode = CompositeMode;
-                zintLib.CompositeMessage = Utils.Utils.ConvertBarcodeDataToGS1(CompositeMessage);
+                zintLib.CompositeMessage = Utils.ConvertBarcodeDataToGS1(CompositeMessage);
             }
 
             // The value is converted to GS1 form before encoding.
-            value = Utils.Utils.ConvertBarcodeDataToGS1(Value);
+            value = Utils.ConvertBarcodeDataToGS1(Value);
 
 
             try
@@ -248,7 +248,7 @@ namespace Common.Labels.BarcodeLabels
 
             // Bitmap size comes from the encoded symbol, so CreateBarcode has to run before this
             // line.
-            var size = Utils.Utils.GetSize(zintLib, dpi);
+            var size = Utils.GetSize(zintLib, dpi);
             var image = new Bitmap(size.Width, size.Height);
 
             if(dpi != null)

@@ -164,7 +164,7 @@ namespace Common.Labels.BarcodeLabels
         public override void Draw(int? dpi)
         {
             var zintLib = new ZintNetLib();
-            zintLib.ElementXDimension = Utils.Utils.GetContraDelta().Width;
+            zintLib.ElementXDimension = Utils.GetContraDelta().Width;
             zintLib.Multiplier = Multiplier;
             zintLib.TextVisible = ShowText;
             zintLib.Font = TextFont;
@@ -185,7 +185,7 @@ namespace Common.Labels.BarcodeLabels
             if (!string.IsNullOrWhiteSpace(CompositeMessage))
             {
                 zintLib.CompositeMode = CompositeMode;
-                zintLib.CompositeMessage = Utils.Utils.ConvertBarcodeDataToGS1(CompositeMessage);
+                zintLib.CompositeMessage = Utils.ConvertBarcodeDataToGS1(CompositeMessage);
             }
 
             value = Value;
@@ -201,7 +201,7 @@ namespace Common.Labels.BarcodeLabels
 
 
             // Bitmap size depends on the encoded symbol, so this must come after CreateBarcode.
-            var size = Utils.Utils.GetSize(zintLib, dpi);
+            var size = Utils.GetSize(zintLib, dpi);
             var image = new Bitmap(size.Width, size.Height);
 
             if(dpi != null)

@@ -164,7 +164,7 @@ namespace Common.Labels.BarcodeLabels
         public override void Draw(int? dpi)
         {
             var zintLib = new ZintNetLib();
-            zintLib.ElementXDimension = Utils.Utils.GetContraDelta().Width;
+            zintLib.ElementXDimension = Utils.GetContraDelta().Width;
             zintLib.Multiplier = Multiplier;
             zintLib.TextVisible = ShowText;
             zintLib.Font = TextFont;
@@ -186,7 +186,7 @@ namespace Common.Labels.BarcodeLabels
             if (!string.IsNullOrWhiteSpace(CompositeMessage))
             {
                 zintLib.CompositeMode = CompositeMode;
-                zintLib.CompositeMessage = Utils.Utils.ConvertBarcodeDataToGS1(CompositeMessage);
+                zintLib.CompositeMessage = Utils.ConvertBarcodeDataToGS1(CompositeMessage);
             }
 
             value = Value;
@@ -196,7 +196,7 @@ namespace Common.Labels.BarcodeLabels
 
 
             // The size is taken from the encoded symbol, so this step must follow CreateBarcode.
-            var size = Utils.Utils.GetSize(zintLib, dpi);
+            var size = Utils.GetSize(zintLib, dpi);
             var image = new Bitmap(size.Width, size.Height);
 
             if (dpi != null)

@@ -112,7 +112,7 @@ namespace Common.Labels.BarcodeLabels
         [Browsable(true)]
         [DisplayName("Колонок данных")]
         [Description("Число колонок данных")]
-        [TypeConverter(typeof(Utils.Label2024EnumConverter))]
+        [TypeConverter(typeof(Common.Utils.Label2024EnumConverter))]
         public DotCodeColumns DotCodeColumn
         {
             // The value is passed to the library as its integer. Automatic is 0, and cN is N
@@ -154,7 +154,7 @@ namespace Common.Labels.BarcodeLabels
         /// Each member has a Description with its column count so the property grid lists plain
         /// numbers. Automatic has none.
         /// </summary>
-        [TypeConverter(typeof(Utils.Label2024EnumConverter))]
+        [TypeConverter(typeof(Common.Utils.Label2024EnumConverter))]
         public enum DotCodeColumns
         {
             /// <summary>Automatic number of columns</summary>

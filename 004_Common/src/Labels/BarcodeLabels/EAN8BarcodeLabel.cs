@@ -4,10 +4,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.Serialization;
 using System.Text;
-using Common.CustomTypes;
 using Common.Formula;
 using Common.Formula.FormulaEditor;
-using Common.Labels.SimpleLabels;
 using Common.Utils;
 using DevExpress.Diagram.Core;
 using NCalc;
@@ -214,7 +212,7 @@ namespace Common.Labels.BarcodeLabels
             if (!string.IsNullOrWhiteSpace(CompositeMessage))
             {
                 bc.CompositeMode = CompositeMode;
-                bc.CompositeMessage = Common.Utils.Utils.ConvertBarcodeDataToGS1(CompositeMessage);
+                bc.CompositeMessage = Utils.ConvertBarcodeDataToGS1(CompositeMessage);
             }
             bc.CreateBarcode(Symbology, resultData);
 

@@ -1,0 +1,13 @@
+using System;
+
+namespace Common.Utils
+{
+    /// <summary>
+    /// Tells about a changed property together with its value before and after the change, so the change can be
+    /// undone.
+    /// </summary>
+    public interface INotifyPropertyChangedEx
+    {
+        event EventHandler<PropertyChangedEx> PropertyChangedEx;
+    }
+}
