@@ -483,7 +483,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             Columns.Clear();
             if (Grid?.DataSource == null)
                 return;
-            PropertyDescriptorCollection props = ListBindingHelper.GetListItemProperties(Grid.DataSource, Grid.DataMember, null);
+            // Mono implements only the overloads without list accessors
+            PropertyDescriptorCollection props = string.IsNullOrEmpty(Grid.DataMember)
+                ? ListBindingHelper.GetListItemProperties(Grid.DataSource, null)
+                : ListBindingHelper.GetListItemProperties(Grid.DataSource, Grid.DataMember, null);
             foreach (PropertyDescriptor prop in props)
             {
                 if (typeof(IList).IsAssignableFrom(prop.PropertyType) && prop.PropertyType != typeof(byte[]))
