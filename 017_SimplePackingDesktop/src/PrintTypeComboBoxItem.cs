@@ -13,12 +13,12 @@ namespace SimplePackingDesktop
         {
             switch (Value)
             {
-                case WeightProcessorTypes.Trivial: return "Простой";
-                case WeightProcessorTypes.MinWeightLimit: return "Больше или равно заданному значению";
-                case WeightProcessorTypes.MinWeightLimitOrZeroPass: return "Проход через 0";
+                case WeightProcessorTypes.BizerbaLike: return "Простой";
+                case WeightProcessorTypes.LessThanMinimum: return "Больше или равно заданному значению";
+                case WeightProcessorTypes.ThroughZeroWeight: return "Проход через 0";
             }
 
-            // Any value not listed above shows the same text as MinWeightLimitOrZeroPass.
+            // Any value not listed above shows the same text as ThroughZeroWeight.
             return "Проход через 0";
         }
     }

@@ -11,6 +11,7 @@ using Bs.ComScanner;
 using Melvania.ScaleLib.Scale;
 using Common;
 using Common.Formula;
+using Common.Utils;
 using DevExpress.XtraEditors.Controls;
 using Microsoft.Extensions.Logging;
 using Microsoft.Win32;

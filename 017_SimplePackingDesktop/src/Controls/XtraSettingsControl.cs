@@ -139,7 +139,7 @@ namespace SimplePackingDesktop.Controls
             return checkBox;
         }
 
-        private static string SelectedPrinterId(ComboBox comboBox) => (comboBox.SelectedItem as Printer)?.Id;
+        private static string SelectedPrinterId(ComboBox comboBox) => (comboBox.SelectedItem as SimplePacking.Model.OperatorWorkplace.Services.Printer.Printer)?.Id;
 
         /// <summary>
         /// Shows the saved options again: printers found now, serial ports, USB devices and the project file.

@@ -7,6 +7,9 @@ using Newtonsoft.Json;
 using System.IO;
 using System.Security.Cryptography;
 using Common;
+using Common.Utils;
+using Microsoft.Extensions.DependencyInjection;
+using SimplePacking.Model.OperatorWorkplace.Services.Signing;
 
 namespace SimplePackingDesktop.Data
 {
@@ -212,10 +215,10 @@ namespace SimplePackingDesktop.Data
                 if (!verifyRes)
                     return false;
 
-                string uuid = SimplePackingDesktop.Utils.GetUid();
-                // Devices must contain this exact code, derived from the machine uid; the
+                // Devices must contain this exact code, the device code of this machine; the
                 // comparison is case-sensitive.
-                string code = Crypto.RequestCode(uuid);
+                string code = ServiceLocator.ServiceProvider.GetRequiredService<IDeviceCodeProvider>()
+                    .GetDevideCodeAsync(System.Threading.CancellationToken.None).GetAwaiter().GetResult();
 
                 return sr.Devices.Contains(code);
             }
