@@ -3,8 +3,6 @@ using System.Drawing;
 using Common;
 using Common.Label;
 using Common.Labels.BarcodeLabels;
-using Common.Printer.Printing;
-using Common.Template;
 
 using DevExpress.Diagram.Core;
 using DevExpress.XtraDiagram;
@@ -71,8 +69,8 @@ namespace SimplePackingDesktop
         /// </summary>
         public async Task<string> PrintAsync(LabelTemplate2024 labelTemplate, int copies)
         {
-            m_currentPrinter = labelTemplate.Name.EndsWith("_container") ? m_palletPrinter
-                : labelTemplate.Name.EndsWith("_box") ? m_boxPrinter
+            m_currentPrinter = labelTemplate.IsPalletTemplate ? m_palletPrinter
+                : labelTemplate.IsBoxTemplate ? m_boxPrinter
                 : m_portionPrinter;
             if (m_currentPrinter == null)
                 throw new PrintException(State.NoPrinter, $"Не выбран принтер для этикетки {labelTemplate.Name}");
