@@ -1,6 +1,6 @@
 using System;
 
-namespace Common.Utils
+namespace Common
 {
     /// <summary>
     /// Tells about a changed property together with its value before and after the change, so the change can be

@@ -561,6 +561,12 @@ namespace Common
             }
         }
 
+        /// <summary>
+        /// The marking log is used when its table holds at least one entry.
+        /// </summary>
+        [XmlIgnore]
+        public bool UseMarkingLog => m_dataSet.Tables.Contains(LogsTableName) && m_dataSet.Tables[LogsTableName].Rows.Count > 0;
+
         public string Version => "2.8";
 
         [XmlIgnore]

@@ -1,6 +1,6 @@
 using System;
 
-namespace Common.Utils
+namespace Common
 {
     public class PropertyChangedEx : EventArgs
     {

@@ -416,6 +416,13 @@ namespace DevExpress.XtraDiagram
 
         public void SelectItem(DiagramItem item) => SelectItems(new[] { item });
 
+        public void SelectItem(DiagramItem item, ModifySelectionMode mode) => SelectItems(new[] { item }, mode);
+
+        public void SelectItems(IEnumerable<DiagramItem> items, ModifySelectionMode mode)
+        {
+            SelectItems(mode == ModifySelectionMode.AddToSelection ? m_selectedItems.Concat(items).ToList() : items);
+        }
+
         public void SelectItems(IEnumerable<DiagramItem> items)
         {
             m_selectedItems.Clear();

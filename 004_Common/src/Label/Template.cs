@@ -13,6 +13,7 @@ namespace Common.Label
     {
         private Guid m_id = Guid.NewGuid();
         private string m_name;
+        private string m_identifier = string.Empty;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -41,6 +42,23 @@ namespace Common.Label
                 }
                 m_name = value;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Name"));
+            }
+        }
+
+        /// <summary>
+        /// The code a scanned barcode (starting with "BR") picks this template by.
+        /// </summary>
+        public string Identifier
+        {
+            get { return m_identifier; }
+            set
+            {
+                if (m_identifier == value)
+                {
+                    return;
+                }
+                m_identifier = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Identifier"));
             }
         }
 

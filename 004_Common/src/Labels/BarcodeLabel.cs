@@ -222,7 +222,7 @@ namespace Common.Labels
         /// Encodes Value in Symbology with the common settings into Image, at dpi when one is given. Elements
         /// with settings of their own draw themselves.
         /// </summary>
-        public override void Draw(int? dpi)
+        public override void Draw(int? dpi = null)
         {
             var zint = new ZintNetLib();
             zint.ElementXDimension = Utils.GetContraDelta().Width;
