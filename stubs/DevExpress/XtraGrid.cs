@@ -472,9 +472,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (same && !grid.AutoGenerateColumns)
                 return;
             grid.AutoGenerateColumns = false;
+            // Mono binds the rows when the first column is added and raises DataBindingComplete (which applies
+            // the view again) on the way: the columns are added with the data source detached, then bound again.
+            object dataSource = grid.DataSource;
+            grid.DataSource = null;
             grid.Columns.Clear();
             foreach (GridColumn column in Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
                 grid.Columns.Add(column.CreateDataGridViewColumn());
+            grid.DataSource = dataSource;
         }
 
         /// <summary>Makes a visible column for each field of the data source.</summary>
