@@ -86,6 +86,15 @@ namespace DevExpress.XtraGrid
             }
         }
 
+        /// <summary>Mono's DataGridView clears its selection while it is disposed: no selection change for the views.</summary>
+        internal bool IsDisposingGrid { get; private set; }
+
+        protected override void Dispose(bool disposing)
+        {
+            IsDisposingGrid = true;
+            base.Dispose(disposing);
+        }
+
         /// <summary>Reads the data source again.</summary>
         public void RefreshDataSource()
         {
@@ -424,7 +433,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             GridControl grid = GridControl;
             grid.SelectionChanged += (s, e) =>
             {
-                if (IsMain)
+                if (IsMain && !GridControl.IsDisposingGrid)
                     SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Refresh, -1));
             };
             grid.CellPainting += Grid_CellPainting;

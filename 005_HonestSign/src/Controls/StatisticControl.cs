@@ -524,7 +524,7 @@ namespace HonestSign.Controls
         {
             // Pallets are listed newest first. PopulateColumns rebuilds the columns because the
             // row type differs between the two views.
-            bindingSource.DataSource = m_honestSign.AggregationDataCollector.Pallets.OrderByDescending(x => x.DateTime);
+            bindingSource.DataSource = m_honestSign.AggregationDataCollector.Pallets.OrderByDescending(x => x.DateTime).ToList();
             gridView.RefreshData();
             gridView.PopulateColumns();
         }
@@ -543,7 +543,7 @@ namespace HonestSign.Controls
                 }); 
             });
 
-            bindingSource.DataSource = m_portions.OrderByDescending(x => x.DateTime);
+            bindingSource.DataSource = m_portions.OrderByDescending(x => x.DateTime).ToList();
             gridView.RefreshData();
             gridView.PopulateColumns();
         }
