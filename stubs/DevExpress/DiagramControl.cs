@@ -65,7 +65,7 @@ namespace DevExpress.XtraDiagram
         public DiagramItem()
         {
             Appearance = new DiagramAppearanceObject();
-            Appearance.Changed += (s, e) => Invalidate();
+            Appearance.Changed += (s, e) => InvalidateDiagram();
         }
 
         [Browsable(false)]
@@ -77,31 +77,31 @@ namespace DevExpress.XtraDiagram
         public float X
         {
             get { return m_x; }
-            set { m_x = value; Invalidate(); }
+            set { m_x = value; InvalidateDiagram(); }
         }
 
         public float Y
         {
             get { return m_y; }
-            set { m_y = value; Invalidate(); }
+            set { m_y = value; InvalidateDiagram(); }
         }
 
         public float Width
         {
             get { return m_width; }
-            set { m_width = Math.Max(value, MinSize.Width); Invalidate(); }
+            set { m_width = Math.Max(value, MinSize.Width); InvalidateDiagram(); }
         }
 
         public float Height
         {
             get { return m_height; }
-            set { m_height = Math.Max(value, MinSize.Height); Invalidate(); }
+            set { m_height = Math.Max(value, MinSize.Height); InvalidateDiagram(); }
         }
 
         public float Angle
         {
             get { return m_angle; }
-            set { m_angle = value; Invalidate(); }
+            set { m_angle = value; InvalidateDiagram(); }
         }
 
         [Browsable(false)]
@@ -111,21 +111,21 @@ namespace DevExpress.XtraDiagram
         public PointF Position
         {
             get { return new PointF(X, Y); }
-            set { m_x = value.X; m_y = value.Y; Invalidate(); }
+            set { m_x = value.X; m_y = value.Y; InvalidateDiagram(); }
         }
 
         [Browsable(false)]
         public SizeF Size
         {
             get { return new SizeF(Width, Height); }
-            set { m_width = value.Width; m_height = value.Height; Invalidate(); }
+            set { m_width = value.Width; m_height = value.Height; InvalidateDiagram(); }
         }
 
         [Browsable(false)]
         public RectangleF Bounds => new RectangleF(X, Y, Width, Height);
 
         /// <summary>Asks the owning control to repaint.</summary>
-        protected void Invalidate() => Diagram?.Invalidate();
+        protected void InvalidateDiagram() => Diagram?.Invalidate();
 
         /// <summary>Draws the item at its position, size and angle.</summary>
         public void DrawTo(Graphics graphics)
@@ -165,13 +165,13 @@ namespace DevExpress.XtraDiagram
         public ShapeDescription Shape
         {
             get { return m_shape; }
-            set { m_shape = value; Invalidate(); }
+            set { m_shape = value; InvalidateDiagram(); }
         }
 
         public string Content
         {
             get { return m_content; }
-            set { m_content = value; Invalidate(); }
+            set { m_content = value; InvalidateDiagram(); }
         }
 
         protected override void DrawContent(Graphics graphics, RectangleF bounds)
@@ -208,7 +208,7 @@ namespace DevExpress.XtraDiagram
         public Image Image
         {
             get { return m_image; }
-            set { m_image = value; Invalidate(); }
+            set { m_image = value; InvalidateDiagram(); }
         }
 
         protected override void DrawContent(Graphics graphics, RectangleF bounds)

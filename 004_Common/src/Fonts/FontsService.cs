@@ -37,9 +37,8 @@ namespace Common.Fonts
 			m_knownFonts = new Dictionary<string, byte[]>();
 
 			var fonts = new List<string>();
-			// CodeBase is a file URI; stripping the scheme gives a local path to the assembly
-			// directory.
-			var directoryPath = Path.Combine(Path.GetDirectoryName(GetType().Assembly.GetName().CodeBase.Replace("file:///", string.Empty)), "Fonts");
+			// CodeBase is a file URI; its local path gives the assembly directory on any system.
+			var directoryPath = Path.Combine(Path.GetDirectoryName(new Uri(GetType().Assembly.GetName().CodeBase).LocalPath), "Fonts");
 			if (Directory.Exists(directoryPath))
 			{
 				Utils.Utils.AddFonts(directoryPath, fonts);

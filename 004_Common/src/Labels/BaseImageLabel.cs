@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
+using System.IO;
 using System.Runtime.Serialization;
 using Common.Labels.BarcodeLabels;
 using Common.Utils;
@@ -62,7 +64,13 @@ namespace Common.Labels
             set
             {
                 m_image = value;
-                base.Image = value == null || value.Length == 0 ? null : System.Drawing.Image.FromStream(new System.IO.MemoryStream(value));
+                Bitmap bitmap = value == null || value.Length == 0 ? null : new Bitmap(new MemoryStream(value));
+                // The resolution of a BMP is taken from its header, which not every decoder reads.
+                if (bitmap != null && value.Length >= 46 && value[0] == 'B' && value[1] == 'M' && BitConverter.ToInt32(value, 38) > 0)
+                {
+                    bitmap.SetResolution(BitConverter.ToInt32(value, 38) * 0.0254f, BitConverter.ToInt32(value, 42) * 0.0254f);
+                }
+                base.Image = bitmap;
             }
         }
 

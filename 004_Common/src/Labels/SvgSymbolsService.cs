@@ -21,8 +21,8 @@ namespace Common.Labels
             m_svgSymbolsDictionary = new Dictionary<string, string>();
             m_hashs = new List<string>();
 
-            // CodeBase is a URI; stripping its prefix gives a local path to the assembly's folder.
-            string searchpath = Path.Combine(Path.GetDirectoryName(this.GetType().Assembly.GetName().CodeBase.Replace("file:///", string.Empty)), "SvgSymbols");
+            // CodeBase is a URI; its local path gives the assembly's folder on any system.
+            string searchpath = Path.Combine(Path.GetDirectoryName(new Uri(this.GetType().Assembly.GetName().CodeBase).LocalPath), "SvgSymbols");
 
             List<string> list = new List<string>();
 

@@ -147,7 +147,15 @@ namespace Common.Labels
             using (var ms = new MemoryStream())
             {
                 image.Save(ms, imageFormat);
-                return ms.ToArray();
+                var bytes = ms.ToArray();
+                // The resolution goes into the BMP header (pixels per metre), which Mono's encoder
+                // always fills with 96 dpi.
+                if (imageFormat.Guid == ImageFormat.Bmp.Guid && bytes.Length >= 46)
+                {
+                    BitConverter.GetBytes((int)Math.Round(image.HorizontalResolution / 0.0254)).CopyTo(bytes, 38);
+                    BitConverter.GetBytes((int)Math.Round(image.VerticalResolution / 0.0254)).CopyTo(bytes, 42);
+                }
+                return bytes;
             }
         }
 
