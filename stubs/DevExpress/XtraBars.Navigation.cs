@@ -304,9 +304,6 @@ namespace DevExpress.XtraBars.Navigation
                 Padding = new Padding(8 + level * 24, 4, 4, 4),
                 ForeColor = Appearance.AccordionControl.BackColor.IsEmpty ? ForeColor : Color.White,
                 BackColor = element != null && element == m_selected ? ControlPaint.Light(BackColor) : BackColor,
-                AutoSize = true,
-                AutoSizeMode = AutoSizeMode.GrowOnly,
-                MinimumSize = new Size(0, 40),
             };
             button.FlatAppearance.BorderSize = 0;
             if (element != null)
@@ -315,6 +312,10 @@ namespace DevExpress.XtraBars.Navigation
                     button.Font = font;
                 button.Image = element.ImageOptions.GetImage();
             }
+            // Long captions wrap: the button is as high as its text needs beside the image.
+            int textWidth = Math.Max(1, ClientSize.Width - button.Padding.Horizontal - (button.Image?.Width ?? 0) - 8);
+            Size textSize = TextRenderer.MeasureText(text, button.Font, new Size(textWidth, 0), TextFormatFlags.WordBreak);
+            button.Height = Math.Max(40, Math.Max(textSize.Height, button.Image?.Height ?? 0) + button.Padding.Vertical + 8);
             return button;
         }
 
