@@ -2,6 +2,7 @@ using System.Drawing;
 
 using Common;
 using Common.Label;
+using Common.Labels;
 using Common.Labels.BarcodeLabels;
 
 using DevExpress.Diagram.Core;
@@ -74,6 +75,16 @@ namespace SimplePackingDesktop
                 : m_portionPrinter;
             if (m_currentPrinter == null)
                 throw new PrintException(State.NoPrinter, $"Не выбран принтер для этикетки {labelTemplate.Name}");
+
+            // The items show the current values: text formulas are evaluated again and pictures
+            // (barcodes) are drawn anew at the printer's resolution.
+            foreach (var item in labelTemplate.Items)
+            {
+                if (item is TextBoxLabel textBoxLabel)
+                    textBoxLabel.Invalidate();
+                else if (item is BaseImageLabel imageLabel)
+                    imageLabel.Draw(m_currentPrinter.DPI);
+            }
 
             if (!_cachedControls.ContainsKey(labelTemplate))
                 CacheLabelTemplate(labelTemplate);
