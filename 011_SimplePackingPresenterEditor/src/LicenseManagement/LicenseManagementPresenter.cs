@@ -44,7 +44,7 @@ namespace SimplePacking.Presenter.Editor.LicenseManagement
         /// </summary>
         private async void OnRenameDevice(object sender, RenameDeviceEventArgs e)
         {
-            FluentResults.Result<LicenseInfo> renameRes;
+            FluentResults.Result renameRes;
 
             // The Await scope supplies the cancellation token and is disposed before the view is
             // updated with the result.

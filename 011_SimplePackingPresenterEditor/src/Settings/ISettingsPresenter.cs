@@ -1,0 +1,9 @@
+namespace SimplePacking.Presenter.Editor.Settings
+{
+    /// <summary>
+    /// Настройки программы
+    /// </summary>
+    public interface ISettingsPresenter : IPresenter
+    {
+    }
+}
