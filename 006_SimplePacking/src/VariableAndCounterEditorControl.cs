@@ -20,7 +20,7 @@ namespace SimplePacking {
         public bool AllowMinMaxVariables { get; set; }
 
         private IList m_collection;
-        private readonly List<PropertyBinding> m_bindings = new List<PropertyBinding>();
+        private readonly List<TwoWayPropertyBinding> m_bindings = new List<TwoWayPropertyBinding>();
 
         /// <summary>
         /// Selects which item type m_collection holds. It decides the casts, handlers and adapters
@@ -109,7 +109,7 @@ namespace SimplePacking {
             item.Tag = new DynamicVariableAdapter(dynamicVariable);
             // The binding keeps the item's Text in step with Name. Bindings are cleared when
             // another collection is attached.
-            m_bindings.Add(PropertyBinding.Bind(dynamicVariable, "Name", item, "Text"));
+            m_bindings.Add(TwoWayPropertyBinding.Bind(dynamicVariable, "Name", item, "Text"));
             listView.Items.Add(item);
 
             dynamicVariable.PropertyChanged += Object_OnPropertyChanged;
@@ -185,13 +185,13 @@ namespace SimplePacking {
                 imageIndex = 0;
                 adapter = new StringVariableAdapter((StringVariable)var);
             }
-            else if (var is NumericVariable) {
-                imageIndex = 1;
-                adapter = new NumericVariableAdapter((NumericVariable)var);
-            }
             else if (var is CalculatedNumericVariable) {
                 imageIndex = 1;
                 adapter = new CalculatedNumericVariableAdapter((CalculatedNumericVariable)var);
+            }
+            else if (var is NumericVariable) {
+                imageIndex = 1;
+                adapter = new NumericVariableAdapter((NumericVariable)var);
             }
             else {
                 // Only these three concrete types have an icon and adapter. Any other Variable
@@ -201,7 +201,7 @@ namespace SimplePacking {
 
             var item = new ListViewItem(var.Name, imageIndex);
             item.Tag = adapter;
-            m_bindings.Add(PropertyBinding.Bind(var, "Name", item, "Text"));
+            m_bindings.Add(TwoWayPropertyBinding.Bind(var, "Name", item, "Text"));
             listView.Items.Add(item);
 
             var.PropertyChanged += Object_OnPropertyChanged;
@@ -216,7 +216,7 @@ namespace SimplePacking {
         private void AddCounterIntoList(Counter counter) {
             var item = new ListViewItem(counter.Name, 1);
             item.Tag = new CounterAdapter(counter);
-            m_bindings.Add(PropertyBinding.Bind(counter, "Name", item, "Text"));
+            m_bindings.Add(TwoWayPropertyBinding.Bind(counter, "Name", item, "Text"));
             listView.Items.Add(item);
 
             counter.PropertyChanged += Object_OnPropertyChanged;

@@ -10,7 +10,7 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using DevExpress.Spreadsheet;
 using DevExpress.XtraEditors;
-using SimplePacking.Common;
+using Common;
 using SimplePacking.Exceptions;
 using SimplePacking.ExternalDataExchange.Import.Xml;
 using CellRange = DevExpress.Spreadsheet.CellRange;

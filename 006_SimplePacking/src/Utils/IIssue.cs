@@ -3,6 +3,13 @@ using System.ComponentModel;
 namespace SimplePacking.Utils
 {
     /// <summary>
+    /// One problem ProjectValidator finds in a project; the dialog groups issues by their class.
+    /// </summary>
+    public interface IIssue
+    {
+    }
+
+    /// <summary>
     /// A required field left empty; the DisplayName values become the column captions.
     /// </summary>
     public class MissedFieldValueIssue : IIssue

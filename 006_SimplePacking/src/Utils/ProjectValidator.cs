@@ -1,6 +1,7 @@
 using System;
 using Common;
 using Common.Label;
+using Common.Labels;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -105,15 +106,18 @@ namespace SimplePacking.Utils
 		{
 			foreach (var label in project.Templates.SelectMany(x => x.LabelTemplate2024s))
 			{
-				foreach (var item in label.Items.OfType<DynamicLabelItem>())
+				// The items of a 2024 label are diagram items; text, barcode and image items hold a formula.
+				foreach (var item in label.Items)
 				{
+					var formula = (item as TextBoxLabel)?.Formula ?? (item as BarcodeLabel)?.Formula ?? (item as ImageLabel)?.Formula;
+					var expression = string.IsNullOrEmpty(formula) ? null : new Expression(formula);
 					// Items without an expression are skipped rather than reported.
-					if (item.Expression?.HasErrors() ?? false)
+					if (expression?.HasErrors() ?? false)
 						yield return new BadFormulaIssue
 						{
-							Error = item.Expression.Error,
+							Error = expression.Error,
 							ObjectType = "Шаблон этикетки/" + label.FriendlyName,
-							ObjectName = string.Format("{0} (X={1}, Y={2})", item.Name, item.X, item.Y)
+							ObjectName = string.Format("{0} (X={1}, Y={2})", item.GetType().Name, item.X, item.Y)
 						};
 				}
 			}
@@ -123,11 +127,11 @@ namespace SimplePacking.Utils
 		{
 			foreach (var label in project.Templates.SelectMany(x => x.LabelTemplate2024s))
 			{
-				foreach (var item in label.Items.OfType<ImageLabelItem>())
+				foreach (var item in label.Items.OfType<ImageLabel>())
 				{
-					// Only empty image data is checked; the content of a non-empty string is not
+					// Only empty image data is checked; the content of non-empty data is not
 					// validated.
-					if (string.IsNullOrEmpty(item.ImageBase64))
+					if (item.Image == null || item.Image.Length == 0)
 						yield return new ImageLabelItemIsEmptyIssue
 						{
 							LabelTemplateName = label.FriendlyName,
