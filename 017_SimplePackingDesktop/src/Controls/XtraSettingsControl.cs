@@ -71,7 +71,7 @@ namespace SimplePackingDesktop.Controls
             programPage.Controls.Add(m_page);
             Controls.Add(m_tabControl);
 
-            m_projectFile = new TextBox { ReadOnly = true, Size = new Size(460, 26) };
+            m_projectFile = new TextBox { ReadOnly = true, Size = new Size(400, 26) };
             var loadProject = new SimpleButton { Text = "Загрузить проект...", Size = new Size(200, 30) };
             loadProject.Click += LoadProject_Click;
             AddRow("Проект", m_projectFile, loadProject);
@@ -103,8 +103,8 @@ namespace SimplePackingDesktop.Controls
 
         private void AddRow(string caption, params Control[] controls)
         {
-            m_page.Controls.Add(new Label { Text = caption, Location = new Point(15, m_y + 4), Size = new Size(330, 24) });
-            int x = 350;
+            m_page.Controls.Add(new Label { Text = caption, Location = new Point(15, m_y + 4), Size = new Size(240, 24) });
+            int x = 260;
             foreach (var control in controls)
             {
                 control.Location = new Point(x, m_y);
@@ -116,7 +116,7 @@ namespace SimplePackingDesktop.Controls
 
         private ComboBox AddComboBox(string caption, EventHandler changed)
         {
-            var comboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Size = new Size(460, 26) };
+            var comboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Size = new Size(400, 26) };
             comboBox.SelectedIndexChanged += (s, e) =>
             {
                 if (!m_loading)
