@@ -37,6 +37,11 @@ namespace SimplePacking.History
             m_historyViewForm = new HistoryViewForm();
         }
 
+        /// <summary>
+        /// The window that lists the entries; the main window shows it.
+        /// </summary>
+        public HistoryViewForm HistoryViewForm => m_historyViewForm;
+
         public int CurrentPos
         {
             get { return m_currentPos; }
