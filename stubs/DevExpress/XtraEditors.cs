@@ -499,6 +499,7 @@ namespace DevExpress.XtraEditors
             get { return string.IsNullOrEmpty(ValueMember) ? SelectedItem : SelectedValue; }
             set
             {
+                m_pendingEditValue = value;
                 if (value == null)
                     SelectedIndex = -1;
                 else if (string.IsNullOrEmpty(ValueMember))

@@ -54,7 +54,7 @@ namespace SimplePacking.View.Editor.Impl.LicenseManagement
         public void SetExpiresAt(DateTime expiresAt, bool highlight)
         {
             labelControl_ExpiresAt.Text = $"Лицензия действует до: {expiresAt:d}";
-            labelControl_ExpiresAt.Appearance.ForeColor = highlight ? Color.Red : Color.Empty;
+            labelControl_ExpiresAt.Appearance.ForeColor = highlight ? Color.Red : SystemColors.ControlText;
         }
 
         public void SetDevicesLimit(int limit, bool highlight)
@@ -104,6 +104,7 @@ namespace SimplePacking.View.Editor.Impl.LicenseManagement
             // 
             // labelControl_DevicesLimit
             // 
+            labelControl_DevicesLimit.Appearance.Options.UseFont = true;
             labelControl_DevicesLimit.Location = new Point(12, 36);
             labelControl_DevicesLimit.Name = "labelControl_DevicesLimit";
             // 
