@@ -216,7 +216,7 @@ namespace SimplePacking.Tests
         }
 
         [Fact]
-        public async Task MissingOmsIdOrConnectionIdStopsBeforeAnyCall()
+        public async Task MissingConnectionIdOrOmsIdGivesTheSettingsMessageAndNoToken()
         {
             m_honestSign.Settings.ConnIdentifier = "";
             var noConnection = await Assert.ThrowsAnyAsync<Exception>(() => m_honestSign.GetAllOrderForMCAsync());
