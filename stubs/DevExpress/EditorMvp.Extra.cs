@@ -1,5 +1,7 @@
 // Stand-in for DevExpress over Windows Forms: what the editor's settings and licence screens need beyond the other files.
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
@@ -18,6 +20,21 @@ namespace DevExpress.XtraEditors
             base.OnBindingContextChanged(e);
             if (BindingContext != null && DataSource != null && m_pendingEditValue != s_noEditValue)
                 EditValue = m_pendingEditValue;
+        }
+    }
+
+    public partial class SimpleButton
+    {
+        /// <summary>
+        /// Mono draws a button's caption only where the button is at least 9 pixels higher than its font: the
+        /// designers' 22-pixel buttons get their caption drawn here.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Type.GetType("Mono.Runtime") != null && Image == null && ClientSize.Height < Font.Height + 9)
+                TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.NoClipping);
         }
     }
 }
