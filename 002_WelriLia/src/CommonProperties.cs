@@ -79,7 +79,9 @@ namespace WelriLia
                     .GetProperties(typeof(CommonProperties))[sizePart].Attributes[typeof(BrowsableAttribute)];
             // Get the browsable field of this object
             FieldInfo descriptionValue = attributes.GetType()
-                    .GetField("browsable", BindingFlags.Instance | BindingFlags.NonPublic);
+                    .GetField("browsable", BindingFlags.Instance | BindingFlags.NonPublic)
+                    // Mono keeps the value in the backing field of its auto-property.
+                    ?? attributes.GetType().GetField("<Browsable>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
             // Set value
             descriptionValue.SetValue(attributes, value);
         }

@@ -303,6 +303,13 @@ namespace WelriLia
 			barEditItem_Templates.EditValue = null;
 
 			m_project = project;
+			// A new CommonProperties is created on every attach, including with a null project,
+			// and its change event is subscribed fresh. It is made before a
+			// template is chosen below, since loading the template sets its label size.
+			m_commonProperties = new CommonProperties(this, this.m_project);
+
+            this.propertyGridControl1.SelectedObject = m_commonProperties;
+			m_commonProperties.PropertyChangedEx += M_commonProperties_PropertyChangedEx;
 			projectObserver1.AttachProject( m_project );
 			if( m_project != null )
 			{
@@ -320,12 +327,6 @@ namespace WelriLia
 					repositoryItemComboBox_Subtemplates.Items.AddRange(m_project.Templates.First().LabelTemplate2024s);
 				}
 			}
-			// A new CommonProperties is created on every attach, including with a null project,
-			// and its change event is subscribed fresh.
-			m_commonProperties = new CommonProperties(this, this.m_project);
-
-            this.propertyGridControl1.SelectedObject = m_commonProperties;
-			m_commonProperties.PropertyChangedEx += M_commonProperties_PropertyChangedEx;
 		}
 
 		private void M_commonProperties_PropertyChangedEx(object sender, PropertyChangedEx e)

@@ -300,9 +300,9 @@ namespace SimplePacking
 			var project = new Project();
 			try
 			{
-				if (project.Load(fileName, m_fontsService))
-					return project;
-				XtraMessageBox.Show(this, $"Не удалось открыть проект {fileName}", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				// Load tells whether it installed fonts of the project; a file it can't read throws.
+				project.Load(fileName, m_fontsService);
+				return project;
 			}
 			catch (Exception ex)
 			{

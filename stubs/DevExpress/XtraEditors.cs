@@ -59,7 +59,7 @@ namespace DevExpress.XtraEditors
         {
             if (m_image != null)
                 return m_image;
-            if (m_svgImage != null)
+            if (m_svgImage != null && !m_svgImage.IsPlaceholder)
                 return m_svgImage.Render(m_svgImageSize.IsEmpty ? new Size(16, 16) : m_svgImageSize);
             return null;
         }

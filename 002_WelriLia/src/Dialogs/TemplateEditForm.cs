@@ -33,25 +33,20 @@ namespace WelriLia
 			MinimizeBox = false;
 			MaximizeBox = false;
 
-			var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 4, Padding = new Padding(8) };
-			table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-			table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-			table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-			table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-			table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-			table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
-			textBox_Name = new TextBox { Dock = DockStyle.Fill, Text = template.Name ?? string.Empty };
-			textBox_Identifier = new TextBox { Dock = DockStyle.Fill, Text = template.Identifier ?? string.Empty };
-			checkedListBox_ProductTypes = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
-			table.Controls.Add(new Label { Text = "Наименование", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 0);
-			table.Controls.Add(textBox_Name, 1, 0);
-			table.Controls.Add(new Label { Text = "Идентификатор", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 1);
-			table.Controls.Add(textBox_Identifier, 1, 1);
-			var typesLabel = new Label { Text = "Типы номенклатуры", AutoSize = true };
-			table.Controls.Add(typesLabel, 0, 2);
-			table.SetColumnSpan(typesLabel, 2);
-			table.Controls.Add(checkedListBox_ProductTypes, 0, 3);
-			table.SetColumnSpan(checkedListBox_ProductTypes, 2);
+			textBox_Name = new TextBox { Dock = DockStyle.Top, Text = template.Name ?? string.Empty };
+			textBox_Identifier = new TextBox { Dock = DockStyle.Top, Text = template.Identifier ?? string.Empty };
+			checkedListBox_ProductTypes = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
+			var fields = new Panel { Dock = DockStyle.Fill, Padding = new Padding(8) };
+			// Docked from the last added, so the top field comes last.
+			fields.Controls.AddRange(new Control[]
+			{
+				checkedListBox_ProductTypes,
+				new Label { Text = "Типы номенклатуры", Dock = DockStyle.Top, Height = 24, TextAlign = ContentAlignment.BottomLeft },
+				textBox_Identifier,
+				new Label { Text = "Идентификатор", Dock = DockStyle.Top, Height = 24, TextAlign = ContentAlignment.BottomLeft },
+				textBox_Name,
+				new Label { Text = "Наименование", Dock = DockStyle.Top, Height = 20 },
+			});
 
 			var okButton = new Button { Text = "OK", Width = 90 };
 			var cancelButton = new Button { Text = "Отмена", Width = 90, DialogResult = DialogResult.Cancel };
@@ -59,7 +54,7 @@ namespace WelriLia
 			buttons.Controls.Add(cancelButton);
 			buttons.Controls.Add(okButton);
 			okButton.Click += OkButton_Click;
-			Controls.Add(table);
+			Controls.Add(fields);
 			Controls.Add(buttons);
 			AcceptButton = okButton;
 			CancelButton = cancelButton;

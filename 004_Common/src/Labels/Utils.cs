@@ -152,8 +152,10 @@ namespace Common.Labels
                 // always fills with 96 dpi.
                 if (imageFormat.Guid == ImageFormat.Bmp.Guid && bytes.Length >= 46)
                 {
-                    BitConverter.GetBytes((int)Math.Round(image.HorizontalResolution / 0.0254)).CopyTo(bytes, 38);
-                    BitConverter.GetBytes((int)Math.Round(image.VerticalResolution / 0.0254)).CopyTo(bytes, 42);
+                    // A new bitmap has no resolution under Mono (the screen's under Windows).
+                    var resolution = image.HorizontalResolution > 0 ? new SizeF(image.HorizontalResolution, image.VerticalResolution) : new SizeF(GetDelta().Width * 25.4f, GetDelta().Height * 25.4f);
+                    BitConverter.GetBytes((int)Math.Round(resolution.Width / 0.0254)).CopyTo(bytes, 38);
+                    BitConverter.GetBytes((int)Math.Round(resolution.Height / 0.0254)).CopyTo(bytes, 42);
                 }
                 return bytes;
             }
