@@ -187,3 +187,328 @@ namespace SimplePacking.Tests
         }
     }
 }
+
+namespace SimplePacking.Tests
+{
+    using System.IO.Ports;
+    using FluentResults;
+    using Microsoft.Extensions.DependencyInjection;
+    using SimplePacking.Model.Common;
+    using SimplePacking.Model.Common.Services.ApplicationData;
+    using SimplePacking.Model.Common.Services.Settings;
+    using SimplePacking.Model.OperatorWorkplace.Services;
+    using SimplePacking.Model.OperatorWorkplace.Services.Scales;
+    using SimplePacking.Model.OperatorWorkplace.Services.Signing;
+    using SimplePacking.Model.OperatorWorkplace.Services.WeightProcessor;
+    using SimplePacking.Presenter.OperatorWorkplace;
+    using SimplePacking.Presenter.OperatorWorkplace.Settings;
+    using SimplePacking.View.Base;
+    using SimplePacking.View.Base.ErrorHandling;
+    using SimplePacking.View.OperatorWorkplace.Settings;
+
+    /// <summary>The operator program's scale services, joined as Program.Main joins them, settings in a temp folder.</summary>
+    public sealed class ScaleWorkplaceTests : IDisposable
+    {
+        sealed class AppData : IApplicationData
+        {
+            public string ApplicationDirectory => ConfigDirectory;
+            public string ConfigDirectory { get; } = Path.Combine(Path.GetTempPath(), "sp-scales-" + Guid.NewGuid().ToString("N"));
+            public string LogFilePath => Path.Combine(ConfigDirectory, "log.txt");
+            public Version Version => new Version(1, 0);
+            public string LicenseRtf => string.Empty;
+            public string CopyRight => string.Empty;
+            public string Name => "SimplePacking";
+        }
+
+        sealed class AutoDetectView : IScalesAutoDetectView
+        {
+            readonly ManualResetEventSlim _closed = new ManualResetEventSlim();
+            public event EventHandler OnCancelClicked;
+            public bool CancelOnFirstCheck;
+            public readonly List<MessageInfo> Messages = new List<MessageInfo>();
+            public readonly List<ErrorInfo> Errors = new List<ErrorInfo>();
+            public readonly ConcurrentQueue<string> Checked = new ConcurrentQueue<string>();
+
+            /// <summary>Modal like the dialog: runs the UI thread's queue until closed; the operator may cancel once a scale is checked.</summary>
+            public void Show()
+            {
+                var end = DateTime.UtcNow.AddSeconds(90);
+                while (!_closed.IsSet && DateTime.UtcNow < end)
+                {
+                    ((UiThreadContext)SynchronizationContext.Current).RunPending(5);
+                    if (CancelOnFirstCheck && !Checked.IsEmpty)
+                    {
+                        CancelOnFirstCheck = false;
+                        OnCancelClicked?.Invoke(this, EventArgs.Empty);
+                    }
+                }
+                Assert.True(_closed.IsSet);
+            }
+
+            public void Close() => _closed.Set();
+            public IAwait Await() => throw new NotSupportedException();
+            public void ShowError(ErrorInfo errorInfo) => Errors.Add(errorInfo);
+            public void ShowMessage(MessageInfo messageInfo) => Messages.Add(messageInfo);
+            public void SetCheckingScales(string checkingScales) => Checked.Enqueue(checkingScales);
+            public void SetCheckingSerialPort(string checkingSerialPort) { }
+            public void SetCheckingOverEth(bool checkinOverTcp) { }
+            public void SetProgress(int progress) { }
+            public void Dispose() { }
+        }
+
+        /// <summary>The program's UI thread reduced to its queue: what is posted to it runs while a dialog is shown.</summary>
+        sealed class UiThreadContext : SynchronizationContext
+        {
+            readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
+            public override void Post(SendOrPostCallback d, object state) => _queue.Add(() => d(state));
+            public void RunPending(int waitMs) { if (_queue.TryTake(out var action, waitMs)) action(); }
+        }
+
+        /// <summary>Runs a presenter on its own UI thread, as the operator program does.</summary>
+        static void RunOnUiThread(Func<Task> run)
+        {
+            System.Runtime.ExceptionServices.ExceptionDispatchInfo error = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    SynchronizationContext.SetSynchronizationContext(new UiThreadContext());
+                    run().GetAwaiter().GetResult();
+                }
+                catch (Exception e) { error = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e); }
+            });
+            thread.Start();
+            thread.Join();
+            error?.Throw();
+        }
+
+        sealed class SettingsView : IScalesSettingsView
+        {
+            readonly ManualResetEventSlim _closed = new ManualResetEventSlim();
+            public event EventHandler<EventArgs> ApplySettings;
+            public Action<SettingsView> User;
+            public IDictionary<string, string> Scales;
+            public bool UseScales { get; set; }
+            public string ScaleId { get; set; }
+            public bool ConnectionOverTcp { get; set; }
+            public string SerialPort { get; set; }
+            public string TcpAddress { get; set; }
+            public int TcpPort { get; set; }
+            public bool UseWeightProcessor { get; set; }
+            public decimal MinWeight { get; set; }
+            public decimal Tolerance { get; set; }
+            public void SetAvailableScales(IDictionary<string, string> scales) => Scales = scales;
+            public void SetAvailableSerialPorts(string[] serialPorts) { }
+            public void Show() { User(this); ApplySettings?.Invoke(this, EventArgs.Empty); Assert.True(_closed.Wait(TimeSpan.FromSeconds(10))); }
+            public void Close() => _closed.Set();
+            public IAwait Await() => throw new NotSupportedException();
+            public void ShowError(ErrorInfo errorInfo) { }
+            public void ShowMessage(MessageInfo messageInfo) { }
+            public void Dispose() { }
+        }
+
+        sealed class FakeScale : IScale
+        {
+            public Guid Id { get; set; }
+            public string GetFriendlyName() => "fake";
+            public WeightInfo GetWeightInfo() => null;
+            public void SetStream(Stream stream) { }
+        }
+
+        sealed class FakeControl : IScaleControl
+        {
+            public event EventHandler<WeightChangedEventArgs> WeightChanged;
+            public IScale Scale { get; set; }
+            public WeightInfo Weight => null;
+            public void Start() { }
+            public void Dispose() { }
+        }
+
+        static readonly string TensoId = Melvania.ScaleLib.ScalePlugins.Tenso_M.Scale.Guid.ToString();
+
+        readonly AppData _appData = new AppData();
+        readonly ServiceProvider _sp;
+        readonly AutoDetectView _autoDetectView = new AutoDetectView();
+        readonly SettingsView _settingsView = new SettingsView();
+
+        public ScaleWorkplaceTests()
+        {
+            _sp = new ServiceCollection()
+                .AddLogging()
+                .AddCommonModel()
+                .AddWorkplaceModel()
+                .AddSingleton<IApplicationData>(_appData)
+                .AddPresenter()
+                .AddSingleton<IScalesAutoDetectView>(_autoDetectView)
+                .AddSingleton<IScalesSettingsView>(_settingsView)
+                .BuildServiceProvider();
+        }
+
+        public void Dispose()
+        {
+            _sp.Dispose();
+            if (Directory.Exists(_appData.ConfigDirectory))
+                Directory.Delete(_appData.ConfigDirectory, true);
+        }
+
+        ISettingsService Settings => _sp.GetRequiredService<ISettingsService>();
+
+        async Task<T> Get<T>() => (await Settings.GetSettingsAsync<T>()).Value;
+
+        [Fact]
+        public async Task Factory_OpensTheScaleChosenInSettings()
+        {
+            using var server = new TensoMScaleServer { Weight = 3.25m };
+            await Settings.PutSettingsAsync(new ScalesSettings { UseScales = true, ScaleId = TensoId, ConnectionType = ScalesConnectionType.Tcp, TcpAddress = "127.0.0.1", TcpPort = server.Port });
+            var weights = new BlockingCollection<WeightInfo>();
+            using (var control = await _sp.GetRequiredService<IScalesFactory>().CreateScalesUsingSettingsAsync(default))
+            {
+                control.WeightChanged += (s, e) => { if (e.WeightInfo != null) weights.Add(e.WeightInfo); };
+                control.Start();
+                Assert.True(weights.TryTake(out var w, 10000));
+                Assert.Equal(3.25m, w.Weight);
+            }
+
+            // Over a serial port the same settings choose the plugin and the port; no device here, so no weight.
+            var vishay = Melvania.ScaleLib.ScalePlugins.VISHAY_VT200_220.Scale.Guid.ToString();
+            await Settings.PutSettingsAsync(new ScalesSettings { UseScales = true, ScaleId = vishay, ConnectionType = ScalesConnectionType.SerialPort, SerialPort = "/dev/no-such-port" });
+            using (var control = await _sp.GetRequiredService<IScalesFactory>().CreateScalesUsingSettingsAsync(default))
+            {
+                control.Start();
+                Assert.Equal(vishay, control.Scale.Id.ToString());
+            }
+        }
+
+        static WeightInfo W(decimal weight, bool stable = true, ulong revision = 0) =>
+            new WeightInfo(weight, stable ? StableState.Stable : StableState.Unstable) { Revision = revision };
+
+        public static IEnumerable<object[]> ProcessorCases()
+        {
+            var tenso = Melvania.ScaleLib.ScalePlugins.Tenso_M.Scale.Guid;
+            // Bizerba-like: each new stable weight at or above the minimum, changes below the tolerance ignored.
+            yield return new object[] { WeightProcessorTypes.BizerbaLike, tenso, "BizerbaLikeWeightProcessor",
+                new[] { W(0), W(1m, false), W(1m), W(1.003m), W(1m), W(0.05m), W(2m) }, new[] { 1m, 2m } };
+            // Less than minimum: armed by a weight below the minimum, prints the next stable weight at or above it.
+            yield return new object[] { WeightProcessorTypes.LessThanMinimum, tenso, "LessThanMinimumWeightProcessor",
+                new[] { W(1m), W(0m), W(0.5m, false), W(0.5m), W(0.6m), W(0m), W(0.7m) }, new[] { 0.5m, 0.7m } };
+            // Through zero: armed only by a stable weight at or below the minimum.
+            yield return new object[] { WeightProcessorTypes.ThroughZeroWeight, tenso, "ThroughZeroWeightProcessor",
+                new[] { W(1m), W(0.05m, false), W(1m), W(0m), W(1.2m), W(1.3m) }, new[] { 1.2m } };
+            // Revision based (chosen for MassaK whatever the settings say): a new revision prints, the first one does not.
+            yield return new object[] { WeightProcessorTypes.BizerbaLike, Melvania.ScaleLib.ScalePlugins.MassaK_PTB.Scale.Guid, "RevisionBasedWeightProcessor",
+                new[] { W(1m, false, 1), W(1m, false, 1), W(2m, false, 2), null, W(2m, false, 2), W(3m, false, 3) }, new[] { 2m, 3m } };
+        }
+
+        [Theory]
+        [MemberData(nameof(ProcessorCases))]
+        public async Task WeightProcessor_PrintsOnTheSequencesItsRulesCallFor(WeightProcessorTypes type, Guid scaleId, string expectedProcessor, WeightInfo[] weights, decimal[] printed)
+        {
+            await Settings.PutSettingsAsync(new WeightProcessorSettings { UseWeightProcessor = true, WeightProcessorType = type, MinWeight = 0.1m, Tolerance = 0.005m });
+            var processor = await _sp.GetRequiredService<IWeightProcessorFactory>().CreateWeightProcessorAsync(new FakeControl { Scale = new FakeScale { Id = scaleId } }, default);
+            var prints = new List<decimal>();
+            processor.Print += (s, e) => prints.Add(e.Weight.Weight);
+
+            foreach (var w in weights)
+                processor.AddWeigth(w);
+
+            Assert.Equal(expectedProcessor, processor.GetType().Name);
+            Assert.Equal(printed, prints);
+        }
+
+        [Fact]
+        public async Task AutoDetect_FindsTheScaleOverTcpAndSavesIt()
+        {
+            using var server = new TensoMScaleServer { Weight = 1.5m };
+            await Settings.PutSettingsAsync(new ScalesSettings { ConnectionType = ScalesConnectionType.Tcp, TcpAddress = "127.0.0.1", TcpPort = server.Port });
+
+            RunOnUiThread(() => _sp.GetRequiredService<IScalesAutoDetectPresenter>().RunAsync());
+
+            Assert.Empty(_autoDetectView.Errors);
+            Assert.Equal("Обнаружены весы Тензо-М.", Assert.Single(_autoDetectView.Messages).Message);
+            Assert.Equal(TensoId, (await Get<ScalesSettings>()).ScaleId);
+        }
+
+        [Fact]
+        public async Task AutoDetect_ReportsNoScaleWhenNothingAnswers()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            await Settings.PutSettingsAsync(new ScalesSettings { ScaleId = "kept", ConnectionType = ScalesConnectionType.Tcp, TcpAddress = "127.0.0.1", TcpPort = port });
+
+            RunOnUiThread(() => _sp.GetRequiredService<IScalesAutoDetectPresenter>().RunAsync());
+
+            var message = Assert.Single(_autoDetectView.Messages);
+            Assert.Equal(MessageType.Failure, message.MessageType);
+            Assert.Equal("Ошибка подключения весов.", message.Message);
+            Assert.Equal("kept", (await Get<ScalesSettings>()).ScaleId);
+        }
+
+        [Fact]
+        public async Task AutoDetect_CancelStopsTheSearch()
+        {
+            using var server = new TensoMScaleServer { Weight = 1.5m };
+            await Settings.PutSettingsAsync(new ScalesSettings { ConnectionType = ScalesConnectionType.Tcp, TcpAddress = "127.0.0.1", TcpPort = server.Port });
+            _autoDetectView.CancelOnFirstCheck = true;
+            var started = DateTime.UtcNow;
+
+            RunOnUiThread(() => _sp.GetRequiredService<IScalesAutoDetectPresenter>().RunAsync());
+
+            Assert.True(DateTime.UtcNow - started < TimeSpan.FromSeconds(8));
+            Assert.Single(_autoDetectView.Checked);
+            Assert.Empty(_autoDetectView.Messages);
+            Assert.Empty(_autoDetectView.Errors);
+            Assert.Null((await Get<ScalesSettings>()).ScaleId);
+        }
+
+        [Fact]
+        public async Task SettingsPresenter_ShowsStoredSettingsAndSavesChanges()
+        {
+            var vishay = Melvania.ScaleLib.ScalePlugins.VISHAY_VT200_220.Scale.Guid.ToString();
+            await Settings.PutSettingsAsync(new ScalesSettings { UseScales = true, ScaleId = vishay, ConnectionType = ScalesConnectionType.SerialPort, SerialPort = "COM3" });
+            await Settings.PutSettingsAsync(new WeightProcessorSettings { UseWeightProcessor = true, WeightProcessorType = WeightProcessorTypes.ThroughZeroWeight, MinWeight = 0.1m });
+            _settingsView.User = v =>
+            {
+                Assert.True(v.UseScales);
+                Assert.Equal(vishay, v.ScaleId);
+                Assert.False(v.ConnectionOverTcp);
+                Assert.Equal("COM3", v.SerialPort);
+                Assert.Equal(0.1m, v.MinWeight);
+                Assert.Equal("Тензо-М", v.Scales[TensoId]);
+                v.ScaleId = TensoId;
+                v.ConnectionOverTcp = true;
+                v.TcpAddress = "127.0.0.1";
+                v.TcpPort = 5001;
+                v.MinWeight = 0.25m;
+            };
+
+            await _sp.GetRequiredService<IScalesSettingsPresenter>().RunAsync();
+
+            var scales = await Get<ScalesSettings>();
+            Assert.Equal((TensoId, ScalesConnectionType.Tcp, "127.0.0.1", 5001), (scales.ScaleId, scales.ConnectionType, scales.TcpAddress, scales.TcpPort));
+            var wp = await Get<WeightProcessorSettings>();
+            Assert.Equal((true, WeightProcessorTypes.ThroughZeroWeight, 0.25m), (wp.UseWeightProcessor, wp.WeightProcessorType, wp.MinWeight));
+        }
+
+        [Fact]
+        public void DeviceCode_FromVolumeSerialPassesTheValidator()
+        {
+            // Mono has no WMI: start after DeviceCodeProvider's volume serial read, at RequestCode.
+            var requestCode = typeof(IDeviceCodeProvider).Assembly
+                .GetType("SimplePacking.Model.OperatorWorkplace.Services.Signing.DeviceCodeProvider")
+                .GetMethod("RequestCode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            var code = (string)requestCode.Invoke(null, new object[] { "1234567890" });
+
+            var isValid = typeof(SimplePacking.Presenter.Editor.IPresenter).Assembly
+                .GetType("SimplePacking.Presenter.Editor.LicenseManagement.DeviceCodeValidator")
+                .GetMethod("IsValid", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static);
+
+            Assert.Matches("^([2-9A-HJ-NP-Z]{5}-){4}[2-9A-HJ-NP-Z]{5}$", code);
+            Assert.Equal(code, (string)requestCode.Invoke(null, new object[] { "1234567890" }));
+            Assert.True((bool)isValid.Invoke(null, new object[] { code }));
+            var tampered = (code[0] == 'Z' ? "Y" : "Z") + code.Substring(1);
+            Assert.False((bool)isValid.Invoke(null, new object[] { tampered }));
+        }
+    }
+}
