@@ -284,7 +284,6 @@ namespace SimplePacking.Tests
 
         sealed class SettingsView : IScalesSettingsView
         {
-            readonly ManualResetEventSlim _closed = new ManualResetEventSlim();
             public event EventHandler<EventArgs> ApplySettings;
             public Action<SettingsView> User;
             public IDictionary<string, string> Scales;
@@ -299,8 +298,9 @@ namespace SimplePacking.Tests
             public decimal Tolerance { get; set; }
             public void SetAvailableScales(IDictionary<string, string> scales) => Scales = scales;
             public void SetAvailableSerialPorts(string[] serialPorts) { }
-            public void Show() { User(this); ApplySettings?.Invoke(this, EventArgs.Empty); Assert.True(_closed.Wait(TimeSpan.FromSeconds(10))); }
-            public void Close() => _closed.Set();
+            /// <summary>A settings page: the user changes the fields and presses Save.</summary>
+            public void Show() { User(this); ApplySettings?.Invoke(this, EventArgs.Empty); }
+            public void Close() { }
             public IAwait Await() => throw new NotSupportedException();
             public void ShowError(ErrorInfo errorInfo) { }
             public void ShowMessage(MessageInfo messageInfo) { }
@@ -485,6 +485,9 @@ namespace SimplePacking.Tests
 
             await _sp.GetRequiredService<IScalesSettingsPresenter>().RunAsync();
 
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while ((await Get<WeightProcessorSettings>()).MinWeight != 0.25m && DateTime.UtcNow < end)
+                await Task.Delay(20);
             var scales = await Get<ScalesSettings>();
             Assert.Equal((TensoId, ScalesConnectionType.Tcp, "127.0.0.1", 5001), (scales.ScaleId, scales.ConnectionType, scales.TcpAddress, scales.TcpPort));
             var wp = await Get<WeightProcessorSettings>();

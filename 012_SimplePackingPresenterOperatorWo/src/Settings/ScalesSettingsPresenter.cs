@@ -60,11 +60,10 @@ namespace SimplePacking.Presenter.OperatorWorkplace.Settings
                 wpSettings.Tolerance = _view.Tolerance;
                 await _settingsService.PutSettingsAsync(scalesSettings);
                 await _settingsService.PutSettingsAsync(wpSettings);
-                _view.Close();
             }
+            // The view is a settings page: it stays open after Show and saves on each apply.
             _view.ApplySettings += onApply;
             _view.Show();
-            _view.ApplySettings -= onApply;
         }
     }
 }

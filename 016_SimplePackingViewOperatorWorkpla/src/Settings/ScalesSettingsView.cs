@@ -12,10 +12,10 @@ using SimplePacking.View.OperatorWorkplace.Settings;
 namespace SimplePacking.View.OperatorWorkplace.Impl.Settings
 {
     /// <summary>
-    /// Dialog with the scale settings: model, connection and printing by weight. Save raises
-    /// ApplySettings, Cancel closes the dialog.
+    /// Settings page of the scales (model, connection, printing by weight), shown in a tab page.
+    /// Save raises ApplySettings.
     /// </summary>
-    internal class ScalesSettingsView : FormViewBase, IScalesSettingsView
+    internal class ScalesSettingsView : UserControlViewBase, IScalesSettingsView
     {
         private readonly List<string> _scaleIds = new List<string>();
 
@@ -32,7 +32,6 @@ namespace SimplePacking.View.OperatorWorkplace.Impl.Settings
         private SpinEdit spinEdit_MinWeight;
         private SpinEdit spinEdit_Tolerance;
         private SimpleButton simpleButton_Save;
-        private SimpleButton simpleButton_Cancel;
         private LayoutControlItem layoutControlItem_SerialPort;
         private LayoutControlItem layoutControlItem_TcpAddress;
         private LayoutControlItem layoutControlItem_TcpPort;
@@ -135,7 +134,6 @@ namespace SimplePacking.View.OperatorWorkplace.Impl.Settings
             this.spinEdit_MinWeight = new SpinEdit();
             this.spinEdit_Tolerance = new SpinEdit();
             this.simpleButton_Save = new SimpleButton();
-            this.simpleButton_Cancel = new SimpleButton();
             ((ISupportInitialize)(this.layoutControl1)).BeginInit();
             this.layoutControl1.SuspendLayout();
             ((ISupportInitialize)(this.Root)).BeginInit();
@@ -148,7 +146,7 @@ namespace SimplePacking.View.OperatorWorkplace.Impl.Settings
             this.layoutControl1.Location = new Point(0, 0);
             this.layoutControl1.Name = "layoutControl1";
             this.layoutControl1.Root = this.Root;
-            this.layoutControl1.Size = new Size(665, 470);
+            this.layoutControl1.Size = new Size(665, 430);
             this.layoutControl1.TabIndex = 0;
             // 
             // Root
@@ -157,7 +155,7 @@ namespace SimplePacking.View.OperatorWorkplace.Impl.Settings
             this.Root.GroupBordersVisible = false;
             this.Root.Name = "Root";
             this.Root.ShowInCustomizationForm = false;
-            this.Root.Size = new Size(665, 470);
+            this.Root.Size = new Size(665, 430);
             this.Root.TextVisible = false;
             // 
             // editors
@@ -174,8 +172,6 @@ namespace SimplePacking.View.OperatorWorkplace.Impl.Settings
             this.spinEdit_Tolerance.Properties.MaskSettings.Set("mask", "N3");
             this.spinEdit_Tolerance.Properties.Increment = 0.001m;
             this.simpleButton_Save.Text = "Сохранить";
-            this.simpleButton_Cancel.Text = "Отмена";
-            this.simpleButton_Cancel.DialogResult = DialogResult.Cancel;
             AddItem(this.checkEdit_UseScales, null, 0);
             AddItem(this.comboBoxEdit_Scale, "Модель весов", 1);
             AddItem(this.checkEdit_OverTcp, null, 2);
@@ -186,22 +182,14 @@ namespace SimplePacking.View.OperatorWorkplace.Impl.Settings
             AddItem(this.spinEdit_MinWeight, "Минимальный вес, кг", 7);
             AddItem(this.spinEdit_Tolerance, "Допуск, кг", 8);
             AddItem(this.simpleButton_Save, null, 9);
-            AddItem(this.simpleButton_Cancel, null, 10);
             // 
             // ScalesSettingsView
             // 
-            this.AcceptButton = this.simpleButton_Save;
-            this.CancelButton = this.simpleButton_Cancel;
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(665, 470);
             this.Controls.Add(this.layoutControl1);
-            this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
-            this.MinimizeBox = false;
             this.Name = "ScalesSettingsView";
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Настройки весов";
+            this.Size = new Size(665, 430);
             ((ISupportInitialize)(this.layoutControl1)).EndInit();
             this.layoutControl1.ResumeLayout(false);
             ((ISupportInitialize)(this.Root)).EndInit();
