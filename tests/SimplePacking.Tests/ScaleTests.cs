@@ -56,6 +56,8 @@ namespace SimplePacking.Tests
         public override void SetLength(long value) => throw new NotSupportedException();
     }
 
+    // One collection: the scale threads of one class log while the other registers a logger (Logger is not synchronized).
+    [Collection("Scales")]
     public class ScaleTests
     {
         internal static WeightInfo WaitWeight(IScale scale, Func<WeightInfo, bool> until = null)
@@ -207,6 +209,7 @@ namespace SimplePacking.Tests
     using SimplePacking.View.OperatorWorkplace.Settings;
 
     /// <summary>The operator program's scale services, joined as Program.Main joins them, settings in a temp folder.</summary>
+    [Collection("Scales")]
     public sealed class ScaleWorkplaceTests : IDisposable
     {
         sealed class AppData : IApplicationData
