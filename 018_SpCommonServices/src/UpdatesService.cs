@@ -18,6 +18,9 @@ namespace SpCommon.Services
         private const string m_privateToken = "<PRIVATE_TOKEN>";
 
         private readonly string m_packageName;
+        // The package server can be set by the environment variable Servers__Updates (its packages address);
+        // the address above stays the default.
+        private readonly string m_packagesUrl = Environment.GetEnvironmentVariable("Servers__Updates") ?? m_packagesUrlBase;
         private readonly WebClient m_webClient = new WebClient();
         /// <summary>
         /// Создаёт службу поиска и установки обновлений
@@ -38,7 +41,7 @@ namespace SpCommon.Services
         {
             try
             {
-                var packagesUri = new Uri(m_packagesUrlBase + "?sort=desc");
+                var packagesUri = new Uri(m_packagesUrl + "?sort=desc");
 
                 var packagesJson = await m_webClient.DownloadStringTaskAsync(packagesUri);
                 var packages = JsonConvert.DeserializeObject<GitLabPackage[]>(packagesJson);
@@ -46,14 +49,14 @@ namespace SpCommon.Services
                 var latestPackage = packages.FirstOrDefault(x => x.Name == m_packageName);
                 if (latestPackage != null)
                 {
-                    var latestPackageFilesUri = new Uri($"{m_packagesUrlBase}/{latestPackage.Id}/package_files");
+                    var latestPackageFilesUri = new Uri($"{m_packagesUrl}/{latestPackage.Id}/package_files");
                     var packageFilesJson = await m_webClient.DownloadStringTaskAsync(latestPackageFilesUri);
                     var packageFiles = JsonConvert.DeserializeObject<GitLabPackageFile[]>(packageFilesJson);
                     var latestPackageFile = packageFiles.FirstOrDefault();
                     if (latestPackageFile != null && Version.TryParse(latestPackage.Version, out var version))
                     {
                         //Такой вот особый косяк GitLab, всё через жопу
-                        var latestPackageUri = new Uri($"https://gitlab.example/api/v4/projects/9/packages/generic/{latestPackage.Name}/{latestPackage.Version}/{latestPackageFile.FileName}");
+                        var latestPackageUri = new Uri($"{m_packagesUrl}/generic/{latestPackage.Name}/{latestPackage.Version}/{latestPackageFile.FileName}");
                         return (version, latestPackageUri);
                     }
                 }
