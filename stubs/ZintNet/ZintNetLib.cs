@@ -160,6 +160,13 @@ namespace ZintNet
                 hints[EncodeHintType.GS1_FORMAT] = true;
                 hints[EncodeHintType.DATA_MATRIX_COMPACT] = true; // the Data Matrix writer honours GS1 in its compact encoder only
             }
+            else if (format == BarcodeFormat.DATA_MATRIX && contents.Length > 1 && contents[0] == '\u00E8')
+            {
+                // A leading character 232 is FNC1 (as GS1BARCODE gives it): a GS1 Data Matrix whose GS characters are FNC1 too.
+                contents = m_text = contents.Substring(1);
+                hints[EncodeHintType.GS1_FORMAT] = true;
+                hints[EncodeHintType.DATA_MATRIX_COMPACT] = true;
+            }
             else if (EncodingMode == EncodingMode.HIBC)
             {
                 contents = "+" + contents.ToUpperInvariant();
