@@ -6,6 +6,7 @@ using Common.Utils;
 
 using HonestSign;
 
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
@@ -72,6 +73,8 @@ namespace SimplePackingDesktop
 
 
             var builder = new HostBuilder()
+                // The servers may be set in the environment (Servers__Licensing, Servers__Metrics).
+                .ConfigureAppConfiguration(configuration => configuration.AddEnvironmentVariables())
                 .ConfigureServices((services) =>
                 {
                     services.AddSpLogging()

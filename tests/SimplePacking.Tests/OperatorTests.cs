@@ -68,6 +68,8 @@ namespace SimplePacking.Tests
                 .AddSpMetrics()
                 .AddCommonModel()
                 .AddWorkplaceModel()
+                // DeviceCodeProvider reads the Windows volume serial through WMI, which Mono lacks.
+                .AddSingleton<SimplePacking.Model.OperatorWorkplace.Services.Signing.IDeviceCodeProvider>(new FixedDeviceCode("ABCDE-FGHJK-LMNPQ-RSTUV-WXYZ2"))
                 .AddSingleton<IApplicationData, OperatorTestApplicationData>()
                 .AddSingleton<Common.Fonts.IFontsService>(new Common.Fonts.FontsService(OperatorTestApplicationData.Directory))
                 .AddPresenter()
@@ -169,10 +171,30 @@ namespace SimplePacking.Tests
     }
 
     [Collection("Operator")]
-    public class OperatorTests
+    public class OperatorTests : IDisposable
     {
         private readonly OperatorFixture m_fixture;
         private readonly List<string> m_messages = new List<string>();
+
+        /// <summary>The user's program files the pages write (settings, work status, saved counters), kept to be put back.</summary>
+        private readonly Dictionary<string, byte[]> m_userFiles = new[] { "sp_settings.xml", "workstatus.xml", "workstatus_settings.xml" }
+            .Select(x => Path.Combine(Common.Utils.Utils.SPDDir, x))
+            .Concat(Enum.GetValues(typeof(StateSaverMode)).Cast<StateSaverMode>().Select(StateSaver.GetFileName)).ToDictionary(x => x, x => File.Exists(x) ? File.ReadAllBytes(x) : null);
+        private readonly object m_scannerPort = Registry.GetValue(SimplePackingDesktop.Program.RegistryKeyName, "CurrentBSScannerSerialPort", null);
+
+        public void Dispose()
+        {
+            foreach (var file in m_userFiles)
+                if (file.Value == null)
+                    File.Delete(file.Key);
+                else
+                    File.WriteAllBytes(file.Key, file.Value);
+            typeof(SimplePackingDesktop.Settings).GetField("mS_Settings", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            if (m_scannerPort != null)
+                Registry.SetValue(SimplePackingDesktop.Program.RegistryKeyName, "CurrentBSScannerSerialPort", m_scannerPort);
+            else
+                Registry.CurrentUser.OpenSubKey(@"BRALEZA\SPD", true)?.DeleteValue("CurrentBSScannerSerialPort", false);
+        }
 
         public OperatorTests(OperatorFixture fixture)
         {
@@ -382,6 +404,10 @@ namespace SimplePacking.Tests
             });
 
             Assert.Equal(2, m_messages.Count);
+            Assert.Contains(SimplePacking.Presenter.OperatorWorkplace.ErrorHandling.ErrorTranslator.Translate(
+                SpbFileProjectNotFoundError.Instance).Message, m_messages[0]);
+            Assert.Contains(SimplePacking.Presenter.OperatorWorkplace.ErrorHandling.ErrorTranslator.Translate(
+                new SimplePacking.Model.Common.Services.Signing.SigningTokenValidationError(new Exception())).Message, m_messages[1]);
             var saved = m_fixture.Services.GetRequiredService<ISettingsService>().GetSettingsAsync<SpbProjectSettings>().GetAwaiter().GetResult().Value;
             Assert.Equal("saved.spb", saved.SpbFileName);
         }
@@ -525,7 +551,7 @@ namespace SimplePacking.Tests
         {
             var scans = Path.Combine(OperatorTestApplicationData.Directory, $"scans-{Guid.NewGuid():N}.txt");
             File.WriteAllText(scans, string.Empty);
-            Registry.SetValue(Program.RegistryKeyName, "CurrentBSScannerSerialPort", scans);
+            Registry.SetValue(SimplePackingDesktop.Program.RegistryKeyName, "CurrentBSScannerSerialPort", scans);
             SimplePackingDesktop.Settings.Instance.IsUseScanner = true;
             var project = MakeProject(withCounts: false);
             void Scan(string code) => File.AppendAllText(scans, code + "\n");
@@ -610,10 +636,16 @@ namespace SimplePacking.Tests
         }
 
         // Issue 9, jobs 1 and 2: group printing of N labels in order, boxes and pallets closed by
-        // count; a pause keeps the rest, which a resume prints.
+        // count; a pause keeps the rest, which a resume prints; a scanned identifier selects the
+        // product, and while printing that stop asks first.
         [Fact]
-        public void GroupMode_PrintsBatchWithBoxesAndPallets_PauseAndResume()
+        public void GroupMode_PrintsBatchWithBoxesAndPallets_PauseResumeAndStop()
         {
+            var scans = Path.Combine(OperatorTestApplicationData.Directory, $"scans-{Guid.NewGuid():N}.txt");
+            File.WriteAllText(scans, string.Empty);
+            Registry.SetValue(SimplePackingDesktop.Program.RegistryKeyName, "CurrentBSScannerSerialPort", scans);
+            SimplePackingDesktop.Settings.Instance.IsUseScanner = true;
+            var answer = DialogResult.No;
             var project = MakeProject();
             RunUi(async () =>
             {
@@ -646,9 +678,27 @@ namespace SimplePacking.Tests
                     Assert.Equal(40 - Printed(), Field<int>(page, "m_needToPrintLabels"));
                     play.PerformClick();
                     await Until(() => Printed() == 40 && Field<CurrentState>(page, "_state") == CurrentState.Stopped);
+
+                    File.AppendAllText(scans, "4600000000024\n");
+                    await Until(() => (string)project.SelectedProduct["Name"] == "Эдам");
+                    Assert.Empty(m_messages);
+                    start = Jobs;
+                    play.PerformClick();
+                    await Until(() => Jobs > start);
+                    File.AppendAllText(scans, "4600000000017\n");
+                    await Until(() => m_messages.Count == 1);
+                    await Task.Delay(300);
+                    Assert.Equal(CurrentState.Paused, Field<CurrentState>(page, "_state"));
+                    answer = DialogResult.Yes;
+                    play.PerformClick();
+                    File.AppendAllText(scans, "4600000000024\n");
+                    await Until(() => m_messages.Count == 2 && Field<CurrentState>(page, "_state") == CurrentState.Stopped);
+                    Assert.Equal("Эдам", (string)project.SelectedProduct["Name"]);
+                    Assert.All(m_messages, x => Assert.Contains("Сменить номенклатуру?", x));
                     page.Deinitialize();
                 }
-            });
+            }, form => answer);
+            SimplePackingDesktop.Settings.Instance.IsUseScanner = false;
         }
 
         // Issue 9, job 3: the products page prints the chosen product's labels, journals them in its

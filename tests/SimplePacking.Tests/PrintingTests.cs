@@ -157,7 +157,7 @@ namespace SimplePacking.Tests
     /// SimplePackingDesktop.Printer as the marking modes use it: the printers are chosen by the ids in the
     /// program's settings and reached through ServiceLocator, so these tests share both with the operator tests.
     /// </summary>
-    [Collection("SimplePackingDesktop")]
+    [Collection("Operator")]
     public class DesktopPrinterTests : IDisposable
     {
         const int Dpi = 300;

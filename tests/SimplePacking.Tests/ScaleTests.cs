@@ -380,6 +380,17 @@ namespace SimplePacking.Tests
                 control.Start();
                 Assert.Equal(vishay, control.Scale.Id.ToString());
             }
+
+            // The emulator is the program's own scale: with no device behind its port it still weighs.
+            await Settings.PutSettingsAsync(new ScalesSettings { UseScales = true, ScaleId = Melvania.ScaleLib.ScalePlugins.Emulator.Scale.EmulatorId.ToString(), ConnectionType = ScalesConnectionType.SerialPort, SerialPort = "/dev/no-such-port" });
+            var emulated = new BlockingCollection<WeightInfo>();
+            using (var control = await _sp.GetRequiredService<IScalesFactory>().CreateScalesUsingSettingsAsync(default))
+            {
+                control.WeightChanged += (s, e) => { if (e.WeightInfo != null) emulated.Add(e.WeightInfo); };
+                control.Start();
+                Assert.True(emulated.TryTake(out var w, 10000));
+                Assert.Equal(StableState.Stable, w.StableState);
+            }
         }
 
         static WeightInfo W(decimal weight, bool stable = true, ulong revision = 0) =>

@@ -44,7 +44,8 @@ namespace Melvania.ScaleLib.Scale
         public ScaleControl(string scaleId, IScaleConnection scaleConnection)
         {
             _iscale = ScaleEnumerator.GetScaleById(scaleId);
-            _scaleConnection = scaleConnection;
+            // The emulator needs no device, so it gets a connection that opens nothing.
+            _scaleConnection = _iscale is ScalePlugins.Emulator.Scale ? new ScalePlugins.Emulator.Connection() : scaleConnection;
             // The thread is created once, so Start can be called only once.
             _thread = new Thread(ThreadProc) { Name = nameof(ScaleControl) };
         }

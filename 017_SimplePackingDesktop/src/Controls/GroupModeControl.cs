@@ -146,6 +146,7 @@ namespace SimplePackingDesktop.Controls
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
+            var previous = m_project.SelectedProduct;
             var typeId = (int)product["IdProductType"];
             // Selecting the type first rebuilds cbProducts and cbTemplates through
             // cbProductTypes_SelectedIndexChanged. The product lookup below can only find its item
@@ -171,7 +172,7 @@ namespace SimplePackingDesktop.Controls
             {
                 ProductsComboBoxSelectItem(cbiProduct);
             }
-            if (product != null && m_project.SelectedProduct != product)
+            if (product != null && previous != product)
             {
                 if (_state == CurrentState.Started)
                 {
