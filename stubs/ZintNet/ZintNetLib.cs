@@ -112,9 +112,13 @@ namespace ZintNet
                 case Symbology.Codabar: format = BarcodeFormat.CODABAR; break;
                 case Symbology.MSIPlessey: format = BarcodeFormat.MSI; break;
                 case Symbology.UKPlessey: format = BarcodeFormat.PLESSEY; break;
-                case Symbology.EAN13: format = BarcodeFormat.EAN_13; break;
-                case Symbology.EAN8: format = BarcodeFormat.EAN_8; break;
-                case Symbology.UPCA: format = BarcodeFormat.UPC_A; break;
+                case Symbology.EAN13:
+                case Symbology.EAN8:
+                case Symbology.UPCA:
+                    format = symbology == Symbology.EAN13 ? BarcodeFormat.EAN_13 : symbology == Symbology.EAN8 ? BarcodeFormat.EAN_8 : BarcodeFormat.UPC_A;
+                    int length = symbology == Symbology.EAN13 ? 12 : symbology == Symbology.EAN8 ? 7 : 11;
+                    if (data.Length == length && data.All(char.IsDigit)) m_text = WithCheckDigit(data, length); // the text shows the check digit the writer adds
+                    break;
                 case Symbology.UPCE: format = BarcodeFormat.UPC_E; break;
                 case Symbology.DataMatrix:
                     format = BarcodeFormat.DATA_MATRIX;
