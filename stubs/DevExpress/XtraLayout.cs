@@ -164,7 +164,8 @@ namespace DevExpress.XtraLayout
     /// <summary>
     /// Hosts the controls of its items where the designer put them. When it is resized, it stretches them across and
     /// gives the extra height to the tallest control that can grow (grids, lists, memos, panels); controls below it
-    /// move down. It draws each item's caption left of its control and a frame for each bordered group.
+    /// move down. It draws each item's caption left of its control and a frame for each bordered group. A layout saved
+    /// scrolled starts at the top of its content; content taller than the panel scrolls.
     /// </summary>
     public partial class LayoutControl : Panel, ISupportInitialize, IStyleController
     {
@@ -172,6 +173,7 @@ namespace DevExpress.XtraLayout
         private readonly Dictionary<Control, Rectangle> m_designBounds = new Dictionary<Control, Rectangle>();
         private Size m_designSize;
         private Size m_arrangedFor;
+        private double m_stretch = 1;
         private int m_initLevel;
 
         public LayoutControl()
@@ -226,6 +228,9 @@ namespace DevExpress.XtraLayout
                 m_designBounds[c] = Rectangle.Round(new RectangleF(r.X * factor.Width, r.Y * factor.Height, r.Width * factor.Width, r.Height * factor.Height));
             }
             m_designSize = Size.Round(new SizeF(m_designSize.Width * factor.Width, m_designSize.Height * factor.Height));
+            if (Root != null)
+                foreach (BaseLayoutItem item in Root.AllItems())
+                    item.TextSize = Size.Round(new SizeF(item.TextSize.Width * factor.Width, item.TextSize.Height * factor.Height));
             m_arrangedFor = Size.Empty;
         }
 
@@ -235,7 +240,9 @@ namespace DevExpress.XtraLayout
             if (m_initLevel == 0 && Size != m_arrangedFor)
             {
                 m_arrangedFor = Size;
-                ArrangeControls();
+                // Content taller than the panel scrolls: it is laid out again beside the scroll bar.
+                if (ArrangeControls(ClientSize.Width))
+                    ArrangeControls(ClientSize.Width - SystemInformation.VerticalScrollBarWidth);
                 Invalidate();
             }
         }
@@ -247,11 +254,12 @@ namespace DevExpress.XtraLayout
             return !(c is ComboBox || c is UpDownBase || c is ButtonBase || c is Label || c is ProgressBar || c is DateTimePicker);
         }
 
-        private void ArrangeControls()
+        private bool ArrangeControls(int width)
         {
             if (m_designSize.Width <= 0 || m_designSize.Height <= 0 || m_designBounds.Count == 0)
-                return;
-            double sx = (double)Width / m_designSize.Width;
+                return false;
+            // Captions stretch across with the controls.
+            double sx = m_stretch = (double)width / m_designSize.Width;
             int dy = Height - m_designSize.Height;
 
             // The horizontal line through the middle of the tallest control that can grow: what is below it moves
@@ -287,7 +295,18 @@ namespace DevExpress.XtraLayout
                 }
                 c.SetBounds(left, top, Math.Max(0, right - left), height);
             }
+
+            // A layout saved scrolled has controls above the top: the scroll comes out, so that the content starts as far
+            // from the top as from the left; content taller than the panel scrolls.
+            Rectangle content = ContentBounds();
+            int margin = Math.Max(0, content.Left);
+            int shift = content.Top < 0 ? margin - content.Top : 0;
+            foreach (Control c in m_designBounds.Keys)
+                if (c.Parent == this && c.Dock == DockStyle.None)
+                    c.Top += shift + AutoScrollPosition.Y;
+            AutoScrollMinSize = new Size(0, content.Bottom + shift > ClientSize.Height ? content.Bottom + shift + margin : 0);
             ResumeLayout(false);
+            return AutoScrollMinSize.Height > 0;
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -313,29 +332,55 @@ namespace DevExpress.XtraLayout
             Control c = item.Control;
             if (c == null || c.Parent != this || !c.Visible || !item.TextVisible || string.IsNullOrEmpty(item.Text))
                 return;
-            int width = item.TextSize.Width > 0 ? item.TextSize.Width : TextRenderer.MeasureText(item.Text, Font).Width;
+            int width = item.TextSize.Width > 0 ? (int)(item.TextSize.Width * m_stretch) : TextRenderer.MeasureText(item.Text, Font).Width;
             var rect = new Rectangle(c.Left - width - CaptionSpacing, c.Top, width, Math.Min(c.Height, Font.Height + 8));
             TextRenderer.DrawText(g, item.Text, Font, rect, c.Enabled ? ForeColor : SystemColors.GrayText,
                 TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
         }
 
-        private void DrawGroup(Graphics g, LayoutControlGroup group, Pen pen)
+        /// <summary>The bounds of an item's control with its caption; empty when its control is not here (or hidden and shownOnly).</summary>
+        private Rectangle ItemBounds(BaseLayoutItem item, bool shownOnly)
+        {
+            if (!(item is LayoutControlItem ci) || ci.Control == null || ci.Control.Parent != this || (shownOnly && !ci.Control.Visible))
+                return Rectangle.Empty;
+            Rectangle r = ci.Control.Bounds;
+            if (ci.TextVisible && !string.IsNullOrEmpty(ci.Text))
+                r = Rectangle.FromLTRB(r.Left - (int)(ci.TextSize.Width * m_stretch) - CaptionSpacing, r.Top, r.Right, r.Bottom);
+            return r;
+        }
+
+        /// <summary>The frame of a group around its items, with room for its caption on top.</summary>
+        private Rectangle GroupFrame(LayoutControlGroup group, bool shownOnly)
         {
             Rectangle bounds = Rectangle.Empty;
             foreach (BaseLayoutItem item in group.AllItems())
             {
-                if (item is LayoutControlItem ci && ci.Control != null && ci.Control.Parent == this && ci.Control.Visible)
-                {
-                    Rectangle r = ci.Control.Bounds;
-                    if (ci.TextVisible && !string.IsNullOrEmpty(ci.Text))
-                        r = Rectangle.FromLTRB(r.Left - (ci.TextSize.Width > 0 ? ci.TextSize.Width : 0) - CaptionSpacing, r.Top, r.Right, r.Bottom);
+                Rectangle r = ItemBounds(item, shownOnly);
+                if (!r.IsEmpty)
                     bounds = bounds.IsEmpty ? r : Rectangle.Union(bounds, r);
-                }
             }
-            if (bounds.IsEmpty)
+            return bounds.IsEmpty ? bounds : Rectangle.FromLTRB(bounds.Left - 8, bounds.Top - Font.Height - 12, bounds.Right + 8, bounds.Bottom + 8);
+        }
+
+        /// <summary>What the layout shows: the items with their captions and the frames of bordered groups.</summary>
+        private Rectangle ContentBounds()
+        {
+            Rectangle content = Rectangle.Empty;
+            foreach (BaseLayoutItem item in Root != null ? Root.AllItems() : new BaseLayoutItem[0])
+            {
+                Rectangle r = item is LayoutControlGroup group && group.GroupBordersVisible ? GroupFrame(group, false) : ItemBounds(item, false);
+                if (!r.IsEmpty)
+                    content = content.IsEmpty ? r : Rectangle.Union(content, r);
+            }
+            return content;
+        }
+
+        private void DrawGroup(Graphics g, LayoutControlGroup group, Pen pen)
+        {
+            Rectangle frame = GroupFrame(group, true);
+            if (frame.IsEmpty)
                 return;
             int captionHeight = Font.Height + 8;
-            var frame = Rectangle.FromLTRB(bounds.Left - 8, bounds.Top - captionHeight - 4, bounds.Right + 8, bounds.Bottom + 8);
             g.DrawRectangle(pen, frame);
             var caption = new Rectangle(frame.Left + 1, frame.Top + 1, frame.Width - 2, captionHeight);
             using (var back = new SolidBrush(SystemColors.ControlLight))
