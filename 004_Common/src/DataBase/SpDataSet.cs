@@ -51,6 +51,11 @@ namespace Common.DataBase
             Tables.Add(honestSignCodes);
         }
 
+        /// <summary>
+        /// Settable as on a typed data set (the designers of the editor's screens set ExcludeSchema).
+        /// </summary>
+        public override SchemaSerializationMode SchemaSerializationMode { get; set; }
+
         public DataTable Products => Tables[Project.ProductsTableName];
 
         public DataTable ProductTypes => Tables[Project.ProductTypesTableName];

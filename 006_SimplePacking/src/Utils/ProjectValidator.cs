@@ -82,10 +82,10 @@ namespace SimplePacking.Utils
 			var containerCounters = project.ContainterCounters
 				.Where(x => x.FormulaHasErrors)
 				.Select(x => new BadFormulaIssue { Error = x.FormulaError, ObjectName = x.Name, ObjectType = "Счетчики/Паллет" });
-			var operatorCounters = project.ContainterCounters
+			var operatorCounters = project.OperatorCounters
 				.Where(x => x.FormulaHasErrors)
 				.Select(x => new BadFormulaIssue { Error = x.FormulaError, ObjectName = x.Name, ObjectType = "Счетчики/Оператор" });
-			var onDemandCounters = project.ContainterCounters
+			var onDemandCounters = project.UserCounters
 				.Where(x => x.FormulaHasErrors)
 				.Select(x => new BadFormulaIssue { Error = x.FormulaError, ObjectName = x.Name, ObjectType = "Счетчики/По запросу" });
 			var logs = project.DataSet.Tables["Logs"].Rows
