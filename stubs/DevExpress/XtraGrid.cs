@@ -119,8 +119,6 @@ namespace DevExpress.XtraGrid
             {
                 m_detailGrid = new DataGridView
                 {
-                    Dock = DockStyle.Bottom,
-                    Height = Math.Max(80, Height * 2 / 5),
                     ReadOnly = true,
                     AllowUserToAddRows = false,
                     AllowUserToDeleteRows = false,
@@ -128,16 +126,21 @@ namespace DevExpress.XtraGrid
                     AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
                     BackgroundColor = SystemColors.Window,
                 };
-                if (detailView != null && detailView.Columns.Count > 0)
-                {
-                    m_detailGrid.AutoGenerateColumns = false;
-                    foreach (GridColumn column in detailView.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
-                        m_detailGrid.Columns.Add(column.CreateDataGridViewColumn());
-                }
+                // Each list shows its items' fields (captions from DisplayName), as a detail level without a
+                // pattern view does. Mono's DataGridView does not dock its child controls: the detail grid is
+                // placed along the bottom by hand.
                 Controls.Add(m_detailGrid);
+                PlaceDetail();
+                Resize += (s, e) => PlaceDetail();
                 CurrentCellChanged += (s, e) => UpdateDetail();
             }
             UpdateDetail();
+        }
+
+        private void PlaceDetail()
+        {
+            int height = Math.Max(80, ClientSize.Height * 2 / 5);
+            m_detailGrid.SetBounds(0, ClientSize.Height - height, ClientSize.Width, height);
         }
 
         private void UpdateDetail()

@@ -347,6 +347,17 @@ namespace SimplePacking.Tests
             var image = Assert.IsType<ImageLabelItemIsEmptyIssue>(issues[3]);
             Assert.Equal(new[] { "Мясо (Порция)", "Изображение (X=30, Y=40)" }, new[] { image.LabelTemplateName, image.LabelItemName });
             Assert.Equal(4, issues.Count);
+
+            var dialog = new ValidationIssuesDialog(issues);
+            using (var ui = new Ui(dialog))
+            {
+                var categories = ui.Find<DevExpress.XtraGrid.GridControl>("gridControl_Issues").Rows.Cast<DataGridViewRow>();
+                Assert.Equal(new[] { "Незаполненные поля (1)", "Повторяющиеся идентификаторы в Номенклатуре (1)", "Ошибки в формулах (1)", "Пустые поля-изображения в шаблоне этикетки (1)" },
+                    categories.Select(x => ((ValidationIssuesDialog.ValidationIssuesDialogItem)x.DataBoundItem).CategoryName));
+                ui.Answers.Enqueue(DialogResult.Yes);
+                ui.Click("simpleButton_Continue", () => dialog.DialogResult == DialogResult.Yes);
+                Assert.StartsWith("Ошибки могут привести к некорректной работе", ui.Messages.Single());
+            }
         }
 
         /// <summary>
