@@ -101,7 +101,9 @@ namespace SimplePacking.Tests
     /// <summary>
     /// The marking-code service client (HonestSign), its pages and the PDF code reader, against the service stand-in
     /// on 127.0.0.1; the pages start behind the licence check with a project attached, as FluentMainForm attaches them.
+    /// In the collection of the formula tests, as the labels are read through the shared CRPTGET resolver.
     /// </summary>
+    [Collection("Formula functions")]
     public class HonestSignTests : IDisposable, IClassFixture<HonestSignCertificate>
     {
         const string Gtin = "04600000000017";
@@ -682,6 +684,8 @@ namespace SimplePacking.Tests
 
             public Action Closing { get; set; }
 
+            readonly Dictionary<Form, DateTime> m_shown = new Dictionary<Form, DateTime>();
+
             public List<string> Messages { get; } = new List<string>();
 
             public Queue<object> Answers { get; } = new Queue<object>();
@@ -699,6 +703,9 @@ namespace SimplePacking.Tests
                     content.Dock = DockStyle.Fill;
                     m_form.Controls.Add(content);
                 }
+                // Mono's file dialog opens in the last folder used, or on the desktop when that folder is gone,
+                // and refuses to save while the folder it shows does not exist
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
                 m_form.Show();
                 m_timer = new System.Windows.Forms.Timer { Interval = 20 };
                 m_timer.Tick += (s, e) => AnswerDialogs();
@@ -710,6 +717,17 @@ namespace SimplePacking.Tests
             {
                 foreach (var dialog in Application.OpenForms.Cast<Form>().Where(x => x.Modal && !x.InvokeRequired).ToList())
                 {
+                    // a dialog left unanswered is closed after a while, so the test fails instead of waiting
+                    DateTime since;
+                    if (!m_shown.TryGetValue(dialog, out since))
+                        m_shown[dialog] = since = DateTime.Now;
+                    if (DateTime.Now - since > TimeSpan.FromSeconds(20))
+                    {
+                        Messages.Add("unanswered: " + dialog.Text);
+                        dialog.Close();
+                        continue;
+                    }
+
                     var text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     if (text != null)
                     {
@@ -720,7 +738,9 @@ namespace SimplePacking.Tests
                     {
                         Answers.Dequeue();
                         dialog.Controls.OfType<ComboBox>().First(x => x.GetType() == typeof(ComboBox) && x.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                        dialog.Controls.OfType<Button>().First(x => x.Text == "Save" || x.Text == "Open").PerformClick();
+                        // clicked after this tick: the dialog may ask something in turn
+                        var button = dialog.Controls.OfType<Button>().First(x => x.Text == "Save" || x.Text == "Open");
+                        dialog.BeginInvoke(new Action(button.PerformClick));
                     }
                 }
             }
