@@ -89,12 +89,13 @@ namespace SimplePacking.Tests
 
         public void Dispose()
         {
-            var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-            store.Open(OpenFlags.ReadWrite);
-            store.Remove(Certificate);
-            store.Close();
             m_key.PersistKeyInCsp = false;
             m_key.Clear();
+            var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            foreach (var stored in store.Certificates.Find(X509FindType.FindByThumbprint, Certificate.Thumbprint, false))
+                store.Remove(stored);
+            store.Close();
         }
     }
 
