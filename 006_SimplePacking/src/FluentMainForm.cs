@@ -204,6 +204,12 @@ namespace SimplePacking
 				m_project.PropertyChanged -= Project_PropertyChanged;
 			m_project = project;
 			m_currentProjectService.Project = project;
+			// The formulas of the labels read the selected rows, variables and codes of this project.
+			var resolver = new Resolver(project);
+			Common.Formula.Functions.SetFieldResolver(resolver);
+			Common.Formula.Functions.SetVariableResolver(resolver);
+			Common.Formula.Functions.SetWeightResolver(resolver);
+			Common.Formula.Functions.SetCRPTResolver(resolver);
 			m_labelEditorControl.AttactProject(project, m_fontsService, m_svgSymbolsService);
 			m_databaseEditorControl.AttachProject(project);
 			m_markingCodesControl.AttachProject(project);

@@ -22,10 +22,6 @@ namespace SimplePacking
 {
     static class Program
     {
-        public static IFontsService FontsService { get; private set; }
-
-        public static HonestSign.HonestSign HonestSign { get; private set; }
-
         /// <summary>
         /// Главная точка входа для приложения. The first argument, when given, is a project file to open.
         /// </summary>
@@ -46,28 +42,12 @@ namespace SimplePacking
 
             var applicationData = new ApplicationData();
             Directory.CreateDirectory(applicationData.ApplicationDirectory);
-            FontsService = new FontsService(applicationData.ApplicationDirectory);
+            var fontsService = new FontsService(applicationData.ApplicationDirectory);
             // Created before the host: its settings are kept in step with the saved program
             // settings by the HonestSignSettingsMonitor registered below.
-            HonestSign = new HonestSign.HonestSign(Path.Combine(applicationData.ApplicationDirectory, "honestsign.dat"), true);
+            var honestSign = new HonestSign.HonestSign(Path.Combine(applicationData.ApplicationDirectory, "honestsign.dat"), true);
 
-            var builder = new HostBuilder()
-                // The servers may be set in the environment (Servers__Licensing, Servers__Metrics).
-                .ConfigureAppConfiguration(configuration => configuration.AddEnvironmentVariables())
-                .ConfigureServices((services) =>
-                {
-                    services.AddSpLogging()
-                    .AddSpMetrics()
-                    .AddCommonModel()
-                    .AddEditorModel()
-                    .AddSingleton<IApplicationData>(applicationData)
-                    .AddSingleton(FontsService)
-                    .AddPresenter()
-                    .AddViewImpl()
-                    .AddTransitional(HonestSign);
-                });
-
-            using var host = builder.Build();
+            using var host = CreateHostBuilder(applicationData, fontsService, honestSign).Build();
             IServiceProvider services = host.Services;
             // Not awaited; the saved HonestSign settings reach the instance while the window opens.
             services.GetRequiredService<HonestSignSettingsMonitor>().SyncSettingsAsync(CancellationToken.None);
@@ -78,6 +58,29 @@ namespace SimplePacking
             Application.Run(new FluentMainForm(services, args.Length > 0 ? args[0] : null));
 
             host.StopAsync();
+        }
+
+        /// <summary>
+        /// The editor's services: the model, the editor's presenters and views, and the HonestSign
+        /// instance kept in step with the saved settings.
+        /// </summary>
+        internal static IHostBuilder CreateHostBuilder(IApplicationData applicationData, IFontsService fontsService, HonestSign.HonestSign honestSign)
+        {
+            return new HostBuilder()
+                // The servers may be set in the environment (Servers__Licensing, Servers__Metrics).
+                .ConfigureAppConfiguration(configuration => configuration.AddEnvironmentVariables())
+                .ConfigureServices((services) =>
+                {
+                    services.AddSpLogging()
+                    .AddSpMetrics()
+                    .AddCommonModel()
+                    .AddEditorModel()
+                    .AddSingleton(applicationData)
+                    .AddSingleton(fontsService)
+                    .AddPresenter()
+                    .AddViewImpl()
+                    .AddTransitional(honestSign);
+                });
         }
     }
 }

@@ -24,7 +24,7 @@ namespace WelriLia
 			MinimizeBox = false;
 			MaximizeBox = false;
 
-			listBox_Barcodes = new ListBox { Dock = DockStyle.Fill };
+			listBox_Barcodes = new ListBox { Name = "listBox_Barcodes", Dock = DockStyle.Fill };
 			listBox_Barcodes.Items.AddRange(typeof(BarcodeLabel).Assembly.GetTypes()
 				.Where(x => !x.IsAbstract && x.IsSubclassOf(typeof(BarcodeLabel)) && x.Namespace == typeof(Common.Labels.BarcodeLabels.QRCodeBarcodeLabel).Namespace && x.Name.EndsWith(Suffix))
 				.Select(x => x.Name.Substring(0, x.Name.Length - Suffix.Length))

@@ -25,7 +25,7 @@ namespace WelriLia
 			MaximizeBox = false;
 
 			var images = new ImageList { ImageSize = new Size(48, 48), ColorDepth = ColorDepth.Depth32Bit };
-			listView_Symbols = new ListView { Dock = DockStyle.Fill, LargeImageList = images, MultiSelect = false, HideSelection = false };
+			listView_Symbols = new ListView { Name = "listView_Symbols", Dock = DockStyle.Fill, LargeImageList = images, MultiSelect = false, HideSelection = false };
 			var service = new SvgSymbolsService("SimplePacking");
 			foreach (var name in service.SvgSymbols())
 			{

@@ -26,7 +26,7 @@ namespace WelriLia
 			MaximizeBox = false;
 
 			var images = new ImageList { ImageSize = new Size(48, 48), ColorDepth = ColorDepth.Depth32Bit };
-			listView_Shapes = new ListView { Dock = DockStyle.Fill, LargeImageList = images, MultiSelect = false, HideSelection = false };
+			listView_Shapes = new ListView { Name = "listView_Shapes", Dock = DockStyle.Fill, LargeImageList = images, MultiSelect = false, HideSelection = false };
 			foreach (var shape in Common.Labels.Utils.ShapeDescriptions())
 			{
 				images.Images.Add(DrawIcon(shape));

@@ -33,9 +33,9 @@ namespace WelriLia
 			MinimizeBox = false;
 			MaximizeBox = false;
 
-			textBox_Name = new TextBox { Dock = DockStyle.Top, Text = template.Name ?? string.Empty };
-			textBox_Identifier = new TextBox { Dock = DockStyle.Top, Text = template.Identifier ?? string.Empty };
-			checkedListBox_ProductTypes = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
+			textBox_Name = new TextBox { Name = "textBox_Name", Dock = DockStyle.Top, Text = template.Name ?? string.Empty };
+			textBox_Identifier = new TextBox { Name = "textBox_Identifier", Dock = DockStyle.Top, Text = template.Identifier ?? string.Empty };
+			checkedListBox_ProductTypes = new CheckedListBox { Name = "checkedListBox_ProductTypes", Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
 			var fields = new Panel { Dock = DockStyle.Fill, Padding = new Padding(8) };
 			// Docked from the last added, so the top field comes last.
 			fields.Controls.AddRange(new Control[]

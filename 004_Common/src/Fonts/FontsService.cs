@@ -62,6 +62,11 @@ namespace Common.Fonts
 			}
 			directoryPath = Environment.GetFolderPath(Environment.SpecialFolder.Fonts);
 			Utils.Utils.AddFonts(directoryPath, fonts);
+			// Mono has no Windows fonts folder: the installed fonts are in the system's font folders.
+			if (Environment.OSVersion.Platform == PlatformID.Unix && Directory.Exists("/usr/share/fonts"))
+			{
+				Directory.GetDirectories("/usr/share/fonts", "*", SearchOption.AllDirectories).ToList().ForEach(x => Utils.Utils.AddFonts(x, fonts));
+			}
 			directoryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"Microsoft\Windows") + @"\Fonts\";
 			if (Directory.Exists(directoryPath))
 			{
