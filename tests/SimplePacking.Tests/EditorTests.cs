@@ -40,7 +40,7 @@ namespace SimplePacking.Tests
     [Collection("Formula functions")]
     public sealed class EditorTests : IDisposable
     {
-        const string Symbol = "<svg xmlns='http://www.w3.org/2000/svg' width='10' height='10'><rect x='0' y='0' width='10' height='10' fill='black'/></svg>";
+        const string Symbol = "<svg xmlns='http://www.w3.org/2000/svg' id='editor' width='10' height='10'><rect x='0' y='0' width='10' height='10' fill='black'/></svg>";
 
         readonly string m_dir = Path.Combine(Path.GetTempPath(), "sp-editor-" + Guid.NewGuid().ToString("N"));
         readonly List<IDisposable> m_disposables = new List<IDisposable>();
