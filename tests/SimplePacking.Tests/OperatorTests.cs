@@ -39,7 +39,7 @@ namespace SimplePacking.Tests
     /// <summary>Where the operator program keeps its configuration during the tests.</summary>
     sealed class OperatorTestApplicationData : IApplicationData
     {
-        public static readonly string Directory = Path.Combine(Path.GetTempPath(), "sp-operator-tests");
+        public static readonly string Directory = Path.Combine(Path.GetTempPath(), "sp-operator-tests-" + Guid.NewGuid().ToString("N"));
         public string ConfigDirectory => Path.Combine(Directory, "configs") + Path.DirectorySeparatorChar;
         public Version Version => new Version(1, 0);
         public string LicenseRtf => " ";

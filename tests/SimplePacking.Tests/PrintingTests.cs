@@ -29,6 +29,7 @@ using Xunit;
 
 namespace SimplePacking.Tests
 {
+    [Collection("Operator")]
     public class PrintingTests : IDisposable
     {
         internal static readonly TimeSpan s_jobTimeout = TimeSpan.FromSeconds(10);
