@@ -377,6 +377,28 @@ namespace SimplePacking.Tests
         }
 
         [Fact]
+        public void History_UndoesAndRedoesANewBarcode()
+        {
+            var services = Services();
+            using (var ui = new Ui())
+            {
+                var form = MainWindow(services, SaveProject(services));
+                var editor = All<VeldaLorEditorControl>(form).Single();
+                // On a new template's label, which the designer takes after the history.
+                ui.Answer(dialog => { Find<TextBox>(dialog, "textBox_Name").Text = "Короба"; ClickButton(dialog, "OK"); });
+                ClickBar(editor, "Добавить новый");
+                ui.Answer(dialog => { Find<ListBox>(dialog, "listBox_Barcodes").SelectedItem = "QRCode"; ClickButton(dialog, "OK"); });
+                ClickBar(editor, "Штрихкод");
+                var items = editor.LabelTemplate.Items;
+                var qr = (QRCodeBarcodeLabel)items.Single();
+                ClickMenu(form, "Правка", "Отменить");
+                Assert.Empty(items);
+                ClickMenu(form, "Правка", "Повторить");
+                Assert.Same(qr, items.Single());
+            }
+        }
+
+        [Fact]
         public void DataBrowser_ListsTheTemplatesProducts_Searches_AndTheChosenRowsRedrawTheLabel()
         {
             var services = Services();

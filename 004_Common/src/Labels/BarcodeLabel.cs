@@ -30,6 +30,7 @@ namespace Common.Labels
 
         protected BarcodeLabel()
         {
+            Formula = DefaultValue;
         }
 
         protected BarcodeLabel(SerializationInfo info, StreamingContext context)
