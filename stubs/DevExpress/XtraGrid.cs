@@ -588,7 +588,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (!IsDataRow(rowHandle))
                 return;
+            // A multi-select view keeps the rows the user selected; DataGridView would select the row that becomes current.
+            int[] selected = GetSelectedRows().Where(i => i != rowHandle).Select(i => i > rowHandle ? i - 1 : i).ToArray();
             ((CurrencyManager)Grid.BindingContext[Grid.DataSource, Grid.DataMember]).RemoveAt(rowHandle);
+            if (!OptionsSelection.MultiSelect)
+                return;
+            Grid.ClearSelection();
+            foreach (int i in selected)
+                SelectRow(i);
         }
 
         public GridViewInfo GetViewInfo()

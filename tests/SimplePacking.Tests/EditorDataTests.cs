@@ -128,8 +128,8 @@ namespace SimplePacking.Tests
                     codes.Rows.Cast<DataRow>().Where(x => (int)x["HonestSignId"] == pdfId).Select(x => (string)x["Code"]));
 
                 var grid = ui.All<GridControlEx>().Single();
-                grid.ClearSelection();
-                grid.Rows[0].Selected = true;
+                // Clicked: the row becomes current and the one selected; only it is removed.
+                grid.CurrentCell = grid.Rows[0].Cells[0];
                 ui.Answers.Enqueue(DialogResult.Yes);
                 ui.ClickItem("Удалить источник КМ", () => sources.Rows.Cast<DataRow>().Count(x => x.RowState != DataRowState.Deleted) == 1);
 
