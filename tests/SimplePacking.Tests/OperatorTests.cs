@@ -375,6 +375,27 @@ namespace SimplePacking.Tests
             SimplePackingDesktop.Settings.Instance.FastBoxClosing = true;
         }
 
+        // Issue 17, job 1: the scale search of the "Весы" tab finds the Tenso-M scale, and the tab shows it.
+        [Fact]
+        public void SettingsPage_ScaleSearchFindsAndShowsTheScale()
+        {
+            using var scale = new TensoMScaleServer { Weight = 1.5m };
+            Put(new ScalesSettings { ConnectionType = ScalesConnectionType.Tcp, TcpAddress = "127.0.0.1", TcpPort = scale.Port });
+            RunUi(async () =>
+            {
+                var page = NewSettingsPage();
+                using (Host(page))
+                {
+                    Field<DevExpress.XtraTab.XtraTabControl>(page, "m_tabControl").SelectedIndex = 1;
+                    await Until(() => All(page).OfType<SimplePacking.View.OperatorWorkplace.Settings.IScalesSettingsView>().Any());
+                    All(page).OfType<DevExpress.XtraEditors.SimpleButton>().Single(x => x.Text == "Найти весы").PerformClick();
+                    await Until(() => All(page).OfType<SimplePacking.View.OperatorWorkplace.Settings.IScalesSettingsView>().Single().ScaleId
+                        == Melvania.ScaleLib.ScalePlugins.Tenso_M.Scale.Guid.ToString());
+                }
+            }, form => form.Text == "Поиск подключенных весов" ? DialogResult.None : DialogResult.OK);
+            Assert.Contains(m_messages, x => x.Contains("Обнаружены весы Тензо-М."));
+        }
+
         private static List<CheckBox> Boxes(Control c) => All(c).OfType<CheckBox>().ToList();
         private static List<ComboBox> Combos(Control c) => All(c).OfType<ComboBox>().ToList();
         private static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));

@@ -12,19 +12,22 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Win32;
 using SimplePacking.Model.Common.Services.Settings;
+using SimplePacking.Model.OperatorWorkplace.Services;
 using SimplePacking.Model.OperatorWorkplace.Services.ForProject;
 using SimplePacking.Model.OperatorWorkplace.Services.Printer;
 using SimplePacking.Model.OperatorWorkplace.Services.Scales;
 using SimplePacking.Presenter.Base;
 using SimplePacking.Presenter.OperatorWorkplace.Settings;
+using SimplePacking.View.Base;
+using SimplePacking.View.OperatorWorkplace.Impl.Integration;
 using SimplePackingDesktop.Integration;
 
 namespace SimplePackingDesktop.Controls
 {
     /// <summary>
     /// The Settings page: the project file to load, the program's own options (printers, scanner,
-    /// PLU keyboard, closing, counters, comparator) and the scale settings view in its own tab.
-    /// Every option is saved as soon as it is changed.
+    /// PLU keyboard, closing, counters, comparator) and the scale settings view in its own tab,
+    /// with a button that searches for the scale. Every option is saved as soon as it is changed.
     /// </summary>
     public class XtraSettingsControl : XtraUserControl, IBaseControl
     {
@@ -99,6 +102,19 @@ namespace SimplePackingDesktop.Controls
 
             m_integration = new XtraTabControlIntegration(m_tabControl, _presentersFactory)
                 .AddPage<IScalesSettingsPresenter>("Весы");
+            var scalesPage = m_tabControl.TabPages[1];
+            var detectScales = new SimpleButton { Text = "Найти весы", Dock = DockStyle.Bottom, Height = 40 };
+            detectScales.Click += async (s, e) =>
+            {
+                await _presentersFactory.CreatePresenter<IScalesAutoDetectPresenter>().RunAsync();
+                // A found scale is saved by the search; a new settings view shows it.
+                foreach (var view in scalesPage.Controls.OfType<IView>().ToList())
+                    view.Close();
+                var presenter = _presentersFactory.CreatePresenter<IScalesSettingsPresenter>();
+                scalesPage.IntegrateView(presenter.GetView());
+                await presenter.RunAsync();
+            };
+            scalesPage.Controls.Add(detectScales);
         }
 
         private void AddRow(string caption, params Control[] controls)
@@ -172,6 +188,9 @@ namespace SimplePackingDesktop.Controls
                 var spbSettings = (await _settingsService.GetSettingsAsync<SpbProjectSettings>()).Value;
                 m_projectFile.Text = spbSettings.SpbFileName;
 
+                // At a start the page is shown before the main form initializes the services, so the
+                // direct printers of the printing settings are read here first.
+                await ServiceProviderExtensions.InitializeAsync(ServiceLocator.ServiceProvider, CancellationToken.None);
                 var printers = await ServiceLocator.ServiceProvider.GetRequiredService<IPrinterEnumeratorService>()
                     .EnumerablePrintersAsync(CancellationToken.None);
                 foreach (var pair in new[] { (m_printerPortion, Settings.Instance.PrinterPortionId), (m_printerBox, Settings.Instance.PrinterBoxId), (m_printerPallet, Settings.Instance.PrinterPalletId) })
