@@ -89,6 +89,8 @@ namespace SimplePackingDesktop
             if (!_cachedControls.ContainsKey(labelTemplate))
                 CacheLabelTemplate(labelTemplate);
 
+            if (File.Exists(imgFilePath))
+                File.Delete(imgFilePath);
             imgFilePath = Path.Combine(Path.GetTempPath(), $"{Guid.NewGuid()}.png");
             _cachedControls[labelTemplate].ExportDiagram(imgFilePath);
 
@@ -169,6 +171,8 @@ namespace SimplePackingDesktop
                     }
                     _cachedControls.Clear();
                 }
+                if (File.Exists(imgFilePath))
+                    File.Delete(imgFilePath);
                 disposedValue = true;
             }
         }

@@ -565,6 +565,28 @@ namespace SimplePacking.Tests
             Assert.Contains(m_messages, x => x.Contains("Отменить порцию"));
         }
 
+        // Issue 17, job 3: cancelling a product's first portion puts its counters back.
+        [Fact]
+        public void SingleMode_CancelOfFirstPortionPutsProductCountersBack()
+        {
+            var project = MakeProject(withCounts: false);
+            RunUi(async () =>
+            {
+                var page = NewSingleMode();
+                using (Host(page))
+                {
+                    page.AttachProject(project);
+                    page.Initialize();
+                    await Task.Delay(300);
+                    Field<DevExpress.XtraEditors.SimpleButton>(page, "sbttnPortion").PerformClick();
+                    await Until(() => Journal().Length == 1);
+                    Call(page, "CancelCommand", true);
+                    Assert.Equal(0m, project.GetOrCreateCountersForProduct(1).Single().Value);
+                    page.Deinitialize();
+                }
+            });
+        }
+
         // Issue 8, jobs 4 and 5, issue 9 job 4: scans select operator, product, template and tara and
         // run the commands; an unknown code is refused; once the page is left the scanner is released.
         [Fact]
@@ -658,7 +680,7 @@ namespace SimplePacking.Tests
 
         // Issue 9, jobs 1 and 2: group printing of N labels in order, boxes and pallets closed by
         // count; a pause keeps the rest, which a resume prints; a scanned identifier selects the
-        // product, and while printing that stop asks first.
+        // product, and while printing that stop asks first; No keeps the batch's product (issue 17, job 4).
         [Fact]
         public void GroupMode_PrintsBatchWithBoxesAndPallets_PauseResumeAndStop()
         {
@@ -710,11 +732,13 @@ namespace SimplePacking.Tests
                     await Until(() => m_messages.Count == 1);
                     await Task.Delay(300);
                     Assert.Equal(CurrentState.Paused, Field<CurrentState>(page, "_state"));
+                    Assert.Equal("Эдам", (string)project.SelectedProduct["Name"]);
+                    Assert.Equal("Эдам", Field<ComboBox>(page, "cbProducts").Text);
                     answer = DialogResult.Yes;
                     play.PerformClick();
-                    File.AppendAllText(scans, "4600000000024\n");
+                    File.AppendAllText(scans, "4600000000017\n");
                     await Until(() => m_messages.Count == 2 && Field<CurrentState>(page, "_state") == CurrentState.Stopped);
-                    Assert.Equal("Эдам", (string)project.SelectedProduct["Name"]);
+                    Assert.Equal("Гауда", (string)project.SelectedProduct["Name"]);
                     Assert.All(m_messages, x => Assert.Contains("Сменить номенклатуру?", x));
                     page.Deinitialize();
                 }

@@ -56,14 +56,15 @@ namespace Common
 
         public RegistrationItem RegisterPortion(decimal weight)
         {
+            IEnumerable<Counter> counters = m_project.SelectedProduct == null ? m_project.ProductCounters
+                : m_project.GetOrCreateCountersForProduct(Convert.ToInt32(m_project.SelectedProduct["Id"]));
             var item = Snapshot();
             item.Portion = true;
             item.Weight = weight;
             PortionCount++;
             BoxWeight += weight;
             PalletWeight += weight;
-            Count(m_project.SelectedProduct == null ? m_project.ProductCounters
-                : m_project.GetOrCreateCountersForProduct(Convert.ToInt32(m_project.SelectedProduct["Id"])));
+            Count(counters);
             Count(m_project.OperatorCounters);
             m_items.Add(item);
             Update();

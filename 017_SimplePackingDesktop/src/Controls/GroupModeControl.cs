@@ -187,6 +187,11 @@ namespace SimplePackingDesktop.Controls
                     UpdateLabels();
                     _logger.LogInformation("Selected product has been changed");
                 }
+                else
+                {
+                    // No keeps the batch's product: its type and product are selected again.
+                    cbProducts.Invoke(new Action(() => PluKeyboardControl_ProductChangeEvent(previous)));
+                }
             }
         }
 

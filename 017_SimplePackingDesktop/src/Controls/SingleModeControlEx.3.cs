@@ -260,7 +260,7 @@ namespace SimplePackingDesktop.Controls
                 // A preview is added only when the printer returned a path to an existing file.
                 if (!string.IsNullOrWhiteSpace(path) && File.Exists(path))
                 {
-                    imageSlider1.Images.Add(Image.FromFile(path));
+                    imageSlider1.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(path))));
                     imageSlider1.CurrentImageIndex = imageSlider1.Images.Count - 1;
                 }
 
@@ -648,8 +648,8 @@ namespace SimplePackingDesktop.Controls
 
             if (imageSlider1 != null)
             {
-                // Images loaded with Image.FromFile keep their file open until disposed, so they
-                // are disposed before being cleared.
+                // Images keep their GDI+ resources until disposed, so they are disposed before
+                // being cleared.
                 foreach (Image x in imageSlider1.Images) x.Dispose();
                 imageSlider1.Images.Clear();
             }
