@@ -133,9 +133,9 @@ namespace SimplePackingDesktop
             DiagramControl diagramControl = new DiagramControl();
             diagramControl.CustomDrawBackground += DiagramControl_CustomDrawBackground;
 
-            // Sizes are in millimetres because of the unit set below, e.g. Width 58 and Height 40
-            // give a 58×40 mm page.
-            diagramControl.OptionsView.PageSize = new SizeF(labelTemplate.Width, labelTemplate.Height);
+            // Sizes are in the editor's units, millimetres × Utils.GetDelta() (screen pixels per
+            // millimetre), e.g. Width 58 and Height 40 give a page of about 219×151 pixels at 96 dpi.
+            diagramControl.OptionsView.PageSize = new SizeF(labelTemplate.Width * Common.Labels.Utils.GetDelta().Width, labelTemplate.Height * Common.Labels.Utils.GetDelta().Height);
             diagramControl.OptionsView.MeasureUnit = MeasureUnits.Millimeters;
             diagramControl.OptionsExport.PrintExportMode = PrintExportMode.Page;
             // The export resolution follows the current printer, so the image matches its dots per

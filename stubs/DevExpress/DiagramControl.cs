@@ -317,7 +317,7 @@ namespace DevExpress.XtraDiagram
             m_owner = owner;
         }
 
-        /// <summary>The page size, in MeasureUnit.</summary>
+        /// <summary>The page size in diagram pixels, the units of item positions (MeasureUnit names the rulers' unit).</summary>
         public SizeF PageSize
         {
             get { return m_pageSize; }
@@ -345,9 +345,6 @@ namespace DevExpress.XtraDiagram
             get { return m_zoomFactor; }
             set { m_zoomFactor = value; m_owner.Invalidate(); }
         }
-
-        /// <summary>The page size in diagram pixels.</summary>
-        public SizeF PageSizeInPixels => new SizeF(MeasureUnit.ToPixels(m_pageSize.Width), MeasureUnit.ToPixels(m_pageSize.Height));
     }
 
     public partial class DiagramOptionsBehavior
@@ -483,7 +480,7 @@ namespace DevExpress.XtraDiagram
                 float right = Items.Max(x => x.X + x.Width), bottom = Items.Max(x => x.Y + x.Height);
                 return RectangleF.FromLTRB(left, top, right, bottom);
             }
-            return new RectangleF(PointF.Empty, OptionsView.PageSizeInPixels);
+            return new RectangleF(PointF.Empty, OptionsView.PageSize);
         }
 
         /// <summary>Renders the page to a new bitmap at the given resolution (OptionsExport.ExportDPI when null).</summary>
@@ -550,7 +547,7 @@ namespace DevExpress.XtraDiagram
             graphics.Clear(BackColor);
             var origin = PageOrigin();
             var zoom = OptionsView.ZoomFactor;
-            var page = OptionsView.PageSizeInPixels;
+            var page = OptionsView.PageSize;
             var state = graphics.Save();
             graphics.TranslateTransform(origin.X, origin.Y);
             graphics.ScaleTransform(zoom, zoom);

@@ -17,7 +17,7 @@ namespace DevExpress.Diagram.Core
 
     public enum ItemsActionSource { Direct, Keyboard, Mouse }
 
-    /// <summary>A unit of the rulers and of the page size: how many of it make one inch.</summary>
+    /// <summary>A unit of the rulers: how many of it make one inch.</summary>
     public partial class MeasureUnit
     {
         public MeasureUnit(string name, double unitsPerInch)
@@ -29,9 +29,6 @@ namespace DevExpress.Diagram.Core
         public string Name { get; }
 
         public double UnitsPerInch { get; }
-
-        /// <summary>Converts a length in this unit to diagram pixels (1/96 inch).</summary>
-        public float ToPixels(float value) => (float)(value / UnitsPerInch * 96d);
 
         public override string ToString() => Name;
     }

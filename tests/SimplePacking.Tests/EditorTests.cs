@@ -201,6 +201,28 @@ namespace SimplePacking.Tests
         }
 
         [Fact]
+        public void Designer_ShowsTheLabelPageAtItsSize()
+        {
+            var services = Services();
+            using (var ui = new Ui())
+            {
+                var form = MainWindow(services, SaveProject(services));
+                form.Show();
+                var diagram = All<VeldaLorEditorControl>(form).Single().DiagramControl;
+                var delta = Common.Labels.Utils.GetDelta();
+                using (var screen = new System.Drawing.Bitmap(diagram.Width, diagram.Height))
+                {
+                    diagram.DrawToBitmap(screen, new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height));
+                    // At 100 % the 58 x 60 mm page starts at (20, 20): white up to its edges, the canvas beyond them.
+                    int right = 20 + (int)(58 * delta.Width), bottom = 20 + (int)(60 * delta.Height);
+                    Assert.Equal(System.Drawing.Color.White.ToArgb(), screen.GetPixel(right - 3, bottom - 3).ToArgb());
+                    Assert.Equal(diagram.BackColor.ToArgb(), screen.GetPixel(right + 3, 100).ToArgb());
+                    Assert.Equal(diagram.BackColor.ToArgb(), screen.GetPixel(100, bottom + 3).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
         public void Templates_AreAddedWithTheirThreeLabels_EditedAndDeleted_WithTheirProductTypes()
         {
             var services = Services();
