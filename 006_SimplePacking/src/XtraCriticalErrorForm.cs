@@ -11,8 +11,8 @@ using System.Windows.Forms;
 namespace SimplePacking
 {
     /// <summary>
-    /// Error window that opens compact with the message and buttons; the stack-trace box below
-    /// stays out of view until the details button enlarges the form.
+    /// Error window that opens compact with the message, the buttons and a small stack-trace box
+    /// below; the details button enlarges the form and the box.
     /// </summary>
     public class XtraCriticalErrorForm : XtraForm
     {
@@ -35,8 +35,8 @@ namespace SimplePacking
         {
             InitializeComponent();
             m_exp = exp;
-            // At 495x216 only the upper part shows; textEdit1 sits at y=294 and stays cut off
-            // until simpleButton3 makes the form taller.
+            // At 495x216 the layout shrinks the two text boxes in proportion, so the message and
+            // the buttons show above a small textEdit1 until simpleButton3 makes the form taller.
             Size = new Size(495, 216);
         }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -163,9 +164,10 @@ namespace DevExpress.XtraLayout
 
     /// <summary>
     /// Hosts the controls of its items where the designer put them. When it is resized, it stretches them across and
-    /// gives the extra height to the tallest control that can grow (grids, lists, memos, panels); controls below it
-    /// move down. It draws each item's caption left of its control and a frame for each bordered group. A layout saved
-    /// scrolled starts at the top of its content; content taller than the panel scrolls.
+    /// shares the change in height among the controls that can grow (grids, lists, memos, panels) in proportion to
+    /// their heights; controls below them move. It draws each item's caption left of its control and a frame for
+    /// each bordered group. A layout saved scrolled starts at the top of its content; content taller than the panel
+    /// scrolls.
     /// </summary>
     public partial class LayoutControl : Panel, ISupportInitialize, IStyleController
     {
@@ -262,18 +264,19 @@ namespace DevExpress.XtraLayout
             double sx = m_stretch = (double)width / m_designSize.Width;
             int dy = Height - m_designSize.Height;
 
-            // The horizontal line through the middle of the tallest control that can grow: what is below it moves
-            // down, growable controls across it take the extra height.
-            int line = int.MaxValue;
-            int tallest = 0;
-            foreach (KeyValuePair<Control, Rectangle> kv in m_designBounds)
+            // Like the layout's items, the heights spanned by controls that can grow stretch or shrink in proportion to
+            // take the change in height; the other heights stay, so what lies below moves.
+            var spans = new List<Rectangle>();
+            foreach (KeyValuePair<Control, Rectangle> kv in m_designBounds.Where(x => CanGrowVertically(x.Key)).OrderBy(x => x.Value.Top))
             {
-                if (CanGrowVertically(kv.Key) && kv.Value.Height > tallest)
-                {
-                    tallest = kv.Value.Height;
-                    line = kv.Value.Top + kv.Value.Height / 2;
-                }
+                if (spans.Count > 0 && kv.Value.Top <= spans[spans.Count - 1].Bottom)
+                    spans[spans.Count - 1] = Rectangle.Union(spans[spans.Count - 1], kv.Value);
+                else
+                    spans.Add(kv.Value);
             }
+            int spanned = spans.Sum(x => x.Height);
+            double k = spanned > 0 ? Math.Max(0, (double)(spanned + dy) / spanned) : 1;
+            int Map(int y) => y + (int)Math.Round((k - 1) * spans.Sum(x => Math.Max(0, Math.Min(y, x.Bottom) - x.Top)));
 
             SuspendLayout();
             foreach (KeyValuePair<Control, Rectangle> kv in m_designBounds)
@@ -284,15 +287,8 @@ namespace DevExpress.XtraLayout
                 Rectangle r = kv.Value;
                 int left = (int)Math.Round(r.Left * sx);
                 int right = (int)Math.Round(r.Right * sx);
-                int top = r.Top;
-                int height = r.Height;
-                if (line != int.MaxValue)
-                {
-                    if (r.Top >= line)
-                        top += dy;
-                    else if (r.Bottom > line && CanGrowVertically(c))
-                        height = Math.Max(20, height + dy);
-                }
+                int top = Map(r.Top);
+                int height = CanGrowVertically(c) ? Math.Max(Math.Min(20, r.Height), Map(r.Bottom) - top) : r.Height;
                 c.SetBounds(left, top, Math.Max(0, right - left), height);
             }
 
