@@ -63,7 +63,8 @@ namespace Melvania.ScaleLib.Scale
             // Signal before Join so both the reconnect wait and the poll wait return promptly.
             _exitEvent?.Set();
 
-            _thread?.Join();
+            if (_thread?.IsAlive == true)
+                _thread.Join();
 
             // Disposed only after Join, because the thread is still waiting on the event until
             // then.
