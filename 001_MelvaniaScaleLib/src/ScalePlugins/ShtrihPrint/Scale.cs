@@ -26,8 +26,14 @@ namespace Melvania.ScaleLib.ScalePlugins.ShtrihPrint
 
         private void ReadBuffer(Stream stream, byte[] buffer)
         {
-            // A zero-length read would loop forever; this relies on Read blocking or timing out.
-            for (int i = 0; i != buffer.Length; i += stream.Read(buffer, i, buffer.Length - i)) { }
+            // A zero-length read means the stream has ended and is reported as an exception.
+            for (int i = 0; i != buffer.Length; )
+            {
+                int read = stream.Read(buffer, i, buffer.Length - i);
+                if (read == 0)
+                    throw new EndOfStreamException();
+                i += read;
+            }
         }
 
         private byte[] ReadCommand(Stream stream)
@@ -140,6 +146,15 @@ namespace Melvania.ScaleLib.ScalePlugins.ShtrihPrint
                 catch (TimeoutException)
                 {
                     Melvania.Logs.Logger.Trace(string.Format("Timeout reading data"));
+                }
+                catch (EndOfStreamException)
+                {
+                    // The device closed the connection, so no reply can come on this stream.
+                    lock (m_sync)
+                    {
+                        m_weightInfo = null;
+                    }
+                    break;
                 }
                 catch (Exception ex)
                 {
