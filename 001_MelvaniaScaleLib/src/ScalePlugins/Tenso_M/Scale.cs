@@ -65,8 +65,8 @@ namespace Melvania.ScaleLib.ScalePlugins.Tenso_M
         private void ThreadProc()
         {
             Logger.Trace(string.Format("{0} plugin. Thread started", GetFriendlyName()));
-            // A single instance is reused and published, so later cycles mutate an object that has
-            // already been published.
+            // A single instance is reused; each cycle publishes a copy of it, so a published object
+            // is never mutated.
             Melvania.ScaleLib.Scale.WeightInfo weightInfo = new Melvania.ScaleLib.Scale.WeightInfo();
             while (!m_terminating)
             {
@@ -96,6 +96,15 @@ namespace Melvania.ScaleLib.ScalePlugins.Tenso_M
                         // Response prefix FF 01 C2 echoes the request; anything else fails as "bad
                         // request".
                         int read = m_source.ReadByte();
+                        if (read == -1)
+                        {
+                            // The device closed the connection, so no reply can come on this stream.
+                            lock (m_sync)
+                            {
+                                m_weightInfo = null;
+                            }
+                            break;
+                        }
                         received.Add((byte)read);
                         if (read == 0xff)
                         {
@@ -166,7 +175,7 @@ namespace Melvania.ScaleLib.ScalePlugins.Tenso_M
 
                         lock (m_sync)
                         {
-                            m_weightInfo = weightInfo;
+                            m_weightInfo = (Melvania.ScaleLib.Scale.WeightInfo)weightInfo.Clone();
                         }
                     }
                     catch (TimeoutException ex)
