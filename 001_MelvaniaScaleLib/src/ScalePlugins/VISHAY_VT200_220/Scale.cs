@@ -54,6 +54,7 @@ namespace Melvania.ScaleLib.ScalePlugins.VISHAY_VT200_220
                         m_thread.Abort();
                 }
                 catch (Exception) { }
+                m_thread.Join();
             }
             lock (m_sync)
             {
@@ -82,9 +83,17 @@ namespace Melvania.ScaleLib.ScalePlugins.VISHAY_VT200_220
                 string line = string.Empty;
                 try
                 {
-                    // ReadLine returns null at end of stream, and the empty check below then
-                    // throws.
+                    // ReadLine returns null at end of stream, which clears the weight and ends
+                    // the loop.
                     line = m_source.ReadLine();
+                    if (line == null)
+                    {
+                        lock (m_sync)
+                        {
+                            m_weightInfo = null;
+                        }
+                        break;
+                    }
                 }
                 catch (TimeoutException)
                 {
