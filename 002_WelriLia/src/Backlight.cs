@@ -80,6 +80,11 @@ namespace WelriLia
 
         public void On()
         {
+            if (m_isOn)
+            {
+                return;
+            }
+
             // Records from an earlier On are dropped, so only the styles read now are kept.
             m_backlightItems?.Clear();
 
@@ -100,6 +105,7 @@ namespace WelriLia
                     x.Appearance.BorderColor = Color.DarkOrange;
                 });
                 m_isOn = true;
+                OnPropertyChanged(nameof(IsOn));
             }
         }
 
@@ -117,6 +123,7 @@ namespace WelriLia
                 }
             });
             m_isOn = false;
+            OnPropertyChanged(nameof(IsOn));
         }
     }
 }
