@@ -58,6 +58,9 @@ namespace WelriLia
         /// </summary>
         public void Refresh()
         {
+            // A template is shown as it was saved, so the angle starts again from 0°.
+            m_angle = AngleEnum.a0;
+            m_rotatedAngle = 0;
             // These three setters and Rotate dereference LabelTemplate, so without a template they
             // are hidden from the property grid. The change rewrites the private "browsable" field
             // of the BrowsableAttribute that TypeDescriptor returns for the type, so it applies to
@@ -240,6 +243,11 @@ namespace WelriLia
         /// Angle
         /// </summary>
         private AngleEnum m_angle;
+
+        /// <summary>
+        /// Angle in degrees that the items and the label currently carry
+        /// </summary>
+        private int m_rotatedAngle;
         [DisplayName("Поворот")]
         [TypeConverter(typeof(Label2024EnumConverter))]
         [Browsable(true)]
@@ -264,7 +272,7 @@ namespace WelriLia
         /// </summary>
         private void Rotate()
         {
-            // a0, and any value without a case, leaves the angle at 0, which rotates nothing.
+            // a0, and any value without a case, leaves the angle at 0.
             int angle = 0;
             switch (Angle)
             {
@@ -278,6 +286,10 @@ namespace WelriLia
                     angle = 270;
                     break;
             }
+            // Only the turn from the angle already applied to the selected one is performed.
+            int delta = ((angle - m_rotatedAngle) % 360 + 360) % 360;
+            m_rotatedAngle = angle;
+            angle = delta;
             // Half the page size is taken before any swap and read again after it. The difference
             // moves every item so the content keeps its place relative to the page centre. For a
             // page of 580 by 600 turning into 600 by 580, dx is 10 and dy is -10. For 0 and 180
