@@ -41,6 +41,7 @@ namespace WelriLia.Controls
                 listView_products.Items.Clear();
             }
             listView_products.Items.Clear();
+            m_products.Clear();
             m_project = project;
             variableObserver.AttachProject(project);
             if(m_project != null)
@@ -122,6 +123,7 @@ namespace WelriLia.Controls
                     break;
                 default:return;
             }
+            m_products.Remove(e.Row);
             // Items are matched by reference to the row held in Tag, not by name.
             var item = listView.Items.OfType<ListViewItem>().FirstOrDefault(i => i.Tag == e.Row);
             if (item != null)
@@ -269,12 +271,13 @@ namespace WelriLia.Controls
             if (!string.IsNullOrWhiteSpace(filter) && m_products.Count > 0)
             {
                 listView_products.Items.Clear();
-                m_products.OrderBy(x => x["Name"].ToString()).Where(x => x["Name"].ToString().ToUpper().Contains(filter)).ForEach(x =>
+                var matched = m_products.OrderBy(x => x["Name"].ToString()).Where(x => x["Name"].ToString().ToUpper().Contains(filter)).ToList();
+                matched.ForEach(x =>
                 {
                     var newItem = ItemForDataRow(x);
                     listView_products.Items.Add(newItem);
                 });
-                m_project.SelectedProduct = m_products[0];
+                m_project.SelectedProduct = matched.FirstOrDefault();
             }
             else if (string.IsNullOrWhiteSpace(filter) && m_products.Count > 0)
             {
@@ -309,7 +312,7 @@ namespace WelriLia.Controls
                 {
                     foreach(DataRow row in m_project.DataSet.Tables["Products"].Rows)
                     {
-                        if((int)row["IdProductType"] == x)
+                        if(row.RowState != DataRowState.Deleted && Equals(row["IdProductType"], x))
                         {
                             tmp.Add(row);
                         }
