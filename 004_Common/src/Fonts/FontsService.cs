@@ -148,6 +148,10 @@ namespace Common.Fonts
 					return null;
 				}
 
+				if (m_fontToFileName == null || m_fontToFileName.Count == 0)
+				{
+					MakeCollection();
+				}
 				fontFamily = m_remoteFontsCollection.Families.FirstOrDefault(x => x.Name == fontFamilyName);
 				if (fontFamily == null)
 				{
