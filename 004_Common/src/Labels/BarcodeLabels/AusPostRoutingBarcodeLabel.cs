@@ -24,7 +24,7 @@ namespace Common.Labels.BarcodeLabels
     {
       // The value is quoted because Formula is evaluated as an expression, so a bare string
       // literal is needed for the sample to render as text.
-      get { return "'9212345678'"; }
+      get { return "'12345678'"; }
     }
     #endregion
 
