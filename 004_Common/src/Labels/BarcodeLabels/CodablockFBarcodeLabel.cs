@@ -73,8 +73,9 @@ namespace Common.Labels.BarcodeLabels
       // Size follows the created symbol, so it is taken after CreateBarcode.
       var size = Utils.GetSize(barcodeLib, dpi);
 
-      // This bitmap is not wrapped in a using block, so it is released only when it is finalized.
-      Bitmap bitmap = new Bitmap(size.Width, size.Height);
+      // This bitmap is wrapped in a using block, so it is released once the image bytes are taken.
+      using (Bitmap bitmap = new Bitmap(size.Width, size.Height))
+      {
       if (dpi.HasValue)
         bitmap.SetResolution(dpi.Value, dpi.Value);
 
@@ -86,6 +87,7 @@ namespace Common.Labels.BarcodeLabels
       }
 
       Image = Utils.ImageToByteArray(bitmap, System.Drawing.Imaging.ImageFormat.Bmp);
+      }
     } 
     #endregion
   } 
