@@ -232,15 +232,15 @@ namespace Common.Labels.BarcodeLabels
 
         barcodeValue = Utils.ConvertBarcodeDataToGS1(Value);
       }
-      // Rejected data falls back to DefaultValue and is logged. The composite settings stay
-      // applied to the fallback, and a second failure escapes Draw.
+      // Rejected data falls back to DefaultValue, without its formula quotes, and is logged. The
+      // composite settings stay applied to the fallback, and a second failure escapes Draw.
       try
       {
         barcodeLib.CreateBarcode(Symbology, barcodeValue);
       }
       catch (ZintNetDLLException ex)
       {
-        barcodeLib.CreateBarcode(Symbology, DefaultValue);
+        barcodeLib.CreateBarcode(Symbology, DefaultValue.Replace("'", string.Empty));
         Logger.Error(ex);
       }
 
