@@ -75,9 +75,8 @@ namespace Common.Labels.BarcodeLabels
             }
             else
             {
-                // This passes the raw formula text, not its evaluated Value as the other elements
-                // do.
-                zint.CreateBarcode(Symbology, Formula);
+                // This passes the evaluated Value, as the other elements do.
+                zint.CreateBarcode(Symbology, Value);
             }
 
             Size s = Utils.GetSize(zint, dpi);
