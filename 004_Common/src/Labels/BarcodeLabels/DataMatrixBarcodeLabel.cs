@@ -238,25 +238,26 @@ namespace Common.Labels.BarcodeLabels
             }
             catch( ZintNetDLLException ex )
             {
-                // If the data cannot be encoded, the default text is drawn instead and the error
-                // is logged. This call passes the quoted default, so the quote characters become
-                // part of the symbol. If it fails too, the exception propagates.
-                zint.CreateBarcode(Symbology, DefaultValue);
+                // If the data cannot be encoded, the default text, without its formula quotes, is
+                // drawn instead and the error is logged. If it fails too, the exception propagates.
+                zint.CreateBarcode(Symbology, DefaultValue.Replace("'", string.Empty));
                 Melvania.Logs.Logger.Error(ex);
             }
 
             Size s = Utils.GetSize(zint, dpi);
-            Bitmap bmp = new Bitmap(s.Width, s.Height);
-            if (dpi != null)
+            using (Bitmap bmp = new Bitmap(s.Width, s.Height))
             {
-                bmp.SetResolution((int)dpi, (int)dpi);
+                if (dpi != null)
+                {
+                    bmp.SetResolution((int)dpi, (int)dpi);
+                }
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    zint.DrawBarcode(g, new PointF(0, 0));
+                }
+                Image = Utils.ImageToByteArray(bmp, ImageFormat.Bmp);
             }
-            using (Graphics g = Graphics.FromImage(bmp))
-            {
-                g.Clear(Color.White);
-                zint.DrawBarcode(g, new PointF(0, 0));
-            }
-            Image = Utils.ImageToByteArray(bmp, ImageFormat.Bmp);
         }
 
         #endregion
