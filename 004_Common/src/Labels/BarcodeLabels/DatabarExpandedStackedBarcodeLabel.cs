@@ -237,8 +237,8 @@ namespace Common.Labels.BarcodeLabels
             {
                 // If ZintNet rejects the data, DefaultValue is drawn instead and the error is
                 // logged, so a picture is still produced.
-                zintLib.CreateBarcode(Symbology, DefaultValue);
                 Melvania.Logs.Logger.Error(ex);
+                zintLib.CreateBarcode(Symbology, Utils.ConvertBarcodeDataToGS1(DefaultValue.Replace("'", string.Empty)));
             }
 
 
