@@ -197,20 +197,21 @@ namespace Common.Labels.BarcodeLabels
 
             // The size is taken from the encoded symbol, so this step must follow CreateBarcode.
             var size = Utils.GetSize(zintLib, dpi);
-            var image = new Bitmap(size.Width, size.Height);
-
-            if (dpi != null)
-                image.SetResolution(dpi.Value, dpi.Value);
-
-            using (Graphics graphics = Graphics.FromImage(image))
+            using (var image = new Bitmap(size.Width, size.Height))
             {
-                // The bitmap is filled white before the symbol is drawn, and the result is stored
-                // as BMP bytes.
-                graphics.Clear(Color.White);
-                zintLib.DrawBarcode(graphics, new PointF(0, 0));
-            }
+                if (dpi != null)
+                    image.SetResolution(dpi.Value, dpi.Value);
 
-            Image = image.ImageToByteArray(ImageFormat.Bmp);
+                using (Graphics graphics = Graphics.FromImage(image))
+                {
+                    // The bitmap is filled white before the symbol is drawn, and the result is stored
+                    // as BMP bytes.
+                    graphics.Clear(Color.White);
+                    zintLib.DrawBarcode(graphics, new PointF(0, 0));
+                }
+
+                Image = image.ImageToByteArray(ImageFormat.Bmp);
+            }
 
         }
     }
