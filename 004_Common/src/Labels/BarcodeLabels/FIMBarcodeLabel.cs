@@ -30,8 +30,13 @@ namespace Common.Labels.BarcodeLabels
         }
 
         /// <summary>
-        /// Unlike the other elements, the raw formula text is encoded as is, without evaluation or
-        /// storing a default.
+        /// FIM encodes a single letter.
+        /// </summary>
+        public override string DefaultValue => "'A'";
+
+        /// <summary>
+        /// As in the other elements, the evaluated formula is encoded and a blank formula is
+        /// replaced with the default.
         /// </summary>
         public override void Draw(int? dpi)
         {
@@ -42,9 +47,9 @@ namespace Common.Labels.BarcodeLabels
             bc.Font = TextFont;
             bc.BarcodeHeight = BarcodeHeight;
             bc.EncodingMode = ZintNet.EncodingMode.Standard;
-            // The fallback applies only to null; an empty or whitespace formula is passed through
-            // unchanged.
-            string resultData = Formula ?? "1234567890123";
+            if (string.IsNullOrWhiteSpace(Formula))
+                Formula = DefaultValue;
+            string resultData = Value;
             bc.CreateBarcode(Symbology, resultData);
 
             Size barcodeSize = Utils.GetSize(bc, dpi);
