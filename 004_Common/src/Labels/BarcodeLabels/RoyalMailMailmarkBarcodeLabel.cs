@@ -9,8 +9,8 @@ using ZintNet;
 namespace Common.Labels.BarcodeLabels
 {
 	/// <summary>
-	/// Label element for Royal Mail Mailmark; it has no DefaultValue override and encodes Formula
-	/// directly.
+	/// Label element for Royal Mail Mailmark; it has no DefaultValue override and encodes the evaluated
+	/// Value.
 	/// </summary>
 	[Serializable]
 	public class RoyalMailMailmarkBarcodeLabel : BarcodeLabel	{
@@ -46,9 +46,8 @@ namespace Common.Labels.BarcodeLabels
 			// Encoding is fixed to Standard.
 			zl.EncodingMode = EncodingMode.Standard;
 
-			// Uses the raw Formula without evaluating it; only null falls back to the literal, so
-			// an empty or blank formula is passed through as is.
-			zl.CreateBarcode(Symbology, Formula ?? "12345678901");
+			// Uses the evaluated Value; a blank formula falls back to the literal.
+			zl.CreateBarcode(Symbology, string.IsNullOrWhiteSpace(Formula) ? "12345678901" : Value);
 			Size size = Utils.GetSize(zl, dpi);
 			Bitmap bmp = new Bitmap(size.Width, size.Height);
 
