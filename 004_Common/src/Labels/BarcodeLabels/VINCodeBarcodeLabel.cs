@@ -33,7 +33,7 @@ namespace Common.Labels.BarcodeLabels
 
         public override string DefaultValue
         {
-            get { return "'123456789012'"; }
+            get { return "'11111111111111111'"; }
         }
 
         public override void Draw(int? dpi)
