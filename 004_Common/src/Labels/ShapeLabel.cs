@@ -22,7 +22,7 @@ namespace Common.Labels
 
         info.AddValue("BackColor", this.Appearance.BackColor);
 // Only the shape's Id is stored. On restore it is looked up again in the known shape descriptions.
-info.AddValue("Id", Shape.Id);
+info.AddValue("Id", Shape == null ? null : Shape.Id);
 info.AddValue("BorderWidth", BorderWidth);
 						base.GetObjectData(info, context);
 				}
@@ -42,8 +42,9 @@ string shapeId = (string)info.GetString("Id");
 // set.
 ShapeShapeLabel = Utils.ShapeDescriptions().FirstOrDefault(x => x.Id == shapeId);
                 // Border colour is not saved; it is always black after a restore. BorderWidth is
-                // saved, but it is not read back here.
+                // saved and is read back here.
                 this.Appearance.BorderColor = System.Drawing.Color.Black;
+                this.Appearance.BorderSize = info.GetInt32("BorderWidth");
             }
 
 
