@@ -36,8 +36,8 @@ namespace Common.Labels
         info.AddValue("ForeColor", this.Appearance.ForeColor);
 info.AddValue("BackColor", this.Appearance.BackColor);
 info.AddValue("Alignment", Alignment);
-// Throws if the shape is null, since its Id is read here.
-info.AddValue("Id", ShapeTextBoxLabel.Id);
+// A null shape is saved with a null Id.
+info.AddValue("Id", ShapeTextBoxLabel == null ? null : ShapeTextBoxLabel.Id);
 info.AddValue("BorderWidth", BorderWidth);
 info.AddValue("FontEx", this.FontEx);
 
