@@ -220,10 +220,10 @@ namespace Common.Labels
             var trgProp = target.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(p => p.Name == targetName);
             if (trgProp == null)
                 throw new MissingMemberException(String.Format("Can't find property {0} in target object (type {1})", targetName, target.GetType()));
-            // Only CanConvertFrom(source type) and CanConvertTo(target type) are checked, and
+            // Only CanConvertFrom(source type) and CanConvertTo(source type) are checked, and
             // these are exactly the calls RefreshTarget and RefreshSource make. A null
             // typeConverter throws here.
-            if (!typeConverter.CanConvertFrom(srcProp.PropertyType) || !typeConverter.CanConvertTo(trgProp.PropertyType))
+            if (!typeConverter.CanConvertFrom(srcProp.PropertyType) || !typeConverter.CanConvertTo(srcProp.PropertyType))
                 throw new ArgumentException(string.Format("typeConverter can't convert source property ({0}) to type property ({1})", srcProp.PropertyType, trgProp.PropertyType));
             var binding = new TwoWayPropertyBinding() { m_sourceObj = source, m_targetObj = target, m_sourceProp = srcProp, m_targetProp = trgProp, m_typeConverter = typeConverter };
             binding.Subscribe();
