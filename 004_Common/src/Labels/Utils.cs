@@ -138,8 +138,8 @@ namespace Common.Labels
             if (sourceImage == null)
                 return null;
             var imageData = (byte[])sourceImage;
-            using (var ms = new MemoryStream(imageData))
-                return Image.FromStream(ms);
+            var ms = new MemoryStream(imageData);
+            return Image.FromStream(ms);
         }
 
         public static byte[] ImageToByteArray(this Image image, System.Drawing.Imaging.ImageFormat imageFormat)
@@ -458,9 +458,15 @@ namespace Common.Labels
                     case "01":
                     case "02":
                     case "03":
-                    case "41":
                         dataStr = barcodeData.Substring(i, 14);
                         i += 14;
+                        barcodeDataStrBld.Append("[" + aiStr + "]" + dataStr);
+                        break;
+                    case "41":
+                        aiStr += barcodeData.Substring(i, 1);
+                        i += 1;
+                        dataStr = barcodeData.Substring(i, 13);
+                        i += 13;
                         barcodeDataStrBld.Append("[" + aiStr + "]" + dataStr);
                         break;
                     case "04":
@@ -500,11 +506,14 @@ namespace Common.Labels
                         i += 6;
                         barcodeDataStrBld.Append("[" + aiStr + "]" + dataStr);
                         break;
+                    case "40":
+                        aiStr += barcodeData.Substring(i, 1);
+                        i += 1;
+                        goto case "10";
                     case "10":
                     case "21":
                     case "30":
                     case "37":
-                    case "40":
                     case "91":
                     case "92":
                     case "93":
