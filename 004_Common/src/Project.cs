@@ -447,11 +447,11 @@ namespace Common
                     return;
                 }
 
-                // The product row must have an IdProductType column. A DBNull value is not null
-                // here, so the cast below would fail on it.
+                // The product row must have an IdProductType column. A DBNull value is treated
+                // like null and leaves the product without a type.
                 var productTypeId = m_selectedProduct[ProductsTable_IdProductTypeField];
 
-                if (productTypeId != null)
+                if (productTypeId != null && productTypeId != DBNull.Value)
                 {
                     // Product type rows are matched by integer Id. If none matches, the selected
                     // type becomes null.
