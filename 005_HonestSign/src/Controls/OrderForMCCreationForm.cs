@@ -93,6 +93,7 @@ namespace HonestSign.Controls
 
                 // Set only after both input checks pass.
                 UseWaitCursor = true;
+                sbCreateNewOrder.Enabled = false;
                 foreach (var gtin in gtins)
                 {
                     // Each GTIN gets its own request with a single product, so each recorded order
