@@ -120,7 +120,7 @@ namespace HonestSign.Controls
 
                 // The port is read from the current user's registry and falls back to COM0 when
                 // the value is absent.
-                string port = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\BRALEZA\SPD", @"CurrentBSScannerSerialPort", @"COM0");
+                string port = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\BRALEZA\SPD", @"CurrentBSScannerSerialPort", @"COM0") ?? @"COM0";
                 m_scanner = new Bs.ComScanner.BsComScanner(port);
                 m_scanner.OnReadBarcode += scanner_OnReadBarcode;
                 Melvania.Logs.Logger.Trace($"BSCOMScanner start. COM {port}");
@@ -137,7 +137,7 @@ namespace HonestSign.Controls
                 {
                     m_project.DataSet.Tables["Products"].Rows.OfType<DataRow>().Where(y => (int)y["IdProductType"] == (int)productType["Id"]).ToList().ForEach(product =>
                     {
-                        if(product.Table.Columns.Contains("SPHonestSignCodesField"))
+                        if(product.Table.Columns.Contains("SPHonestSignCodesField") && !string.IsNullOrWhiteSpace(Convert.ToString(product["SPHonestSignCodesField"])))
                         {
                             int id = Convert.ToInt32(product["SPHonestSignCodesField"]);
                             if (m_project.DataSet.Tables.Contains("HonestSignCodes") && m_project.DataSet.Tables["HonestSignCodes"].Rows.Count > 0)
@@ -243,12 +243,10 @@ namespace HonestSign.Controls
         {
             try
             {
-                // RowsInfo holds only the rows the view has laid out on screen, so a scan can
-                // select only visible rows. The barcode is matched as a substring of TP, without
-                // dropping a leading char 232.
-                foreach (GridRowInfo rowInfo in ((GridViewInfo)gridView.GetViewInfo()).RowsInfo)
+                // Every row of the view is checked, whether or not it is on screen. The barcode
+                // is matched as a substring of TP, without dropping a leading char 232.
+                for (int rh = 0; rh < gridView.RowCount; rh++)
                 {
-                    int rh = rowInfo.RowHandle;
 
                     if (gridView.IsDataRow(rh))
                     {
@@ -271,7 +269,7 @@ namespace HonestSign.Controls
 
                             
                             // In the pallet view this break leaves only the box loop, so every
-                            // visible pallet holding the code is selected, while the portion view
+                            // pallet holding the code is selected, while the portion view
                             // stops at the first matching row.
                             foreach (var box in aggregationPallet.AggregationBoxes)
                             {
