@@ -67,8 +67,9 @@ namespace HonestSign
                 using (var db = new LiteDatabase(m_dbpath))
                 {
                     var collection = db.GetCollection<DropoutReportForDB>();
-                    // Update uses Id; if the new object's Id differs from the stored report's, the
-                    // database row is not changed.
+                    // Update uses Id, so the stored report's Id is carried over to the new object
+                    // first.
+                    dropoutReportForDB.Id = report.Id;
                     collection.Update(dropoutReportForDB);
 
                     var index = m_dropoutReportForDBs.IndexOf(report);
@@ -101,6 +102,7 @@ namespace HonestSign
                 using (var db = new LiteDatabase(m_dbpath))
                 {
                     var collection = db.GetCollection<DropoutReportForDB>();
+                    dropoutReportForDB.Id = report.Id;
                     collection.Update(dropoutReportForDB);
 
                     var index = m_dropoutReportForDBs.IndexOf(report);
