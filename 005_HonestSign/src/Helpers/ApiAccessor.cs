@@ -201,16 +201,16 @@ namespace HonestSign.Helpers
                     // type takes the generic paths below.
                     if (response.ContentType == "text/plain;charset=UTF-8")
                     {
-                        contentData = new byte[response.ContentLength];
-
-                        int totalRead = 0;
-                        // ReadAsync may return fewer bytes than asked for, so it loops until the
-                        // declared length is filled. A stream that ends early returns 0 forever
-                        // and the loop never exits.
-                        while (totalRead != contentData.Length)
+                        // The body is read to the end of the stream, whether or not a length was
+                        // declared.
+                        using (var textStream = new MemoryStream())
                         {
-                            int read = await responseStream.ReadAsync(contentData, totalRead, contentData.Length - totalRead);
-                            totalRead += read;
+                            await responseStream.CopyToAsync(textStream);
+                            contentData = textStream.ToArray();
+                        }
+                        if (response.ContentLength >= 0 && contentData.Length < response.ContentLength)
+                        {
+                            throw new EndOfStreamException("Response ended before the declared content length");
                         }
 
                         var test = System.Text.Encoding.UTF8.GetString(contentData);
@@ -247,14 +247,18 @@ namespace HonestSign.Helpers
                         };
                     }
 
-                    // When the length is known, a buffer of exactly that size is filled using the
-                    // same loop as above.
+                    // When the length is known, a buffer of exactly that size is filled by reading
+                    // in a loop.
                     contentData = new byte[response.ContentLength];
 
                     int totalRead1 = 0;
                     while (totalRead1 != contentData.Length)
                     {
                         int read = await responseStream.ReadAsync(contentData, totalRead1, contentData.Length - totalRead1);
+                        if (read <= 0)
+                        {
+                            throw new EndOfStreamException("Response ended before the declared content length");
+                        }
                         totalRead1 += read;
                     }
 
