@@ -39,12 +39,12 @@ namespace HonestSign.Models.Attributes.UtilisationReports
         public DateTime? ExpirationDate { get; set; }
 
         /// <summary>
-        /// Null when no expiry date is set. The setter has no null check, so a JSON null or a
-        /// malformed string makes ParseExact throw.
+        /// Null when no expiry date is set. The setter maps a JSON null to no date; a malformed
+        /// string makes ParseExact throw.
         /// </summary>
         [JsonProperty("expirationDate")]
         [Browsable(false)]
-        public string ExpirationDateStr { get => ExpirationDate == null ? null : ExpirationDate.Value.ToString("yyyy-MM-dd"); set => ExpirationDate = DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
+        public string ExpirationDateStr { get => ExpirationDate == null ? null : ExpirationDate.Value.ToString("yyyy-MM-dd"); set => ExpirationDate = @value == null ? (DateTime?)null : DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
 
         [JsonProperty("kpp")]
         [DisplayName("Код причины постановки на учет"), Category("Пиво и напапитки на его основе"), Description("Код причины постановки на учет места осуществления деятельности. Обязателен только для юридического лица. Для физического лица заполнение игнорируется")]
@@ -72,12 +72,12 @@ namespace HonestSign.Models.Attributes.UtilisationReports
         public DateTime? DocumentDate { get; set; }
 
         /// <summary>
-        /// Same null rule as ExpirationDateStr: null is written when unset, but the setter only
-        /// accepts "yyyy-MM-dd".
+        /// Same null rule as ExpirationDateStr: null is written when unset, and the setter accepts
+        /// null or "yyyy-MM-dd".
         /// </summary>
         [JsonProperty("documentDate")]
         [Browsable(false)]
-        public string DocumentDateStr { get => DocumentDate == null ? null : DocumentDate.Value.ToString("yyyy-MM-dd"); set => DocumentDate = DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
+        public string DocumentDateStr { get => DocumentDate == null ? null : DocumentDate.Value.ToString("yyyy-MM-dd"); set => DocumentDate = @value == null ? (DateTime?)null : DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
         #endregion
     }
 }
