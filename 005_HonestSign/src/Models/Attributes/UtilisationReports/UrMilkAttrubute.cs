@@ -23,7 +23,7 @@ namespace HonestSign.Models.Attributes.UtilisationReports
         /// </summary>
         [JsonProperty("expDate")]
         [Browsable(false)]
-        public string ExpDateStr { get => ExpDate == null ? null : ExpDate.Value.ToString("yyyy-MM-dd"); set => ExpDate = DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
+        public string ExpDateStr { get => ExpDate == null ? null : ExpDate.Value.ToString("yyyy-MM-dd"); set => ExpDate = @value == null ? (DateTime?)null : DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
 
         [JsonIgnore]
         [DisplayName("Дата окончания срока годности, < 72 ч."), Category("Молочная продукция"), Description("Дата окончания срока годности продукции (срок хранения менее 72 часов)")]
@@ -35,7 +35,7 @@ namespace HonestSign.Models.Attributes.UtilisationReports
         /// </summary>
         [JsonProperty("expDate72")]
         [Browsable(false)]
-        public string ExpDate72Str { get => ExpDate72 == null ? null : ExpDate72.Value.ToString("yyyy-MM-ddTHH:mm"); set => ExpDate72 = DateTime.ParseExact(@value, "yyyy-MM-ddTHH:mm", null); }
+        public string ExpDate72Str { get => ExpDate72 == null ? null : ExpDate72.Value.ToString("yyyy-MM-ddTHH:mm"); set => ExpDate72 = @value == null ? (DateTime?)null : DateTime.ParseExact(@value, "yyyy-MM-ddTHH:mm", null); }
 
 
         /// <summary>
