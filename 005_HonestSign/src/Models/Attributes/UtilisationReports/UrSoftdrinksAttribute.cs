@@ -33,12 +33,12 @@ namespace HonestSign.Models.Attributes.UtilisationReports
         public DateTime? ExpirationDate { get; set; }
 
         /// <summary>
-        /// Null when unset; the setter does not accept null. The rule that expiry is not before
+        /// Null when unset; the setter maps null back to unset. The rule that expiry is not before
         /// production is stated but not checked here.
         /// </summary>
         [JsonProperty("expirationDate")]
         [Browsable(false)]
-        public string ExpirationDateStr { get => ExpirationDate == null ? null : ExpirationDate.Value.ToString("yyyy-MM-dd"); set => ExpirationDate = DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
+        public string ExpirationDateStr { get => ExpirationDate == null ? null : ExpirationDate.Value.ToString("yyyy-MM-dd"); set => ExpirationDate = @value == null ? (DateTime?)null : DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
 
         /// <summary>
         /// Which of KPP and FIAS code is used depends on whether the participant is a legal entity
