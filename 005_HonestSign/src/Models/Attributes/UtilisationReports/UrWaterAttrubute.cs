@@ -43,11 +43,11 @@ namespace HonestSign.Models.Attributes.UtilisationReports
         public DateTime? ExpirationDate { get; set; }
 
         /// <summary>
-        /// Null when unset; reading null or any other format throws in ParseExact.
+        /// Null when unset; reading null clears it, any other format throws in ParseExact.
         /// </summary>
         [JsonProperty("expirationDate")]
         [Browsable(false)]
-        public string ExpirationDateStr { get => ExpirationDate == null ? null : ExpirationDate.Value.ToString("yyyy-MM-dd"); set => ExpirationDate = DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
+        public string ExpirationDateStr { get => ExpirationDate == null ? null : ExpirationDate.Value.ToString("yyyy-MM-dd"); set => ExpirationDate = @value == null ? (DateTime?)null : DateTime.ParseExact(@value, "yyyy-MM-dd", null); }
         #endregion
     }
 }
