@@ -67,6 +67,7 @@ namespace HonestSign.Models
             {
                 using (var db = new LiteDatabase(m_dbpath))
                 {
+                    markingCodesOrder.Id = _e.Id;
                     db.GetCollection<MarkingCodesOrder>().Update(markingCodesOrder);
                     var index = m_markingCodesOrders.IndexOf(_e);
                     m_markingCodesOrders[index] = markingCodesOrder;
@@ -101,6 +102,7 @@ namespace HonestSign.Models
             {
                 using (var db = new LiteDatabase(m_dbpath))
                 {
+                    markingCodesOrder.Id = _e.Id;
                     db.GetCollection<MarkingCodesOrder>().Update(markingCodesOrder);
                     var index = m_markingCodesOrders.IndexOf(_e);
                     m_markingCodesOrders[index] = markingCodesOrder;
