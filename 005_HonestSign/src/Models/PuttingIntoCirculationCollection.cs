@@ -65,6 +65,7 @@ namespace HonestSign.Models
             }
             else
             {
+                puttingIntoCirculation.Id = _e.Id;
                 using (var db = new LiteDatabase(m_dbpath))
                 {
                     db.GetCollection<PuttingIntoCirculation>().Update(puttingIntoCirculation);
@@ -100,6 +101,7 @@ namespace HonestSign.Models
             var _e = m_puttingIntoCirculations.FirstOrDefault(x => x.Identifier == puttingIntoCirculation.Identifier);
             if (_e != null)
             {
+                puttingIntoCirculation.Id = _e.Id;
                 using (var db = new LiteDatabase(m_dbpath))
                 {
                     db.GetCollection<PuttingIntoCirculation>().Update(puttingIntoCirculation);
