@@ -50,7 +50,7 @@ namespace HonestSign.Models
 
         /// <summary>
         /// ReportId decides between insert and replace. LiteDB matches Update by Id, so a
-        /// replacement must carry the Id of the stored record. A null ReportId matches any cached
+        /// replacement takes the Id of the stored record. A null ReportId matches any cached
         /// report that also has a null ReportId.
         /// </summary>
         public void Add(UtilisationReportForDB utilisationReportForDB)
@@ -66,6 +66,7 @@ namespace HonestSign.Models
             }
             else
             {
+                utilisationReportForDB.Id = _e.Id;
                 using (var db = new LiteDatabase(m_dbpath))
                 {
                     db.GetCollection<UtilisationReportForDB>().Update(utilisationReportForDB);
@@ -101,6 +102,7 @@ namespace HonestSign.Models
             var _e = m_utilisationReportForDBs.FirstOrDefault(x => x.ReportId == utilisationReportForDB.ReportId);
             if (_e != null)
             {
+                utilisationReportForDB.Id = _e.Id;
                 using (var db = new LiteDatabase(m_dbpath))
                 {
                     db.GetCollection<UtilisationReportForDB>().Update(utilisationReportForDB);
