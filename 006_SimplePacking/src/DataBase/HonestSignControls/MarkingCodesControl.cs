@@ -558,7 +558,12 @@ namespace SimplePacking.DataBase.HonestSignControls
 
             while (rows.Length != 0)
             {
+                int rowCount = gridView.RowCount;
                 RemoveSource(rows[0]);
+                if (gridView.RowCount == rowCount)
+                {
+                    gridView.UnselectRow(rows[0]);
+                }
                 rows = gridView.GetSelectedRows();
             }
         }
