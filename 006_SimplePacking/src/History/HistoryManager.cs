@@ -214,7 +214,14 @@ namespace SimplePacking.History
         private void Items_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
             if (m_blockEvents)
+            {
+                // Undo and redo still move subscriptions so that restored items keep being tracked.
+                if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
+                    e.NewItems.OfType<DiagramItem>().ToList().ForEach(SubscribeToLabelItem);
+                else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove)
+                    e.OldItems.OfType<DiagramItem>().ToList().ForEach(UnSubscribeToLabelItem);
                 return;
+            }
 
             HistoryItem historyItem;
             if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
