@@ -528,7 +528,7 @@ namespace SimplePacking.ImportExport
                     // in this method are kept, because their identifiers are in dataTable.
                     projectTable.Rows.OfType<DataRow>().ToList().ForEach(dr =>
                     {
-                        var identifier = (string)dr["Identifier"];
+                        var identifier = dr["Identifier"] as string;
                         if (string.IsNullOrEmpty(identifier)) {
                             return;
                         }
