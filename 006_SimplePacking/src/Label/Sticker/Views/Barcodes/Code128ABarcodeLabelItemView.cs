@@ -15,10 +15,10 @@ namespace SimplePacking.Label.Sticker.Views.Barcodes {
         public override string ItemType => "Штрих-код Code 128 A";
 
         /// <summary>
-        /// All four Code 128 views use this same sample: upper case, lower case, dashes and digits.
+        /// Sample for Code 128 A: upper case, dashes and digits, since this set has no lower case letters.
         /// </summary>
         protected override string GetDefaultText() {
-            return "ABC-abc-1234";
+            return "ABC-1234";
         }
 
         #endregion
