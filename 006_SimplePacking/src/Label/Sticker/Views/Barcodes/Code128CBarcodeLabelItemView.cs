@@ -15,10 +15,10 @@ namespace SimplePacking.Label.Sticker.Views.Barcodes {
         public override string ItemType => "Штрих-код Code 128 C";
 
         /// <summary>
-        /// Same sample text as the Code 128, A and B views.
+        /// Digits-only sample text with an even length, as Code 128 C encodes digit pairs.
         /// </summary>
         protected override string GetDefaultText() {
-            return "ABC-abc-1234";
+            return "12345678";
         }
 
         #endregion
