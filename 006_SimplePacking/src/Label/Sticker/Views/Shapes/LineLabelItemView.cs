@@ -91,9 +91,9 @@ namespace SimplePacking.Label.Sticker.Views.Shapes
 
         public override void Paint(Graphics graphics)
         {
-            // Always drawn from the smaller to the larger coordinates. For example, endpoints
-            // (0,10) and (10,0) are drawn as (0,0) to (10,10).
-            graphics.DrawLine(m_pen, Math.Min(X, X1), Math.Min(Y, Y1), Math.Max(X, X1), Math.Max(Y, Y1));
+            // Drawn between the actual endpoints. For example, endpoints
+            // (0,10) and (10,0) are drawn as (0,10) to (10,0).
+            graphics.DrawLine(m_pen, X, Y, X1, Y1);
         }
 
         private static readonly Dictionary<string, DisplayNamePropertyDescriptor> m_descriptors = new Dictionary<string, DisplayNamePropertyDescriptor>()
