@@ -160,9 +160,9 @@ namespace SimplePacking
             if (targetProp == null)
                 throw new MissingMemberException($"Can't find property {targetName} in target object (type {target.GetType()})");
 
-            // Checked only in this direction; the source-to-target types tested here are not the
-            // ones RefreshSource passes to ConvertTo.
-            if (!typeConverter.CanConvertFrom(sourceProp.PropertyType) || !typeConverter.CanConvertTo(targetProp.PropertyType))
+            // RefreshTarget calls ConvertFrom with a source value and RefreshSource calls ConvertTo
+            // with the source type, so both checks use the source property's type.
+            if (!typeConverter.CanConvertFrom(sourceProp.PropertyType) || !typeConverter.CanConvertTo(sourceProp.PropertyType))
                 throw new ArgumentException($"typeConverter can't convert source property ({sourceProp.PropertyType}) to type property ({targetProp.PropertyType})");
 
             var binding = new TwoWayPropertyBinding()
