@@ -256,14 +256,17 @@ namespace SimplePacking {
         private string GetUniqueObjectName(string prefix) {
             // The search starts at Count + 1 and counts upward past names already taken. For
             // example, with 3 items where "Переменная 4" exists, the result is "Переменная 5".
-            // Only names of Variable items are compared.
+            // Names of Variable, Counter and DynamicVariable items are compared.
             int i = m_collection.Count + 1;
 
             string result;
             while (true) {
                 result = string.Format("{0} {1}", prefix, i);
 
-                if (!m_collection.OfType<Variable>().Select(v => v.Name).Contains(result)) { 
+                if (!m_collection.OfType<Variable>().Select(v => v.Name)
+                        .Concat(m_collection.OfType<Counter>().Select(c => c.Name))
+                        .Concat(m_collection.OfType<DynamicVariable>().Select(d => d.Name))
+                        .Contains(result)) { 
                     break;
                 }
                 i++;
