@@ -5,7 +5,6 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
-using System.Web;
 using System.Windows.Forms;
 
 namespace SimplePacking
@@ -52,9 +51,16 @@ namespace SimplePacking
             string subject = "Отчет об ошибке " + m_exp.GetType().Name;
             string body = textEdit1.Text + "\r\n\r\nНапишите, пожалуйста, что вы сделали, чтобы вызвать эту ошибку. Этим вы поможете нам быстрее её исправить.\r\nПояснение: \r\n\r\n";
 
-            // '&' becomes %26 first because UrlPathEncode leaves it as is, and a bare '&' would
-            // start a new mailto parameter and cut the body short.
-            Process.Start($"mailto:support@vendor.example?subject={subject}&body={HttpUtility.UrlPathEncode(body.Replace("&", "%26"))}");
+            // Subject and body are fully escaped so '&', '?', '%' and line breaks cannot
+            // start a new mailto parameter or cut the text short.
+            try
+            {
+                Process.Start($"mailto:support@vendor.example?subject={Uri.EscapeDataString(subject)}&body={Uri.EscapeDataString(body)}");
+            }
+            catch (Exception ex) when (ex is Win32Exception || ex is UriFormatException || ex is InvalidOperationException)
+            {
+                XtraMessageBox.Show(this, "Не удалось открыть почтовую программу.\r\n" + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
         }
 
         private void simpleButton3_Click(object sender, EventArgs e)
