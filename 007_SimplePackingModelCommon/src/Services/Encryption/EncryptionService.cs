@@ -71,7 +71,10 @@ namespace SimplePacking.Model.Common.Services.Encryption
 
                             var dataBytes = new byte[valueBytesCount];
 
-                            cs.Read(dataBytes, 0, valueBytesCount);
+                            int offset = 0;
+                            int read;
+                            while (offset < valueBytesCount && (read = cs.Read(dataBytes, offset, valueBytesCount - offset)) > 0)
+                                offset += read;
 
                             return Result.Ok(Encoding.UTF8.GetString(dataBytes));
                         }
