@@ -161,7 +161,7 @@ namespace SimplePacking.View.Editor.Impl.Settings
         private void hyperlinkLabelControl_HyperlinkClick(object sender, HyperlinkClickEventArgs e)
         {
             // The link comes from the label markup and opens through the shell's default handler.
-            Process.Start(e.Link);
+            Process.Start(new ProcessStartInfo(e.Link) { UseShellExecute = true });
         }
 
         public void SetHonestSignAvailableProductGroups(HonestSignProductGroupLocalized[] productGroups)
