@@ -24,9 +24,10 @@ namespace SimplePackingDesktop.Controls
             InitializeComponent();
             m_counter = counter;
             lblName.Text = m_counter.Name;
+            decimal value = m_counter.Value;
             nudValue.Minimum = m_counter.StartValue;
             nudValue.Maximum = 999999;
-            nudValue.Value = m_counter.Value;
+            nudValue.Value = value;
         }
 
         /// <summary>
