@@ -471,18 +471,17 @@ namespace SimplePackingDesktop.Controls
 
             if (!m_isPrintingDueWeightProcessor)
             {
-                _logger.LogInformation($"Weight processor has resistered weight {e.Weight.Weight}");
-                m_isPrintingDueWeightProcessor = true;
+                _logger.LogInformation($"Weight processor has resistered weight {e.Weight?.Weight}");
             }
             else
             {
-                _logger.LogWarning($"Weight processor has resistered weight {e.Weight.Weight}, " +
+                _logger.LogWarning($"Weight processor has resistered weight {e.Weight?.Weight}, " +
                     "but the weight has been skipped because previous printing is not finished");
+                return;
             }
 
             // A null weight is registered as 0 and then goes through the range check.
             RegisterPortionCommand(e.Weight?.Weight ?? 0.0m);
-            m_isPrintingDueWeightProcessor = false;
         }
 
         /// <summary>
@@ -565,7 +564,10 @@ namespace SimplePackingDesktop.Controls
             Common.Registrator.RegistrationItem registrationItem = m_registrator.RegisterPortion(portionGrossWeight);
             Portion portion = new Portion(productName, portionGrossWeight, portionGrossWeight - taraWeight);
             m_workStatus.CurrentPallet.CurrentBox.AddPortion(portion);
-            if (!await PrintLabelOnPortionSafeAsync())
+            m_isPrintingDueWeightProcessor = true;
+            bool printed = await PrintLabelOnPortionSafeAsync();
+            m_isPrintingDueWeightProcessor = false;
+            if (!printed)
             {
                 m_registrator.Cancel(registrationItem);
                 m_workStatus.CurrentPallet.CurrentBox.RemovePortion();
