@@ -77,12 +77,23 @@ namespace SimplePackingDesktop.Controls
                 if (!string.IsNullOrWhiteSpace(WorkStatusSettings.Instance.BoxPackingListTemplate) &&
                     File.Exists(WorkStatusSettings.Instance.BoxPackingListTemplate))
                 {
-                    using var report = XtraReport.FromFile(WorkStatusSettings.Instance.BoxPackingListTemplate, true);
-                    report.DataSource = list;
-                    using var tool = new ReportPrintTool(report);
-                    tool.PrinterSettings.PrinterName = WorkStatusSettings.Instance.PrinterName;
-                    tool.PrinterSettings.Copies = (short)WorkStatusSettings.Instance.CountCopiesOnTheBox;
-                    tool.Print();
+                    try
+                    {
+                        using var report = XtraReport.FromFile(WorkStatusSettings.Instance.BoxPackingListTemplate, true);
+                        report.DataSource = list;
+                        using var tool = new ReportPrintTool(report);
+                        tool.PrinterSettings.PrinterName = WorkStatusSettings.Instance.PrinterName;
+                        tool.PrinterSettings.Copies = (short)WorkStatusSettings.Instance.CountCopiesOnTheBox;
+                        tool.Print();
+                    }
+                    catch (Exception exc)
+                    {
+                        _logger.LogError(exc, "Failed to print");
+                        XtraMessageBox.Show(exc.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        m_registrator.Cancel(id);
+                        m_workStatus.CurrentPallet.CancelCloseBox();
+                        return;
+                    }
                 }
             }
 
