@@ -976,7 +976,10 @@ public partial class SingleModeControlEx : XtraUserControl, IHonestSignControl
 			DevExpress.XtraEditors.Controls.ComboBoxItemCollection items = cbProducts.Properties.Items;
 			CommonItemComboBoxItem[] source = m_products;
 			items.AddRange(source.ToArray());
-			cbProducts.SelectedItem = m_products.First();
+			if (m_products.Length != 0)
+			{
+				cbProducts.SelectedItem = m_products.First();
+			}
 			cbTemplates.Properties.Items.Clear();
 			if (!m_project.DataSet.Tables.Contains(Project.TemplatesTableName))
 			{
