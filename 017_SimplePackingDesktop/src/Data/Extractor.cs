@@ -117,6 +117,8 @@ namespace SimplePackingDesktop.Data
                         if (!Directory.Exists(dstDir))
                             Directory.CreateDirectory(dstDir);
                         string file = Path.GetFileName(it.FileName);
+                        if (it.IsDirectory || string.IsNullOrEmpty(file))
+                            continue;
                         using (FileStream stream = File.Create(Path.Combine(dstDir, file)))
                         {
                             it.Extract(stream);
@@ -124,7 +126,14 @@ namespace SimplePackingDesktop.Data
                         continue;
                     }
 
-                    using (FileStream stream = File.Create(GetEntryPath(dir, it.FileName)))
+                    string entryPath = GetEntryPath(dir, it.FileName);
+                    if (it.IsDirectory)
+                    {
+                        Directory.CreateDirectory(entryPath);
+                        continue;
+                    }
+                    Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
+                    using (FileStream stream = File.Create(entryPath))
                     {
                         it.Extract(stream);
                     }
