@@ -389,7 +389,7 @@ namespace SimplePackingDesktop
 
             var executingVersion = Assembly.GetExecutingAssembly()!.GetName()!.Version;
 
-            if (latestInfo!.Value.Item1! < executingVersion)
+            if (latestInfo!.Value.Item1! <= executingVersion)
                 return;
 
             // ToString(3) shows three parts, e.g. 2.4.1 for version 2.4.1.0.
