@@ -45,7 +45,7 @@ namespace HonestSign.Models
 
         /// <summary>
         /// Matching is by Identifier, which only code in this assembly can set. The replacement
-        /// must keep the stored Id, because LiteDB updates by Id.
+        /// takes the stored Id, because LiteDB updates by Id.
         /// </summary>
         public void Add(Receipt receipt)
         {
@@ -60,6 +60,7 @@ namespace HonestSign.Models
             }
             else
             {
+                receipt.Id = _e.Id;
                 using (var db = new LiteDatabase(m_dbpath))
                 {
                     db.GetCollection<Receipt>().Update(receipt);
@@ -93,6 +94,7 @@ namespace HonestSign.Models
             var _e = m_receipts.FirstOrDefault(x => x.Identifier == receipt.Identifier);
             if (_e != null)
             {
+                receipt.Id = _e.Id;
                 using (var db = new LiteDatabase(m_dbpath))
                 {
                     db.GetCollection<Receipt>().Update(receipt);
