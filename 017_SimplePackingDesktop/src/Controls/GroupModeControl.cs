@@ -407,9 +407,9 @@ namespace SimplePackingDesktop.Controls
             try
             {
                 // Registry.GetValue returns null when the key is missing, and "COM0" when only the
-                // value is missing.
+                // value is missing; both give "COM0".
                 var port = (string)Registry.GetValue(@"HKEY_CURRENT_USER\BRALEZA\SPD", "CurrentBSScannerSerialPort",
-                    "COM0");
+                    "COM0") ?? "COM0";
 
                 if (Settings.Instance.IsUseScanner)
                 {
