@@ -364,8 +364,8 @@ namespace SimplePackingDesktop.Controls
 
             m_printer = new Printer( m_project );
             // GetValue returns "COM0" when the value is missing, but null when the key itself does
-            // not exist. The port is read even when the scanner is not used.
-            var comPort = (string)Registry.GetValue( @"HKEY_CURRENT_USER\BRALEZA\SPD", "CurrentBSScannerSerialPort", "COM0" );
+            // not exist, which gives "COM0" too. The port is read even when the scanner is not used.
+            var comPort = (string)Registry.GetValue( @"HKEY_CURRENT_USER\BRALEZA\SPD", "CurrentBSScannerSerialPort", "COM0" ) ?? "COM0";
 
             if (Settings.Instance.IsUseScanner)
             {
