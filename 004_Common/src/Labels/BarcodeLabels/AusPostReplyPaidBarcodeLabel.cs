@@ -8,7 +8,7 @@ namespace Common.Labels.BarcodeLabels
     {
         public override ZintNet.Symbology Symbology => Symbology.AusPostReplyPaid;
 
-        public override string DefaultValue => "'9212345678'";
+        public override string DefaultValue => "'12345678'";
 
         public override void Draw(int? dpi)
         {
