@@ -281,7 +281,7 @@ namespace Common.Labels.BarcodeLabels
       }
       catch (ZintNetDLLException ex)
       {
-        barcodeLib.CreateBarcode(Symbology, DefaultValue);
+        barcodeLib.CreateBarcode(Symbology, DefaultValue.Replace("'", string.Empty));
         Logger.Error(ex);
       }
 
