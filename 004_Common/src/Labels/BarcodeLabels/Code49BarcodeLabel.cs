@@ -52,8 +52,8 @@ namespace Common.Labels.BarcodeLabels
             zint.Font = this.TextFont;
             zint.BarcodeHeight = this.BarcodeHeight;
             zint.EncodingMode = EncodingMode.Standard;
-            // An empty or whitespace Formula is passed as it is, because only null falls back.
-            zint.CreateBarcode(this.Symbology, this.Formula ?? "12345678");
+            // The evaluated Value is passed, as the other elements do; only a null formula falls back.
+            zint.CreateBarcode(this.Symbology, this.Formula == null ? "12345678" : this.Value);
 
             System.Drawing.Size size = Utils.GetSize(zint, dpi);
             Bitmap bitmap = new Bitmap(size.Width, size.Height);
