@@ -72,8 +72,8 @@ namespace Common.Labels.BarcodeLabels
                 var oldValue = m_compositeMode;
                 m_compositeMode = value;
                 OnPropertyChanged("CompositeMode");
-                // The mode change is reported under the CompositeMessage name.
-                OnPropertyChangedEx("CompositeMessage", oldValue, value);
+                // The mode change is reported under the CompositeMode name.
+                OnPropertyChangedEx("CompositeMode", oldValue, value);
             }
         }
 
