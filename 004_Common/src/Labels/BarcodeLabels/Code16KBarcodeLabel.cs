@@ -76,7 +76,7 @@ namespace Common.Labels.BarcodeLabels
       // Must follow CreateBarcode because the size depends on the symbol created.
       var size = Utils.GetSize(barcodeLib, dpi);
 
-      // This bitmap is not disposed by a using block.
+      // This bitmap is disposed once the image bytes are taken.
       Bitmap bitmap = new Bitmap(size.Width, size.Height);
       if (dpi.HasValue)
         bitmap.SetResolution(dpi.Value, dpi.Value);
@@ -89,6 +89,7 @@ namespace Common.Labels.BarcodeLabels
       }
 
       Image = Utils.ImageToByteArray(bitmap, System.Drawing.Imaging.ImageFormat.Bmp);
+      bitmap.Dispose();
     } 
     #endregion
   } 

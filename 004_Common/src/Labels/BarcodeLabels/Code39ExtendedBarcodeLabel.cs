@@ -143,6 +143,7 @@ namespace Common.Labels.BarcodeLabels
                 zint.DrawBarcode(gfx, new PointF(0, 0));
             }
             this.Image = Utils.ImageToByteArray(bitmap, ImageFormat.Bmp);
+            bitmap.Dispose();
         }
     }
 }

@@ -264,6 +264,7 @@ namespace Common.Labels.BarcodeLabels
 
             // The picture is stored as BMP bytes, and the Bitmap object itself is not kept.
             Image = image.ImageToByteArray(ImageFormat.Bmp);
+            image.Dispose();
 
 
         }

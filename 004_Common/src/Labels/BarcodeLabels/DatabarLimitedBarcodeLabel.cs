@@ -216,6 +216,7 @@ namespace Common.Labels.BarcodeLabels
             }
 
             Image = image.ImageToByteArray(ImageFormat.Bmp);
+            image.Dispose();
 
 
         }

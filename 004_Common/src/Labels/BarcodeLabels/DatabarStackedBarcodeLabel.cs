@@ -211,6 +211,7 @@ namespace Common.Labels.BarcodeLabels
             }
 
             Image = image.ImageToByteArray(ImageFormat.Bmp);
+            image.Dispose();
 
 
         }

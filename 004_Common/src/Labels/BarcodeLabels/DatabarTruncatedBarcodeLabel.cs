@@ -210,6 +210,7 @@ namespace Common.Labels.BarcodeLabels
             }
 
             Image = image.ImageToByteArray(ImageFormat.Bmp);
+            image.Dispose();
 
 
         }

@@ -99,6 +99,7 @@ namespace Common.Labels.BarcodeLabels
                 zint.DrawBarcode(g, new PointF(0, 0));
             }
             Image = Utils.ImageToByteArray(bmp, ImageFormat.Bmp);
+            bmp.Dispose();
         }
 
         #endregion

@@ -59,6 +59,7 @@ namespace Common.Labels.BarcodeLabels
                 bc.DrawBarcode(g, new PointF(0, 0));
             }
             Image = bitmap.ImageToByteArray(ImageFormat.Bmp);
+            bitmap.Dispose();
         }
     }
 }

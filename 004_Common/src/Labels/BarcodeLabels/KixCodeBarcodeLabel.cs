@@ -102,6 +102,7 @@ namespace Common.Labels.BarcodeLabels
             }
 
             this.Image = Utils.ImageToByteArray(curBitmap, System.Drawing.Imaging.ImageFormat.Bmp);
+            curBitmap.Dispose();
         }
     }
 }

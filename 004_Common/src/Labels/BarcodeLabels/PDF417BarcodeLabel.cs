@@ -275,6 +275,7 @@ namespace Common.Labels.BarcodeLabels
             }
 
             this.Image = Utils.ImageToByteArray(curBitmap, System.Drawing.Imaging.ImageFormat.Bmp);
+            curBitmap.Dispose();
         }
     }
 }

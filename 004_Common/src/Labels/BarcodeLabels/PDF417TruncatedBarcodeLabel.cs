@@ -202,8 +202,9 @@ namespace Common.Labels.BarcodeLabels
 				PointF P = new PointF(0, 0);
 				zl.DrawBarcode(gr, P);
 			}
-			// The rendered image is stored as BMP bytes; the bitmap itself is not disposed here.
+			// The rendered image is stored as BMP bytes, then the bitmap is disposed.
 			this.Image = bmp.ImageToByteArray(ImageFormat.Bmp);
+			bmp.Dispose();
 		}
 		#endregion
 	}

@@ -73,6 +73,7 @@ namespace Common.Labels.BarcodeLabels
 				zl.DrawBarcode(gr, P);
 			}
 			this.Image = bmp.ImageToByteArray(ImageFormat.Bmp);
+			bmp.Dispose();
 		}
 	}
 }

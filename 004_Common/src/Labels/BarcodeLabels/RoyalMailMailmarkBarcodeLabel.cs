@@ -61,6 +61,7 @@ namespace Common.Labels.BarcodeLabels
 				zl.DrawBarcode(gr, P);
 			}
 			Image = bmp.ImageToByteArray(ImageFormat.Bmp);
+			bmp.Dispose();
 		}
 	}
 }

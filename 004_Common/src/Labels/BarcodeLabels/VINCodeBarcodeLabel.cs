@@ -71,6 +71,7 @@ namespace Common.Labels.BarcodeLabels
             }
 
             this.Image = Utils.ImageToByteArray(image, System.Drawing.Imaging.ImageFormat.Bmp);
+            image.Dispose();
         }
     }
 }
