@@ -75,6 +75,24 @@ namespace SimplePacking.Tests
         }
 
         [Fact]
+        public void Gs1DataWithThreeDigitIdentifiersKeepsTheirThirdDigitInTheBrackets()
+        {
+            Assert.Equal("[410]4601234567893", Common.Labels.Utils.ConvertBarcodeDataToGS1("4104601234567893"));
+            Assert.Equal("[400]A123[01]04601234567893", Common.Labels.Utils.ConvertBarcodeDataToGS1("400A123" + GS + "0104601234567893"));
+        }
+
+        [Fact]
+        public void DataTheLibraryRefusesGivesTheSampleWithoutItsFormulaQuotes()
+        {
+            // Cyrillic is outside Code 128's character sets.
+            var label = new Code128BarcodeLabel { Formula = "'Привет'" };
+
+            label.Draw(203);
+
+            Assert.Equal("ABC-abc-1234", Decode(label.Image).Text);
+        }
+
+        [Fact]
         public void Gs1FieldOfWrongContentFailsWithTheLibraryError()
         {
             // The expiry date (17) must be six digits; the sample drawn instead is no GS1 data either, so the

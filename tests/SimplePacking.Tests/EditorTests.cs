@@ -396,6 +396,20 @@ namespace SimplePacking.Tests
             Assert.Equal(new[] { "Добавлено: TextBoxLabel", "Добавлено: ImageLabel" }, list.Items.Cast<object>().Select(x => x.ToString()));
             history.Undo();
             Assert.Same(text, label.Items.Single());
+
+            // An element brought back by undo goes on being recorded.
+            label.Items.Remove(text);
+            history.Undo();
+            text.Formula = "'c'";
+            history.Undo();
+            Assert.Equal("'a'", text.Formula);
+
+            // A composite mode is undone under its own name.
+            var databar = new DatabarStackedBarcodeLabel();
+            label.Items.Add(databar);
+            databar.CompositeMode = ZintNet.CompositeMode.CCB;
+            history.Undo();
+            Assert.Equal(ZintNet.CompositeMode.CCA, databar.CompositeMode);
         }
 
         [Fact]
@@ -443,6 +457,7 @@ namespace SimplePacking.Tests
                 search.ForeColor = System.Drawing.Color.Black;
                 search.Text = "кеф";
                 Assert.Equal("Кефир 1%", Names(observer.ListView_products));
+                Assert.Equal("Кефир 1%", project.SelectedProduct["Name"]);
                 observer.ListView_products.Items[0].Selected = true;
                 ui.Pump();
                 Assert.Equal("Кефир 1%", project.SelectedProduct["Name"]);

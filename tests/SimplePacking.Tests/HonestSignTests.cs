@@ -336,6 +336,27 @@ namespace SimplePacking.Tests
         }
 
         [Fact]
+        public void ACodeWithAWeightIdentifierIsAggregatedAsAWeighedPortion()
+        {
+            var project = MakeProject(("Сыр", Gtin, new[] { "0104600000000017215abcde\u001D3103000500" }));
+            var collector = m_honestSign.AggregationDataCollector;
+
+            Printer(project, project.DataSet.Tables["Products"].Rows[0], collector)(0);
+
+            Assert.True(collector.Pallets.Last().AggregationBoxes.Last().AggregationPortions.Single().IsWeight);
+        }
+
+        [Fact]
+        public void AReportAddedAgainUnderItsReportIdReplacesTheStoredOne()
+        {
+            var reports = new UtilisationReportForDBCollection(DatabasePath);
+            reports.Add(new UtilisationReportForDB { Id = Guid.NewGuid(), ReportId = "report-1", CodesCount = 1 });
+            reports.Add(new UtilisationReportForDB { Id = Guid.NewGuid(), ReportId = "report-1", CodesCount = 2 });
+
+            Assert.Equal(2, Assert.Single(new UtilisationReportForDBCollection(DatabasePath).Items).CodesCount);
+        }
+
+        [Fact]
         public void AggregationNeedsTheSelectedProductsChzCounterAndAReportNeedsClosedBoxes()
         {
             var codes = IssueCodes(2);

@@ -141,6 +141,14 @@ namespace SimplePacking.Tests
         }
 
         [Fact]
+        public void ScaleControl_DisposedBeforeItStartsReleasesItsConnection()
+        {
+            var control = ScaleControlFactory.CreateScaleControl(Melvania.ScaleLib.ScalePlugins.Tenso_M.Scale.Guid.ToString(), "127.0.0.1", 1);
+
+            control.Dispose();
+        }
+
+        [Fact]
         public void ScaleControl_RaisesWeightChangedOverTcpAgainstTensoMScale()
         {
             using var server = new TensoMScaleServer { Weight = 2.345m };
