@@ -32,12 +32,12 @@ namespace WelriLia
         /// <summary>
         /// The control that contains common properties
         /// </summary>
-        private readonly VeldaLorEditorControl m_labelEditorControl;
+        private readonly LabelEditorControl m_labelEditorControl;
 
         /// <summary>
         /// Constructor
         /// </summary>
-        public CommonProperties(VeldaLorEditorControl labelEditorControl, Project project)
+        public CommonProperties(LabelEditorControl labelEditorControl, Project project)
         {
             m_labelEditorControl = labelEditorControl;
             m_diagramControl = m_labelEditorControl.DiagramControl;

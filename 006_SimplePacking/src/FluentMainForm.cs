@@ -52,7 +52,7 @@ namespace SimplePacking
 		private readonly IPresentersFactory m_presentersFactory;
 		private readonly ShortCutsManager m_shortCutsManager = new ShortCutsManager();
 
-		private readonly VeldaLorEditorControl m_labelEditorControl = new VeldaLorEditorControl { Dock = DockStyle.Fill };
+		private readonly LabelEditorControl m_labelEditorControl = new LabelEditorControl { Dock = DockStyle.Fill };
 		private readonly DatabaseEditorControl m_databaseEditorControl = new DatabaseEditorControl { Dock = DockStyle.Fill };
 		private readonly VariableAndCounterEditorControl m_variableEditorControl = new VariableAndCounterEditorControl { Dock = DockStyle.Fill };
 		private readonly MarkingCodesControl m_markingCodesControl = new MarkingCodesControl { Dock = DockStyle.Fill };

@@ -157,8 +157,8 @@ namespace SimplePacking.Tests
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
 
         /// <summary>Runs a private handler of the designer (the context menu's commands).</summary>
-        static void Handler(VeldaLorEditorControl editor, string name) =>
-            typeof(VeldaLorEditorControl).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, null });
+        static void Handler(LabelEditorControl editor, string name) =>
+            typeof(LabelEditorControl).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, null });
 
         /// <summary>The diagram point (control coordinates) over the middle of an item at the current zoom.</summary>
         static MouseEventArgs Mouse(DiagramControl diagram, DiagramItem item, MouseButtons button, int clicks = 1, float dx = 0, float dy = 0)
@@ -186,7 +186,7 @@ namespace SimplePacking.Tests
                 var project = services.GetRequiredService<ICurrentProjectService>().Project;
                 Assert.Equal(file, project.FileName);
                 Assert.Equal("Линия 1", project.Name);
-                var editor = All<VeldaLorEditorControl>(form).Single();
+                var editor = All<LabelEditorControl>(form).Single();
                 Assert.Equal("Основной_portion", editor.LabelTemplate.Name);
                 var text = Assert.IsType<TextBoxLabel>(Assert.Single(editor.DiagramControl.Items));
                 Assert.Equal("Молоко 3,2%", text.Content);
@@ -208,7 +208,7 @@ namespace SimplePacking.Tests
             {
                 var form = MainWindow(services, SaveProject(services));
                 form.Show();
-                var diagram = All<VeldaLorEditorControl>(form).Single().DiagramControl;
+                var diagram = All<LabelEditorControl>(form).Single().DiagramControl;
                 var delta = Common.Labels.Utils.GetDelta();
                 using (var screen = new System.Drawing.Bitmap(diagram.Width, diagram.Height))
                 {
@@ -230,7 +230,7 @@ namespace SimplePacking.Tests
             {
                 var form = MainWindow(services, SaveProject(services));
                 var project = services.GetRequiredService<ICurrentProjectService>().Project;
-                var editor = All<VeldaLorEditorControl>(form).Single();
+                var editor = All<LabelEditorControl>(form).Single();
                 var links = project.DataSet.Tables[Project.TemplatesTableName];
                 IEnumerable<int> TypesOf(string template) => links.Rows.Cast<DataRow>()
                     .Where(x => x.RowState != DataRowState.Deleted && (string)x["Name"] == template).Select(x => (int)x[Project.TemplatesTable_IdProductTypeFieldName]).OrderBy(x => x);
@@ -286,7 +286,7 @@ namespace SimplePacking.Tests
                 using (var ui = new Ui())
                 {
                     var form = MainWindow(services, SaveProject(services));
-                    var editor = All<VeldaLorEditorControl>(form).Single();
+                    var editor = All<LabelEditorControl>(form).Single();
                     var diagram = editor.DiagramControl;
                     var items = editor.LabelTemplate.Items;
 
@@ -419,7 +419,7 @@ namespace SimplePacking.Tests
             using (var ui = new Ui())
             {
                 var form = MainWindow(services, SaveProject(services));
-                var editor = All<VeldaLorEditorControl>(form).Single();
+                var editor = All<LabelEditorControl>(form).Single();
                 // On a new template's label, which the designer takes after the history.
                 ui.Answer(dialog => { Find<TextBox>(dialog, "textBox_Name").Text = "Короба"; ClickButton(dialog, "OK"); });
                 ClickBar(editor, "Добавить новый");
@@ -443,7 +443,7 @@ namespace SimplePacking.Tests
                 var form = MainWindow(services, SaveProject(services));
                 form.Show();
                 var project = services.GetRequiredService<ICurrentProjectService>().Project;
-                var editor = All<VeldaLorEditorControl>(form).Single();
+                var editor = All<LabelEditorControl>(form).Single();
                 var observer = editor.ProjectObserver;
                 var text = (TextBoxLabel)editor.LabelTemplate.Items.Single();
                 string Names(ListView list) => string.Join(", ", list.Items.Cast<ListViewItem>().Select(x => x.Text));

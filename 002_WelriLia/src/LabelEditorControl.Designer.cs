@@ -1,6 +1,6 @@
 namespace WelriLia
 {
-	partial class VeldaLorEditorControl
+	partial class LabelEditorControl
 	{
 		private System.ComponentModel.IContainer components = null;
 
@@ -19,7 +19,7 @@ namespace WelriLia
 		{
             this.components = new System.ComponentModel.Container();
             DevExpress.XtraEditors.Controls.EditorButtonImageOptions editorButtonImageOptions1 = new DevExpress.XtraEditors.Controls.EditorButtonImageOptions();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(VeldaLorEditorControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LabelEditorControl));
             DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject1 = new DevExpress.Utils.SerializableAppearanceObject();
             DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject2 = new DevExpress.Utils.SerializableAppearanceObject();
             DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject3 = new DevExpress.Utils.SerializableAppearanceObject();
@@ -623,7 +623,7 @@ namespace WelriLia
             this.propertyGridControl1.Size = new System.Drawing.Size(521, 277);
             this.propertyGridControl1.TabIndex = 0;
             // 
-            // VeldaLorEditorControl
+            // LabelEditorControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(12F, 25F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -633,7 +633,7 @@ namespace WelriLia
             this.Controls.Add(this.barDockControlBottom);
             this.Controls.Add(this.barDockControlTop);
             this.Margin = new System.Windows.Forms.Padding(7, 3, 7, 3);
-            this.Name = "VeldaLorEditorControl";
+            this.Name = "LabelEditorControl";
             this.Size = new System.Drawing.Size(2086, 1125);
             ((System.ComponentModel.ISupportInitialize)(this.layoutControl)).EndInit();
             this.layoutControl.ResumeLayout(false);

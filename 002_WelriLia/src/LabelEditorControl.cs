@@ -26,7 +26,7 @@ using DevExpress.XtraVerticalGrid;
 
 namespace WelriLia
 {
-	public partial class VeldaLorEditorControl : XtraUserControl
+	public partial class LabelEditorControl : XtraUserControl
 	{
 		/// <summary>
 		/// Kept in 0.25 steps so it always maps to a ZoomFactorEnum value.
@@ -59,7 +59,7 @@ namespace WelriLia
 
 		private bool m_IfTheBacklightWasOn;
 
-		public VeldaLorEditorControl()
+		public LabelEditorControl()
 		{
 			InitializeComponent();
 			m_clipboard = new ObservableCollection<ClipboardItem>();
@@ -67,9 +67,9 @@ namespace WelriLia
 			diagramControl.OptionsView.PageMargin = new Padding(0);
 			diagramControl.KeyDown += DiagramControl_KeyDown;
 			diagramControl.MouseDoubleClick += DiagramControl_MouseDoubleClick;
-			repositoryItemSearchLookUpEdit_Templates.Buttons[1].Click += VeldaLorEditorControl_AddClick;
-			repositoryItemSearchLookUpEdit_Templates.Buttons[2].Click += VeldaLorEditorControl_EditClick;
-			repositoryItemSearchLookUpEdit_Templates.Buttons[3].Click += VeldaLorEditorControl_DeleteClick;
+			repositoryItemSearchLookUpEdit_Templates.Buttons[1].Click += LabelEditorControl_AddClick;
+			repositoryItemSearchLookUpEdit_Templates.Buttons[2].Click += LabelEditorControl_EditClick;
+			repositoryItemSearchLookUpEdit_Templates.Buttons[3].Click += LabelEditorControl_DeleteClick;
 			// No template is loaded at construction, so the add-item buttons start disabled.
 			barButtonItem_Text.Enabled = LabelTemplate != null;
 			barButtonItem_Barcode.Enabled = LabelTemplate != null;
@@ -142,7 +142,7 @@ namespace WelriLia
 			}
 		}
 
-		private void VeldaLorEditorControl_DeleteClick(object sender, EventArgs e)
+		private void LabelEditorControl_DeleteClick(object sender, EventArgs e)
 		{
 			if(barEditItem_Templates.EditValue != null)
 			{
@@ -161,7 +161,7 @@ namespace WelriLia
 			}
 		}
 
-		private void VeldaLorEditorControl_EditClick(object sender, EventArgs e)
+		private void LabelEditorControl_EditClick(object sender, EventArgs e)
 		{
 			if(barEditItem_Templates.EditValue != null)
 			{
@@ -188,7 +188,7 @@ namespace WelriLia
 			}
 		}
 
-		private void VeldaLorEditorControl_AddClick(object sender, EventArgs e)
+		private void LabelEditorControl_AddClick(object sender, EventArgs e)
 		{
 			var newTemplate = new Template();
 			using(var dlg = new TemplateEditForm(newTemplate, m_project, true))
