@@ -340,7 +340,7 @@ namespace SimplePacking.Tests
 
         #endregion
 
-        // Issue 7, job 2: the options of the Settings page are written at once and shown again by a
+        // The options of the Settings page are written at once and shown again by a
         // new program start (a fresh settings store and a fresh page).
         [Fact]
         public void SettingsPage_OptionsAreSavedAndShownAgainAfterRestart()
@@ -375,7 +375,7 @@ namespace SimplePacking.Tests
             SimplePackingDesktop.Settings.Instance.FastBoxClosing = true;
         }
 
-        // Issue 17, job 1: the scale search of the "Весы" tab finds the Tenso-M scale, and the tab shows it.
+        // The scale search of the "Весы" tab finds the Tenso-M scale, and the tab shows it.
         [Fact]
         public void SettingsPage_ScaleSearchFindsAndShowsTheScale()
         {
@@ -400,7 +400,7 @@ namespace SimplePacking.Tests
         private static List<ComboBox> Combos(Control c) => All(c).OfType<ComboBox>().ToList();
         private static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
-        // Issue 7, job 3: a project that cannot be loaded (missing file, or a package whose token is
+        // A project that cannot be loaded (missing file, or a package whose token is
         // not valid for this device) is refused with a message, and the saved project stays.
         [Fact]
         public void LoadingProject_MissingOrUnlicensed_IsRefusedWithMessage()
@@ -433,7 +433,7 @@ namespace SimplePacking.Tests
             Assert.Equal("saved.spb", saved.SpbFileName);
         }
 
-        // Issue 7, job 4: the About page shows the device code and the program version.
+        // The About page shows the device code and the program version.
         [Fact]
         public void AboutPage_ShowsDeviceCodeAndVersion()
         {
@@ -454,7 +454,7 @@ namespace SimplePacking.Tests
             });
         }
 
-        // Issue 8, job 1: a stable weight from the scale goes through the weight processor; the
+        // A stable weight from the scale goes through the weight processor; the
         // portion label reaches the printer, the journal gets a record and the counters move.
         [Fact]
         public void SingleMode_StableWeightFromScale_PrintsPortion()
@@ -491,7 +491,7 @@ namespace SimplePacking.Tests
             });
         }
 
-        // Issue 8, job 2: boxes close by the product's portion count and pallets by its box count,
+        // Boxes close by the product's portion count and pallets by its box count,
         // each with its label and journal record.
         [Fact]
         public void SingleMode_BoxAndPalletCloseByCount()
@@ -525,7 +525,7 @@ namespace SimplePacking.Tests
             });
         }
 
-        // Issue 8, job 3: the last label is repeated (as many copies as asked), and the last
+        // The last label is repeated (as many copies as asked), and the last
         // portion is cancelled after the operator confirms.
         [Fact]
         public void SingleMode_RepeatAndCancelLast()
@@ -565,7 +565,7 @@ namespace SimplePacking.Tests
             Assert.Contains(m_messages, x => x.Contains("Отменить порцию"));
         }
 
-        // Issue 17, job 3: cancelling a product's first portion puts its counters back.
+        // Cancelling a product's first portion puts its counters back.
         [Fact]
         public void SingleMode_CancelOfFirstPortionPutsProductCountersBack()
         {
@@ -587,7 +587,7 @@ namespace SimplePacking.Tests
             });
         }
 
-        // Issue 8, jobs 4 and 5, issue 9 job 4: scans select operator, product, template and tara and
+        // Scans select operator, product, template and tara and
         // run the commands; an unknown code is refused; once the page is left the scanner is released.
         [Fact]
         public void SingleMode_ScannerSelectsAndCommands()
@@ -638,7 +638,7 @@ namespace SimplePacking.Tests
             Assert.Contains("Неверный штрих-код", m_messages.Single());
         }
 
-        // Issue 8, job 5: in comparator mode only a net weight within target ± tolerance is
+        // In comparator mode only a net weight within target ± tolerance is
         // registered; a minimum weight refuses lighter portions with a message.
         [Fact]
         public void SingleMode_OutOfRangeWeightsAreRefused()
@@ -678,9 +678,9 @@ namespace SimplePacking.Tests
             Assert.Contains("меньше чем", m_messages.Single());
         }
 
-        // Issue 9, jobs 1 and 2: group printing of N labels in order, boxes and pallets closed by
+        // Group printing of N labels in order, boxes and pallets closed by
         // count; a pause keeps the rest, which a resume prints; a scanned identifier selects the
-        // product, and while printing that stop asks first; No keeps the batch's product (issue 17, job 4).
+        // product, and while printing that stop asks first; No keeps the batch's product.
         [Fact]
         public void GroupMode_PrintsBatchWithBoxesAndPallets_PauseResumeAndStop()
         {
@@ -746,7 +746,7 @@ namespace SimplePacking.Tests
             SimplePackingDesktop.Settings.Instance.IsUseScanner = false;
         }
 
-        // Issue 9, job 3: the products page prints the chosen product's labels, journals them in its
+        // The products page prints the chosen product's labels, journals them in its
         // own file and saves the counters when asked to.
         [Fact]
         public void ProductsPage_PrintsChosenProductAndSavesCounters()
