@@ -147,7 +147,7 @@ namespace SimplePackingDesktop.Controls
                 return;
             }
             var previous = m_project.SelectedProduct;
-            var typeId = (int)product["IdProductType"];
+            var typeId = product["IdProductType"] as int?;
             // Selecting the type first rebuilds cbProducts and cbTemplates through
             // cbProductTypes_SelectedIndexChanged. The product lookup below can only find its item
             // after that has run.
@@ -464,7 +464,7 @@ namespace SimplePackingDesktop.Controls
 
         private void PluKeyboardControl_ProductChangeEvent(DataRow productDataRow)
         {
-            var typeId = (int)productDataRow["IdProductType"];
+            var typeId = productDataRow["IdProductType"] as int?;
             var type = m_productTypes.FirstOrDefault(x => x.Id == typeId);
             if (type != null)
             {

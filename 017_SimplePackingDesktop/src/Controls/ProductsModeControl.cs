@@ -96,7 +96,7 @@ namespace SimplePackingDesktop.Controls
             m_templates.Items.Clear();
             if (m_project.DataSet.Tables.Contains(Project.TemplatesTableName))
             {
-                var productTypeId = (int)item.DataRow["IdProductType"];
+                var productTypeId = item.DataRow["IdProductType"] as int?;
                 foreach (DataRow link in m_project.DataSet.Tables[Project.TemplatesTableName].Rows)
                 {
                     var template = m_project.Templates.FirstOrDefault(y => y.Name == (string)link["Name"]);

@@ -559,7 +559,7 @@ namespace SimplePackingDesktop.Controls
                 return;
             }
 
-            var productTypeId = (int)productDataRow["IdProductType"];
+            var productTypeId = productDataRow["IdProductType"] as int?;
             var item = m_productTypes.FirstOrDefault(x => x.Id == productTypeId);
             // The product type combo changes only when the row's type is in the loaded list.
             if (item != null)

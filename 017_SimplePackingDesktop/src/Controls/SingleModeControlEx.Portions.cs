@@ -136,7 +136,7 @@ namespace SimplePackingDesktop.Controls
             if (productRow != null)
             {
                 _logger.LogInformation("Scannered Product Identifier");
-                int productTypeId = (int)productRow["IdProductType"];
+                int? productTypeId = productRow["IdProductType"] as int?;
                 CommonItemComboBoxItem productTypeItem = m_productTypes.FirstOrDefault(x => x.Id == productTypeId);
                 if (productTypeItem != null)
                 {
