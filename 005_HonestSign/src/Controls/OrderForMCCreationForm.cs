@@ -67,7 +67,7 @@ namespace HonestSign.Controls
                 // builds a new list, so the bound rows are not changed. Rows with zero or negative
                 // Count are skipped.
                 gtins = gtins.Where(x => x.Count > 0).ToList();
-                if ((gtins.Count == 0) == true)
+                if (gtins.Count == 0)
                 {
                     XtraMessageBox.Show(
                         owner: this,
@@ -80,7 +80,7 @@ namespace HonestSign.Controls
 
                 //1. CREATE AN ORDER (https://suz.crpt.ru/api/v3/order)
                 //POST (https://suz.crpt.ru/api/v3/order?pg=milk)
-                if ((m_honestSign.Settings.ProductGroup == null) == true)
+                if (m_honestSign.Settings.ProductGroup == null)
                 {
                     XtraMessageBox.Show(
                         owner: this,

@@ -115,7 +115,7 @@ namespace HonestSign.Models
                             agregationPortion.Name = (string)m_project.SelectedProduct["Name"];
                             // A group separator followed by 3103, a weight application identifier,
                             // marks the portion as sold by weight.
-                            agregationPortion.IsWeight = tp.Contains("\u001D3103") ? true : false;
+                            agregationPortion.IsWeight = tp.Contains("\u001D3103");
                             // Counter value is truncated to int, so 12.7 becomes 12.
                             agregationPortion.SequenceNumber = (int)sequenceNumber;
 
