@@ -298,13 +298,13 @@ namespace WelriLia
             float oldDY = m_diagramControl.OptionsView.PageSize.Height / 2.0f;
             if (angle == 90 || angle == 270)
             {
-                // The names describe the swapped roles: the current width becomes the new height
-                // and the current height the new width, so a 58 by 60 label becomes 60 by 58. Both
-                // setters report their change through PropertyChangedEx.
-                int oldLabelHeight = m_labelEditorControl.LabelTemplate.Width;
-                int oldLabelWidth = m_labelEditorControl.LabelTemplate.Height;
-                LabelWidth = oldLabelWidth;
-                LabelHeight = oldLabelHeight;
+                // The current width becomes the new height and the current height the new width,
+                // so a 58 by 60 label becomes 60 by 58. Both setters report their change through
+                // PropertyChangedEx.
+                int newLabelHeight = m_labelEditorControl.LabelTemplate.Width;
+                int newLabelWidth = m_labelEditorControl.LabelTemplate.Height;
+                LabelWidth = newLabelWidth;
+                LabelHeight = newLabelHeight;
             }
             float newDX = m_diagramControl.OptionsView.PageSize.Width / 2.0f;
             float newDY = m_diagramControl.OptionsView.PageSize.Height / 2.0f;

@@ -950,11 +950,11 @@ namespace WelriLia
 			// Chained assignment: delete, bring forward and send back are shown only with a
 			// selection, and that same flag also drives cut and copy below. Hiding forward and
 			// back keeps Max and Min from running on an empty selection.
-			var delete = popupMenu_Context.ItemLinks[ 3 ].Visible =
+			var hasSelection = popupMenu_Context.ItemLinks[ 3 ].Visible =
 			popupMenu_Context.ItemLinks[ 5 ].Visible =
 			popupMenu_Context.ItemLinks[ 6 ].Visible = diagramControl.SelectedItems.Count != 0;
-			popupMenu_Context.ItemLinks[ 1 ].Visible = delete;
-			popupMenu_Context.ItemLinks[ 0 ].Visible = delete;
+			popupMenu_Context.ItemLinks[ 1 ].Visible = hasSelection;
+			popupMenu_Context.ItemLinks[ 0 ].Visible = hasSelection;
 		}
 
 		private void barButtonItem_Backlight_ItemClick( object sender, ItemClickEventArgs e )

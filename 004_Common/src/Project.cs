@@ -1589,13 +1589,13 @@ namespace Common
             var containerCounters = new XElement(ContainterSetName);
             containerCounters.Add(m_containterCounters.Select(c => c.Serialize()));
 
-            var operatCcounters = new XElement(OperatorSetName);
-            operatCcounters.Add(m_operatorCounters.Select(c => c.Serialize()));
+            var operatorCounters = new XElement(OperatorSetName);
+            operatorCounters.Add(m_operatorCounters.Select(c => c.Serialize()));
 
             var userCounters = new XElement(UserRequestSetName);
             userCounters.Add(m_userCounters.Select(c => c.Serialize()));
 
-            counters.Add(productCounters, boxCounters, containerCounters, operatCcounters, userCounters);
+            counters.Add(productCounters, boxCounters, containerCounters, operatorCounters, userCounters);
 
             var dynamicVariables = new XElement("DynamicVariables");
             dynamicVariables.Add(m_dynamicVariables.Select(c => c.Serialize()));

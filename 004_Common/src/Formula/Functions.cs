@@ -884,7 +884,7 @@ namespace Common.Formula
 		[FunctionDescription("Получить код из таблицы \"Честный знак\"")]
 		[FunctionExample("CRPTGET(0,10), получить значение кода номер 10 из таблицы \"Честный знак\" 0")]
 		[FunctionParametersCountAttrbute(4)]
-		public static void CRTPGet(NCalc.FunctionArgs args)
+		public static void CRPTGet(NCalc.FunctionArgs args)
 		{
 			// Получаем вычисленное значение параметров
 			var p = args.EvaluateParameters();

@@ -405,9 +405,9 @@ namespace HonestSign.Controls
 
                         foreach (int row in rows)
                         {
-                            AggregationPortion trode = (AggregationPortion)gridView.GetRow(row);
+                            AggregationPortion portion = (AggregationPortion)gridView.GetRow(row);
 
-                            rowsList.Add(trode);
+                            rowsList.Add(portion);
                         }
 
                         // OrderBy is stable, so codes with the same GTIN keep their selection

@@ -98,11 +98,11 @@ namespace HonestSign.Helpers
                 // give "a=1&b=x%20y&" before the last '&' is trimmed.
                 sb.Append(Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value) + "&");
             }
-            string qps = sb.ToString();
-            if (!string.IsNullOrEmpty(qps))
+            string query = sb.ToString();
+            if (!string.IsNullOrEmpty(query))
             {
-                qps = qps.Remove(qps.Length - 1);
-                uriBuilder.Query = qps;
+                query = query.Remove(query.Length - 1);
+                uriBuilder.Query = query;
             }
 
             var httpRequest = (HttpWebRequest)WebRequest.Create(uriBuilder.Uri);
@@ -213,12 +213,12 @@ namespace HonestSign.Helpers
                             throw new EndOfStreamException("Response ended before the declared content length");
                         }
 
-                        var test = System.Text.Encoding.UTF8.GetString(contentData);
+                        var responseText = System.Text.Encoding.UTF8.GetString(contentData);
                         // Wraps the plain text so the JSON parser in DoRequestAsync can read it.
                         // For example, body abc becomes {"id" : "{abc}"}; quotes inside the text
                         // would break the JSON.
-                        test = "{\"id\" : \"{" + test + "}\"}";
-                        contentData = System.Text.Encoding.UTF8.GetBytes(test);
+                        responseText = "{\"id\" : \"{" + responseText + "}\"}";
+                        contentData = System.Text.Encoding.UTF8.GetBytes(responseText);
 
                         return new ApiRawResponse
                         {

@@ -195,8 +195,8 @@ namespace HonestSign.Models
         {
             var jsonSerializerSettings = new JsonSerializerSettings();
             jsonSerializerSettings.NullValueHandling = NullValueHandling.Ignore;
-            var jsonarg1 = JsonConvert.SerializeObject(this, jsonSerializerSettings);
-            return JObject.Parse(jsonarg1);
+            var json = JsonConvert.SerializeObject(this, jsonSerializerSettings);
+            return JObject.Parse(json);
         }
 
     }

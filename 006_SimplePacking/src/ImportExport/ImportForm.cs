@@ -651,38 +651,38 @@ namespace SimplePacking.ImportExport
                 return;
             }
             
-            //у объединенных ячеек обрезает крайние - t.GetReferenceA1()
+            //у объединенных ячеек обрезает крайние - headerCell.GetReferenceA1()
             for (int i = 0; i < colCount; i++) {
-                var t = spreadsheetControl1.ActiveWorksheet.Rows[0][i];
-                var value = t.Value;
+                var headerCell = spreadsheetControl1.ActiveWorksheet.Rows[0][i];
+                var value = headerCell.Value;
 
                 // Headers are matched to field captions without regard to case, and only within
                 // the table chosen for mapping. Unlike a manual connect, this adds a new link even
                 // if the field is already linked.
-                var rc = comboBoxEdit_SPProjectColumns.Properties.Items.OfType<ComboBoxItem>().FirstOrDefault(x => x.Caption.ToLower() == value.ToString().ToLower() && x.TableName == ptcbi.TableName);
-                if (rc == null) {
+                var matchingField = comboBoxEdit_SPProjectColumns.Properties.Items.OfType<ComboBoxItem>().FirstOrDefault(x => x.Caption.ToLower() == value.ToString().ToLower() && x.TableName == ptcbi.TableName);
+                if (matchingField == null) {
                     continue;
                 }
 
                 //Извлечь символы перед цифрами в ref типа B1, то есть имя столбца
-                var refe = t.GetReferenceA1();
+                var cellReference = headerCell.GetReferenceA1();
                 var letter = string.Empty;
                 int j;
-                for (j = 0; char.IsLetter(refe[j]); j++) {
-                    letter += refe[j].ToString();
+                for (j = 0; char.IsLetter(cellReference[j]); j++) {
+                    letter += cellReference[j].ToString();
                 }
 
                 // Data starts in row 2 because row 1 holds the headers. The header cell is in row
                 // 1, so its region's row count is the last row. For example, a 50-row region gives
                 // B2:B50.
                 var range1 = letter + "2";
-                var range2 = $@"{letter}{t.CurrentRegion.RowCount}";
+                var range2 = $@"{letter}{headerCell.CurrentRegion.RowCount}";
                 var range = spreadsheetControl1.ActiveWorksheet[range1 + ":" + range2];
 
                 var lbi = new ListBoxItem() {
-                    ColumnName = rc.ColumnName, 
-                    ColumnCaption = rc.Caption,
-                    TableName = rc.TableName, 
+                    ColumnName = matchingField.ColumnName, 
+                    ColumnCaption = matchingField.Caption,
+                    TableName = matchingField.TableName, 
                     Value = (CellRange)range, 
                     TextRange = MakeTextRange((CellRange)range)
                 };

@@ -106,13 +106,11 @@ namespace SimplePackingDesktop.Controls
 
         private void Scanner_OnReadBarcode(string barcode)
         {
-            var b = barcode;
-
             // Barcodes starting with "BR" are matched against template identifiers and never reach
             // the product lookup below.
-            if (b.StartsWith("BR"))
+            if (barcode.StartsWith("BR"))
             {
-                var t = cbTemplates.Items.OfType<Common.Label.Template>().FirstOrDefault(x => x.Identifier.Equals(b));
+                var t = cbTemplates.Items.OfType<Common.Label.Template>().FirstOrDefault(x => x.Identifier.Equals(barcode));
                 if (t != null)
                 {
                     // The scanner event can arrive off the UI thread, so combo box changes go
@@ -139,7 +137,7 @@ namespace SimplePackingDesktop.Controls
             }
 
             var product = m_project.DataSet.Tables["Products"].AsEnumerable()
-                .FirstOrDefault(x => x["Identifier"].Equals(b));
+                .FirstOrDefault(x => x["Identifier"].Equals(barcode));
             if (product == null)
             {
                 XtraMessageBox.Show("Неверный штрих-код", string.Empty,
@@ -354,15 +352,15 @@ namespace SimplePackingDesktop.Controls
                     DataRow = x
                 }).OrderBy(x => x.Name).ToArray();
 
-            var projects = m_project.DataSet.Tables["Products"].Rows.OfType<DataRow>().ToList();
+            var products = m_project.DataSet.Tables["Products"].Rows.OfType<DataRow>().ToList();
 
             // Product types without any product are left out. This guarantees a non-empty product
             // list in cbProductTypes_SelectedIndexChanged.
             productTypes.ToList().ForEach(x =>
             {
-                var el = projects.Where(y => (int)y["IdProductType"] == x.Id).ToList();
+                var productsOfType = products.Where(y => (int)y["IdProductType"] == x.Id).ToList();
 
-                if (el != null && el.Count > 0)
+                if (productsOfType != null && productsOfType.Count > 0)
                 {
                     m_productTypes.Add(x);
                 }
@@ -536,10 +534,10 @@ namespace SimplePackingDesktop.Controls
 
             if (numericUpDown_NumberOfServingsToTotal.Value != 0)
             {
-                var t1 = nudValue.Value / numericUpDown_NumberOfServingsToTotal.Value;
+                var boxCount = nudValue.Value / numericUpDown_NumberOfServingsToTotal.Value;
                 if (numericUpDown_NumberOfBoxesToTotal.Value != 0)
                 {
-                    if (t1 % numericUpDown_NumberOfBoxesToTotal.Value != 0)
+                    if (boxCount % numericUpDown_NumberOfBoxesToTotal.Value != 0)
                     {
                         XtraMessageBox.Show(this, "Число ящиков должно быть кратно числу ящиков до итога",
                             "Маркировка", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -595,13 +593,13 @@ namespace SimplePackingDesktop.Controls
                 args.DefaultResponse = m_currentNumberOfCopies;
                 var o = XtraInputBox.Show(args);
                 // Cancelling the input box gives one copy, and values below one are raised to one.
-                var t1 = o != null ? (decimal)o : 1;
-                if (t1 < 1)
+                var copies = o != null ? (decimal)o : 1;
+                if (copies < 1)
                 {
-                    t1 = 1;
+                    copies = 1;
                 }
 
-                m_currentNumberOfCopies = (int)t1;
+                m_currentNumberOfCopies = (int)copies;
             }
 
             var labelTemplate = GetLabel("portion");
@@ -903,10 +901,10 @@ namespace SimplePackingDesktop.Controls
 
         private void UpdatePortionVariables()
         {
-            var t1 = m_project.PortionVariables.Where(x => x.Scope == VariableScope.Project).ToList();
-            if (t1.Any())
+            var projectVariables = m_project.PortionVariables.Where(x => x.Scope == VariableScope.Project).ToList();
+            if (projectVariables.Any())
             {
-                using (var f = new VariablesEditForm(t1))
+                using (var f = new VariablesEditForm(projectVariables))
                 {
                     f.ShowDialog();
                 }
@@ -915,10 +913,10 @@ namespace SimplePackingDesktop.Controls
 
         private void UpdateBoxVariables()
         {
-            var t1 = m_project.BoxVariables.Where(x => x.Scope == VariableScope.Project).ToList();
-            if (t1.Any())
+            var projectVariables = m_project.BoxVariables.Where(x => x.Scope == VariableScope.Project).ToList();
+            if (projectVariables.Any())
             {
-                using (var f = new VariablesEditForm(t1))
+                using (var f = new VariablesEditForm(projectVariables))
                 {
                     f.ShowDialog();
                 }
@@ -926,10 +924,10 @@ namespace SimplePackingDesktop.Controls
         }
         private void UpdateContainterVariables()
         {
-            var t1 = m_project.ContainterVariables.Where(x => x.Scope == VariableScope.Project).ToList();
-            if (t1.Any())
+            var projectVariables = m_project.ContainterVariables.Where(x => x.Scope == VariableScope.Project).ToList();
+            if (projectVariables.Any())
             {
-                using (var f = new VariablesEditForm(t1))
+                using (var f = new VariablesEditForm(projectVariables))
                 {
                     f.ShowDialog();
                 }
@@ -1091,10 +1089,10 @@ namespace SimplePackingDesktop.Controls
         }
         private void UpdateOperatorVariables()
         {
-            var t1 = m_project.OperatorVariables.Where(x => x.Scope == VariableScope.Project).ToList();
-            if (t1.Any())
+            var projectVariables = m_project.OperatorVariables.Where(x => x.Scope == VariableScope.Project).ToList();
+            if (projectVariables.Any())
             {
-                using (var f = new VariablesEditForm(t1))
+                using (var f = new VariablesEditForm(projectVariables))
                 {
                     f.ShowDialog();
                 }
@@ -1159,8 +1157,7 @@ namespace SimplePackingDesktop.Controls
 
         private void cbProductTypes_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var t1 = cbProductTypes.SelectedItem?.GetType();
-            if (t1 != null)
+            if (cbProductTypes.SelectedItem != null)
             {
                 var id = ((CommonItemComboBoxItem)cbProductTypes.SelectedItem).Id;
 

@@ -910,10 +910,10 @@ public partial class SingleModeControlEx : XtraUserControl, IHonestSignControl
 			return;
 		}
 		m_project.SelectedTara = GetSelectedTara();
-		decimal num = ((m_project.SelectedTara == null) ? default(decimal) : ((decimal)m_project.SelectedTara["Weight"]));
-		string arg = ((m_project.SelectedTara == null) ? string.Empty : ((string)m_project.SelectedTara["Name"]));
-		layoutControlItem_Tara.Text = $"ТАРА {arg}";
-		lcTare.Text = $"{num}";
+		decimal taraWeight = ((m_project.SelectedTara == null) ? default(decimal) : ((decimal)m_project.SelectedTara["Weight"]));
+		string taraName = ((m_project.SelectedTara == null) ? string.Empty : ((string)m_project.SelectedTara["Name"]));
+		layoutControlItem_Tara.Text = $"ТАРА {taraName}";
+		lcTare.Text = $"{taraWeight}";
 	}
 
 	private void cbOperators_SelectedIndexChanged(object sender, EventArgs e)
@@ -932,17 +932,17 @@ public partial class SingleModeControlEx : XtraUserControl, IHonestSignControl
 		if (currentImage != null)
 		{
 			using LabelPreviewForm labelPreviewForm = new LabelPreviewForm();
-			double num = labelPreviewForm.Width;
-			double num2 = labelPreviewForm.Height;
+			double width = labelPreviewForm.Width;
+			double height = labelPreviewForm.Height;
 			if (currentImage.Size.Width > currentImage.Size.Height)
 			{
-				num = num2 * ((double)currentImage.Size.Width / (double)currentImage.Size.Height);
-				labelPreviewForm.Width = Convert.ToInt32(num);
+				width = height * ((double)currentImage.Size.Width / (double)currentImage.Size.Height);
+				labelPreviewForm.Width = Convert.ToInt32(width);
 			}
 			else if (currentImage.Size.Height > currentImage.Size.Width)
 			{
-				num2 = num * ((double)currentImage.Size.Height / (double)currentImage.Size.Width);
-				labelPreviewForm.Height = Convert.ToInt32(num2);
+				height = width * ((double)currentImage.Size.Height / (double)currentImage.Size.Width);
+				labelPreviewForm.Height = Convert.ToInt32(height);
 			}
 			labelPreviewForm.Image = currentImage;
 			labelPreviewForm.ShowDialog();
@@ -973,9 +973,7 @@ public partial class SingleModeControlEx : XtraUserControl, IHonestSignControl
 				} into x
 				orderby x.Name
 				select x).ToArray();
-			DevExpress.XtraEditors.Controls.ComboBoxItemCollection items = cbProducts.Properties.Items;
-			CommonItemComboBoxItem[] source = m_products;
-			items.AddRange(source.ToArray());
+			cbProducts.Properties.Items.AddRange(m_products);
 			if (m_products.Length != 0)
 			{
 				cbProducts.SelectedItem = m_products.First();
@@ -986,13 +984,13 @@ public partial class SingleModeControlEx : XtraUserControl, IHonestSignControl
 				XtraMessageBox.Show("У выбранного типа номенклатуры нет привязанных шаблонов этикетки", "Маркировка", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
-			List<DataRow> source2 = m_project.DataSet.Tables[Project.TemplatesTableName].Rows.OfType<DataRow>().Where((DataRow x) => (int)x[Project.TemplatesTable_IdProductTypeFieldName] == productTypeId).ToList();
-			if (source2.Count == 0)
+			List<DataRow> templateLinks = m_project.DataSet.Tables[Project.TemplatesTableName].Rows.OfType<DataRow>().Where((DataRow x) => (int)x[Project.TemplatesTable_IdProductTypeFieldName] == productTypeId).ToList();
+			if (templateLinks.Count == 0)
 			{
 				XtraMessageBox.Show("У типа номенклатуры нет привязанных шаблонов этикетки", "Маркировка", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
-			source2.ForEach(delegate(DataRow x)
+			templateLinks.ForEach(delegate(DataRow x)
 			{
 				Common.Label.Template? template = m_project.Templates.FirstOrDefault((Common.Label.Template y) => y.Name == (string)x["Name"]);
 				if (template != null)

@@ -122,9 +122,9 @@ namespace Common.Labels.BarcodeLabels
                 try
                 {
                     // Evaluation errors are rethrown unchanged, so a failing formula aborts Draw.
-                    object raslt = m_supplimentExpression.Evaluate();
-                    if (raslt == null || string.IsNullOrEmpty(raslt.ToString())) return string.Empty;
-                    return raslt.ToString();
+                    object result = m_supplimentExpression.Evaluate();
+                    if (result == null || string.IsNullOrEmpty(result.ToString())) return string.Empty;
+                    return result.ToString();
                 }
                 catch (Exception)
                 {
@@ -169,9 +169,9 @@ namespace Common.Labels.BarcodeLabels
                 if (m_compositeMessageExpression.HasErrors()) return string.Empty;
                 try
                 {
-                    object raslt = m_compositeMessageExpression.Evaluate();
-                    if (raslt == null || string.IsNullOrEmpty(raslt.ToString())) return string.Empty;
-                    return raslt.ToString();
+                    object result = m_compositeMessageExpression.Evaluate();
+                    if (result == null || string.IsNullOrEmpty(result.ToString())) return string.Empty;
+                    return result.ToString();
                 }
                 catch (Exception)
                 {

@@ -96,9 +96,9 @@ namespace Common.Labels.BarcodeLabels
 
                 try
                 {
-                    object raslt = m_supplimentExpression.Evaluate();
-                    if (raslt == null || string.IsNullOrEmpty(raslt.ToString())) return string.Empty;
-                    return raslt.ToString();
+                    object result = m_supplimentExpression.Evaluate();
+                    if (result == null || string.IsNullOrEmpty(result.ToString())) return string.Empty;
+                    return result.ToString();
                 }
                 catch (Exception)
                 {
