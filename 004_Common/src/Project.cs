@@ -1043,9 +1043,9 @@ namespace Common
                     throw new FormatException("Несовместимые версии проекта и приложения");
                 }
 
-                // A file is refused only when both its major part differs and its minor part is
-                // higher than this application's. Any other version pair goes on to load.
-                if (majorVer != MajorVer && minorVer > MinorVer)
+                // A file is refused when it is newer than this application: a higher major part,
+                // or the same major part and a higher minor one. Older files, such as 1.0, load.
+                if (majorVer > MajorVer || (majorVer == MajorVer && minorVer > MinorVer))
                 {
                     throw new IncompatibleVersionException();
                 }

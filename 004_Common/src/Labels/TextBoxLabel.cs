@@ -310,12 +310,15 @@ ShapeTextBoxLabel = Utils.ShapeDescriptions().FirstOrDefault(x => x.Id == shapeI
         }
 
         /// <summary>
-        /// Recomputes Content from the formula. The expression must already exist, so a label whose
-        /// Formula was never set throws here.
+        /// Recomputes Content from the formula. A label whose Formula was never set shows nothing.
         /// </summary>
         public void Invalidate()
         {
-            if (m_expression.HasErrors())
+            if (m_expression == null)
+            {
+                Content = string.Empty;
+            }
+            else if (m_expression.HasErrors())
             {
                 Content = "Есть ошибки в формуле";
             }
