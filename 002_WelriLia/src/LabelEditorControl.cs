@@ -801,6 +801,11 @@ namespace WelriLia
 			} );
 			diagramItems.ForEach( x =>
 			{
+				// As in Copy, FontEx is refreshed from the live font, which Paste rebuilds it from.
+				if( x is TextBoxLabel textBoxLabel )
+					textBoxLabel.FontEx = new FontEx( textBoxLabel.Font, m_fontService );
+				else if( x is BarcodeLabel barcodeLabel )
+					barcodeLabel.FontEx = new FontEx( barcodeLabel.TextFont, m_fontService );
 				var clipboardItem = new ClipboardItem();
 				clipboardItem.Type = x.GetType();
 				var binFormatter = new BinaryFormatter();

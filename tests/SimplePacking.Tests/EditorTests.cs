@@ -341,6 +341,14 @@ namespace SimplePacking.Tests
                     Assert.DoesNotContain(copy, items);
                     Assert.DoesNotContain(copy, diagram.Items);
 
+                    // Cut after its font was changed, then pasted: the element comes back with the new font.
+                    text.Font = new System.Drawing.Font(text.Font.FontFamily, 20f);
+                    diagram.SelectItem(text);
+                    Handler(editor, "barButtonItem2_ItemClick");
+                    Assert.DoesNotContain(text, items);
+                    Handler(editor, "barButtonItem3_ItemClick");
+                    Assert.Equal(20f, ((TextBoxLabel)items.Last()).Font.Size);
+
                     // The wheel zooms in steps of a quarter.
                     Raise(diagram, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 100, 100, 120));
                     Assert.Equal(1.25f, diagram.OptionsView.ZoomFactor);
