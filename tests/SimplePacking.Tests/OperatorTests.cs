@@ -565,6 +565,24 @@ namespace SimplePacking.Tests
             Assert.Contains(m_messages, x => x.Contains("Отменить порцию"));
         }
 
+        // A variable's value below zero is shown as it is, one inside its limits is kept and one outside them is pulled in.
+        [Fact]
+        public void VariableEditor_ShowsTheValueWithinTheVariablesOwnLimits()
+        {
+            RunUi(() =>
+            {
+                var negative = new NumericVariable { Name = "Сдвиг", MinValue = -10m, MaxValue = 10m, Value = -5m };
+                Assert.Equal(-5m, Field<NumericUpDown>(new VariableEditControl(negative), "nudValue").Value);
+                var inside = new NumericVariable { Name = "Партия", MinValue = 5m, Value = 7m };
+                Assert.Equal(7m, Field<NumericUpDown>(new VariableEditControl(inside), "nudValue").Value);
+                Assert.Equal(7m, inside.Value);
+                var below = new NumericVariable { Name = "Смена", MinValue = 5m, Value = 0m };
+                new VariableEditControl(below);
+                Assert.Equal(5m, below.Value);
+                return Task.CompletedTask;
+            });
+        }
+
         // Cancelling a product's first portion puts its counters back.
         [Fact]
         public void SingleMode_CancelOfFirstPortionPutsProductCountersBack()
@@ -740,7 +758,18 @@ namespace SimplePacking.Tests
                     await Until(() => m_messages.Count == 2 && Field<CurrentState>(page, "_state") == CurrentState.Stopped);
                     Assert.Equal("Гауда", (string)project.SelectedProduct["Name"]);
                     Assert.All(m_messages, x => Assert.Contains("Сменить номенклатуру?", x));
+
+                    // The page left while a label prints: that label is journalled and the batch ends there without an
+                    // error (the loop the play button awaits, awaited here, as Mono drops what an async handler throws).
+                    int before = Journal().Length;
+                    typeof(GroupModeControl).GetField("_state", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, CurrentState.Started);
+                    typeof(GroupModeControl).GetField("m_needToPrintLabels", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, 4);
+                    var printing = (Task)Call(page, "PrintingThreadAsync", Call(page, "MakePrintingThreadParameters"));
                     page.Deinitialize();
+                    await printing;
+                    Assert.Equal(before + 1, Journal().Length);
+                    Assert.Equal(CurrentState.Paused, Field<CurrentState>(page, "_state"));
+                    Assert.Equal(2, m_messages.Count);
                 }
             }, form => answer);
             SimplePackingDesktop.Settings.Instance.IsUseScanner = false;
@@ -764,17 +793,20 @@ namespace SimplePacking.Tests
                     int start = Jobs;
                     await page.PrintAsync(3);
                     Assert.Equal(start + 3, Jobs);
+                    // The page left while a label prints: that label is journalled and the run ends there.
+                    var printing = page.PrintAsync(3);
                     page.Deinitialize();
+                    await printing;
                 }
             });
             SimplePackingDesktop.Settings.Instance.IsProductModeSaveCounters = false;
             var journal = Journal(SimplePackingDesktop.Settings.Instance.ProductsPrintModeLogFileName);
-            Assert.Equal(3, journal.Length);
+            Assert.Equal(4, journal.Length);
             Assert.All(journal, x => Assert.Contains(";Эдам;", x));
             var copy = MakeProject();
             copy.Name = project.Name;
             new StateSaver(copy, StateSaverMode.Products).LoadState();
-            Assert.Equal(3m, copy.GetOrCreateCountersForProduct(2).Single().Value);
+            Assert.Equal(4m, copy.GetOrCreateCountersForProduct(2).Single().Value);
         }
     }
 }

@@ -648,7 +648,9 @@ namespace SimplePackingDesktop.Controls
                     m_needToPrintLabels--;
                     UpdateLabels();
 
-                    if (m_project.ProjectSettings.BoxEnabled == false)
+                    // A page deinitialized during the print has no registrator left to close a
+                    // box with; its pause ends the loop.
+                    if (m_project.ProjectSettings.BoxEnabled == false || _registrator == null)
                     {
                         continue;
                     }
@@ -683,7 +685,7 @@ namespace SimplePackingDesktop.Controls
                 }
                 catch (PrintException e)
                 {
-                    _registrator.Cancel(item);
+                    _registrator?.Cancel(item);
                     _logger.LogError((Exception)e, "Failed to print");
                     _state = CurrentState.Error;
                     UpdateLabels();
@@ -693,7 +695,7 @@ namespace SimplePackingDesktop.Controls
                 }
                 catch (ConstraintException e)
                 {
-                    _registrator.Cancel(item);
+                    _registrator?.Cancel(item);
                     _logger.LogError(e, "Failed to print");
                     _state = CurrentState.Error;
                     UpdateLabels();
@@ -702,7 +704,7 @@ namespace SimplePackingDesktop.Controls
                 }
                 catch (Exception e)
                 {
-                    _registrator.Cancel(item);
+                    _registrator?.Cancel(item);
                     _logger.LogError(e, "Failed to print");
                     _state = CurrentState.Error;
                     UpdateLabels();

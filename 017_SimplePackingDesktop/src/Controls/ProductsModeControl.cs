@@ -145,7 +145,7 @@ namespace SimplePackingDesktop.Controls
                 }
                 catch (Exception exc)
                 {
-                    m_registrator.Cancel(item);
+                    m_registrator?.Cancel(item);
                     _logger.LogError(exc, "Failed to print");
                     XtraMessageBox.Show(exc is PrintException pe ? $"Ошибка печати!\r\nКод ошибки {pe.PrintState}" : exc.Message,
                         string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -153,6 +153,9 @@ namespace SimplePackingDesktop.Controls
                 }
                 m_journal.AddRecord(JournalRecordStatus.Print);
                 m_stateSaver?.SaveState();
+                // A page deinitialized during the print ends the run with that label.
+                if (m_registrator == null)
+                    break;
                 UpdateStatus();
             }
         }

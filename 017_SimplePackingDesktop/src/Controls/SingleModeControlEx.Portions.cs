@@ -569,8 +569,8 @@ namespace SimplePackingDesktop.Controls
             m_isPrintingDueWeightProcessor = false;
             if (!printed)
             {
-                m_registrator.Cancel(registrationItem);
-                m_workStatus.CurrentPallet.CurrentBox.RemovePortion();
+                m_registrator?.Cancel(registrationItem);
+                m_workStatus?.CurrentPallet.CurrentBox.RemovePortion();
                 _logger.LogWarning("the command was aborted due to printing error");
                 return;
             }
@@ -578,6 +578,9 @@ namespace SimplePackingDesktop.Controls
             _logger.LogInformation($"registered item {registrationItem}");
             m_journal.AddRecord(Common.JournalRecordStatus.Print);
             m_stateSaver?.SaveState();
+            // A page deinitialized during the print has no counts left to show or close a box by.
+            if (m_registrator == null)
+                return;
             UpdatePortionVariables();
             UpdateLabels();
 

@@ -26,13 +26,15 @@ namespace SimplePackingDesktop.Controls
             m_variable = variable;
 
             lblName.Text = m_variable.Name;
-            // Value is set while the designer range (0 to 1000000000) still applies, so the
-            // variable's value must fit that range here. Setting Minimum and Maximum afterwards
-            // pulls Value into the variable's own limits.
-            nudValue.Value = (Decimal)m_variable.Value;
-
+            // The variable's own limits replace the designer range (0 to 1000000000) before Value
+            // is set, so a value below zero or above that range fits; a value outside the
+            // variable's limits is pulled into them. The value is read first, as the limits may
+            // clamp the control and write that back to the variable.
+            Decimal value = (Decimal)m_variable.Value;
             nudValue.Minimum = ((NumericVariable)m_variable).MinValue;
             nudValue.Maximum = ((NumericVariable)m_variable).MaxValue;
+
+            nudValue.Value = Math.Min(Math.Max(value, nudValue.Minimum), nudValue.Maximum);
 
             // The step is one unit of the last shown decimal place. For example, DecimalPlaces 2
             // gives e = 100 and Increment 0.01.
