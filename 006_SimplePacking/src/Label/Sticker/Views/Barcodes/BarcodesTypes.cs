@@ -58,14 +58,14 @@ namespace SimplePacking.Label.Sticker.Views.Barcodes {
                 case Utils.BarcodesTypesEnum.Ean13Cc:
                     throw new System.NotImplementedException();
                 case Utils.BarcodesTypesEnum.Ean128:
-                    return new EAN128BarcodeLabelItemView(project, barcodeLabelItem);
-                // These twelve types all get ITF14LabelItemView. Each shows the name "Штрих-код
-                // ITF-14" and starts with the sample 98765432109213, whichever type was chosen.
                 case Utils.BarcodesTypesEnum.Ean128A:
                 case Utils.BarcodesTypesEnum.Ean128B:
                 case Utils.BarcodesTypesEnum.Ean128C:
                 case Utils.BarcodesTypesEnum.Ean128Ccab:
                 case Utils.BarcodesTypesEnum.Ean128Ccc:
+                    return new EAN128BarcodeLabelItemView(project, barcodeLabelItem);
+                // These seven types have no view of their own and get ITF14LabelItemView. Each
+                // shows the name "Штрих-код ITF-14" and starts with the sample 98765432109213.
                 case Utils.BarcodesTypesEnum.Gridmatrix:
                 case Utils.BarcodesTypesEnum.Hibc39:
                 case Utils.BarcodesTypesEnum.Hibc128:
@@ -95,14 +95,12 @@ namespace SimplePacking.Label.Sticker.Views.Barcodes {
                 case Utils.BarcodesTypesEnum.Qrcode:
                     return new QrcodeBarcodeLabelItemView(project, barcodeLabelItem);
                 case Utils.BarcodesTypesEnum.Rss14:
+                case Utils.BarcodesTypesEnum.Rss14S:
+                case Utils.BarcodesTypesEnum.Rss14So:
                     return new RSS14BarcodeLabelItemView(project, barcodeLabelItem);
                 case Utils.BarcodesTypesEnum.Rss14T:
                     return new RSS14TruncatedBarcodeLabelItemView(project, barcodeLabelItem);
-                case Utils.BarcodesTypesEnum.Rss14S:
-                case Utils.BarcodesTypesEnum.Rss14So:
                 case Utils.BarcodesTypesEnum.Rss14Es:
-                    // Rss14S, Rss14So and Rss14Es share the expanded stacked view, so its segment
-                    // and separator limits apply to all three.
                     return new RSS14ExpandedStackedBarcodeLabelItemView(project, barcodeLabelItem);
                 case Utils.BarcodesTypesEnum.C2Of5:
                 case Utils.BarcodesTypesEnum.Addon2:
