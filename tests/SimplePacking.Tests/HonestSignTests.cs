@@ -39,11 +39,19 @@ namespace SimplePacking.Tests
     /// </summary>
     public sealed class HonestSignCertificate : IDisposable
     {
-        public X509Certificate2 Certificate { get; }
+        public X509Certificate2 Certificate { get; private set; }
 
-        readonly RSACryptoServiceProvider m_key;
+        RSACryptoServiceProvider m_key;
 
         public HonestSignCertificate()
+        {
+            // Mono's store now and then gives a certificate just added back without its key (a few in a hundred
+            // here): that one is taken out again and a new pair made.
+            for (int attempt = 1; !Create() && attempt < 5; attempt++)
+                Dispose();
+        }
+
+        bool Create()
         {
             var generator = new Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator();
             generator.Init(new Org.BouncyCastle.Crypto.KeyGenerationParameters(new Org.BouncyCastle.Security.SecureRandom(), 2048));
@@ -79,6 +87,11 @@ namespace SimplePacking.Tests
             store.Open(OpenFlags.ReadWrite);
             store.Add(Certificate);
             store.Close();
+            store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadOnly);
+            var stored = store.Certificates.Find(X509FindType.FindBySerialNumber, Certificate.SerialNumber, false);
+            store.Close();
+            return stored.Count == 1 && stored[0].HasPrivateKey;
         }
 
         static byte[] Pad(Org.BouncyCastle.Math.BigInteger value, int length)
